@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CostKeeper : MonoBehaviour
+{
+    public int cost;
+}

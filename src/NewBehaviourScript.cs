@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NewBehaviourScript : MonoBehaviour
+{
+    public GameObject text;
+
+    public void lauchText()
+    {
+        text.GetComponent<Animator>().Play("logos");
+    }
+   
+}

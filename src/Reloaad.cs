@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Reloaad : MonoBehaviour
+{
+	public void Reload()
+	{
+		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class UIBlock : MonoBehaviour {
+    public GameObject Image;
+    public GameObject Text;
+    
+    public void SetImage(Sprite sprt)
+    {
+        Image.GetComponent<Image>().sprite = sprt;
+    }
+    public void SetText(string str)
+    {
+        Text.GetComponent<Text>().text = str;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class partInactive : MonoBehaviour
+{
+	public void Deactivate()
+	{
+		gameObject.SetActive(false); 
+	}
+}

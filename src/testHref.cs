@@ -1,0 +1,31 @@
+/*
+ * Logs the name of each link clicked in the TextPic on this object, listening only while the
+ * object is enabled.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class testHref : MonoBehaviour
+{
+    public TextPic textPic;
+
+    void Awake()
+    {
+        textPic = GetComponent<TextPic>();
+    }
+
+    void OnEnable()
+    {
+        textPic.onHrefClick.AddListener(OnHrefClick);
+    }
+
+    void OnDisable()
+    {
+        textPic.onHrefClick.RemoveListener(OnHrefClick);
+    }
+
+    void OnHrefClick(string hrefName)
+    {
+        Debug.Log("Click on the " + hrefName);
+    }
+}
