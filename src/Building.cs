@@ -193,7 +193,7 @@ public class Building : MonoBehaviour, ICampManager
         PushAvailable = false;
         ItemInProcess.DecimationTime(decimSeconds_ADS);
         WindowBoostPreview.SetActive(false);
-        unityAds.ShowAd(9);
+        UnityAds.ShowAd(9);
         PushNotify();
     }
     public void ButtonBoostCraftProgress_Crystals()

@@ -516,7 +516,7 @@ public class Crafting : MonoBehaviour, ICampManager
 
         WindowBoostPreview.SetActive(false);
 
-        unityAds.ShowAd(9);
+        UnityAds.ShowAd(9);
     }
 
     public void ButtonBoostCraftProgress_Crystals()

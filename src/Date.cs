@@ -1515,7 +1515,7 @@ public class Date : MonoBehaviour
 
     public void SaveForAds()
     {
-        unityAds.ShowAd(4);
+        UnityAds.ShowAd(4);
     }
 
     public void Back()

@@ -64,7 +64,7 @@ public class EnergyWindow : MonoBehaviour
     public void Ads()
     {
         gameObject.SetActive(false);
-        unityAds.ShowAd(2);
+        UnityAds.ShowAd(2);
     }
 
     /// <summary>

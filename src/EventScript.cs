@@ -318,7 +318,7 @@ public class EventScript : MonoBehaviour
 
     public void CollectOneMoreCaseForAds()
     {
-        unityAds.ShowAd(5);
+        UnityAds.ShowAd(5);
         
     }
     public void PostAds()

@@ -1880,7 +1880,7 @@ public static partial class Localizator {
                     { "Tasks.DescriptionText.17", "Ich muss den Berg besteigen und die Wölfe meiden" }
                 }
             },
-            { Language.Polsih, new Dictionary<string, string>
+            { Language.Polish, new Dictionary<string, string>
                 {   
                     { "Startscreen.Logo", "Katastrofa" },
                     { "Startscreen.Startscreen",            "START"     },

@@ -202,7 +202,7 @@ public class Modification : MonoBehaviour, ICampManager
         // The time cut is applied before ShowAd is called.
         ItemInProcess.DecimationTime(decimSeconds_ADS);
         ButtonCloseBoostPreview();
-        unityAds.ShowAd(9);
+        UnityAds.ShowAd(9);
     }
 
     public void ButtonBoostCraftProgress_Crystals()

@@ -23,7 +23,7 @@ public abstract class UIEnergyOrCrystalsPanel : MonoBehaviour{
     public void Ads(int i)
     {
         gameObject.SetActive(false);
-        unityAds.ShowAd(i);
+        UnityAds.ShowAd(i);
     }
 
     public void Crystals()

@@ -29,7 +29,7 @@ public class UISaveConditionPanel : MonoBehaviour
 
     public void Ads()
     {
-        unityAds.ShowAd(4);
+        UnityAds.ShowAd(4);
     }
     private void Update()
     {
