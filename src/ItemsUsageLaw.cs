@@ -14,7 +14,7 @@ public class ItemsUsageLaw : MonoBehaviour
 			case PersonResources.AvailibleResources.Bondage:
 				PersonState.AddHealth(1);
 				break;
-			case PersonResources.AvailibleResources.Vine:
+			case PersonResources.AvailibleResources.Lian:
 				break;
 			case PersonResources.AvailibleResources.Bucket:
 				break;
@@ -45,7 +45,7 @@ public class ItemsUsageLaw : MonoBehaviour
 				break;
 			case PersonResources.AvailibleResources.Bondage:
 				break;
-			case PersonResources.AvailibleResources.Vine:
+			case PersonResources.AvailibleResources.Lian:
 				break;
 			case PersonResources.AvailibleResources.Bucket:
 				break;

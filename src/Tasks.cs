@@ -40,6 +40,12 @@ public class Tasks : MonoBehaviour, PersonResources.IPersonResources
         Item
     }
 
+    // Mission names as the mission list holds them (localization keys).
+    public static class Names
+    {
+        public const string Равное_оружие = "Tasks.Name.16";
+    }
+
     [System.Serializable]
     public struct KeyValueStruct
     {

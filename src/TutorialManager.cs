@@ -294,7 +294,7 @@ public class TutorialManager : MonoBehaviour {
             case 3: // объясняем про энергию и показываем место сбора дров(не обязательно)
                 {
                     GameObject world = GameObject.Find("WorldControl");
-                    world.GetComponent<WorldControl>().energy -= 5;
+                    PersonState.DecEnergy(5);
                     tutorialText.GetComponent<Text>().text = Localizator.GetTextValue("tutorial" + (tutorialCounter - 1));
                     GameObject.Find("Canvas/Map").transform.SetSiblingIndex(GameObject.Find("Canvas/Map").transform.GetSiblingIndex() - 3);
                     tutorialPanel.transform.SetParent(GameObject.Find("Canvas").transform, false);

@@ -11,7 +11,7 @@ public class UseButtons : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (ComaCounter.IsComa == true)
+        if (ComaState.IsComa == true)
         {
             Water.GetComponent<Button>().interactable = false;
             Food.GetComponent<Button>().interactable = false;

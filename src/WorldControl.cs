@@ -126,7 +126,7 @@ public class WorldControl : MonoBehaviour
             PersonState.DecPoison();
             if (this.comaCounter != null)
             {
-                ComaCounter._Timer = 0f;
+                global::ComaState._Timer = 0f;
             }
             ComaState = true;
             PlayerPrefs.SetString("coma", "true");

@@ -35,9 +35,9 @@ public class tutorialWindow : MonoBehaviour
 		WorldControl WC = FindObjectOfType<WorldControl>();
 		if (WC != null)
 		{
-			WC.GetComponent<WorldControl>().food = 95;
-			WC.GetComponent<WorldControl>().water = 95;
-			WC.GetComponent<WorldControl>().energy = 100;
+			PersonState.SetHungry(95);
+			PersonState.SetDry(95);
+			PersonState.SetEnergy(100);
 			WC.GetComponent<WorldControl>().wood = 0;
 		}
 
@@ -134,9 +134,9 @@ public class tutorialWindow : MonoBehaviour
 		WorldControl WC = FindObjectOfType<WorldControl>();
 		if (WC != null)
 		{
-			WC.GetComponent<WorldControl>().food = 100;
-			WC.GetComponent<WorldControl>().water = 100;
-			WC.GetComponent<WorldControl>().energy = 100;
+			PersonState.SetHungry(100);
+			PersonState.SetDry(100);
+			PersonState.SetEnergy(100);
 			WC.GetComponent<WorldControl>().wood = 0;
 		}
 
