@@ -9,5 +9,13 @@ public class MathSoundLauncher : MonoBehaviour
 
     private void OnDestroy()
     {
+        // MatchSound on the prefab keeps a single copy alive and removes itself once the clip ends.
+        GameObject sound = Instantiate(MathSoundPrefab);
+        if (sound != null)
+        {
+            AudioSource source = sound.GetComponent<AudioSource>();
+            source.clip = Sound;
+            source.Play();
+        }
     }
 }

@@ -148,7 +148,7 @@ public class PrivacyPolicyApplyWindow : MonoBehaviour
             }
             else
             {
-                isPoliticsLoaded = true;
+                CurrentUrl = 0;
                 isPoliticsLoading = false;
                 SetInterfaceToCurrentState();
             }
@@ -195,7 +195,7 @@ public class PrivacyPolicyApplyWindow : MonoBehaviour
                 }
                 else
                 {
-                    isPoliticsLoaded = true;
+                    CurrentUrl = 0;
                     isPoliticsLoading = false;
                     SetInterfaceToCurrentState();
                 }

@@ -97,7 +97,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
             }
             else
             {
-                isPoliticsLoaded = true;
+                CurrentUrl = 0;
                 isPoliticsLoading = false;
                 SetInterfaceToCurrentState();
             }
@@ -142,7 +142,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
                 }
                 else
                 {
-                    isPoliticsLoaded = true;
+                    CurrentUrl = 0;
                     isPoliticsLoading = false;
                     SetInterfaceToCurrentState();
                 }

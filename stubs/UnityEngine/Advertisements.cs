@@ -1,5 +1,6 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements), an ad service that is not rebuilt: once
-// initialized a rewarded placement is always ready, and Show reports the ad as watched to the end.
+// initialized a rewarded placement is always ready, and Show reports the ad as watched to the end, on the
+// next frame (when the player has watched it).
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +28,8 @@ namespace UnityEngine.Advertisements
         {
             if (!IsReady(placementId)) { options?.resultCallback?.Invoke(ShowResult.Failed); return; }
             Shown.Add(placementId);
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            isShowing = true;
+            Engine.Later(() => { isShowing = false; options?.resultCallback?.Invoke(ShowResult.Finished); });
         }
         /// <summary>Stand-in only: back to a fresh, uninitialized SDK.</summary>
         public static void Reset() { isInitialized = false; Shown.Clear(); }

@@ -183,17 +183,20 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float started;
+        /// <summary>A clip plays for its length in game time, or until stopped when it loops.</summary>
+        public bool isPlaying { get => playing && clip != null && (loop || Time.time - started < clip.length); private set => playing = value; }
         /// <summary>Stand-in only: the clips played, in order.</summary>
         public readonly List<AudioClip> PlayedClips = new List<AudioClip>();
-        public void Play() { isPlaying = clip != null; PlayedClips.Add(clip); }
+        public void Play() { isPlaying = clip != null; started = Time.time; PlayedClips.Add(clip); }
         public void Play(ulong delay) => Play();
         public void PlayDelayed(float delay) => Play();
         public void PlayOneShot(AudioClip c) => PlayedClips.Add(c);
         public void PlayOneShot(AudioClip c, float volumeScale) => PlayedClips.Add(c);
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = clip != null;
+        public void UnPause() { isPlaying = clip != null; started = Time.time; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
     public class AudioListener : Behaviour

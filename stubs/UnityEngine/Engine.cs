@@ -182,6 +182,8 @@ namespace UnityEngine
         public static void MouseDown(GameObject go) { foreach (var mb in go.GetComponents<MonoBehaviour>()) if (mb.isActiveAndEnabled) Call(mb, "OnMouseDown", null); }
 
         // ---- timers ----
+        /// <summary>Runs the action during the next frame, as an outside service's callback arrives after the call that asked for it.</summary>
+        public static void Later(Action action) => Delay(0f, action);
         internal static void Delay(float seconds, Action action) => delays.Add((Time.time + seconds, action));
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
             invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });

@@ -32,7 +32,8 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        /// <summary>The scenes in build order (build index = position). A scene loaded by a name not listed is added at the end.</summary>
+        /// <summary>The scenes in build order (build index = position): the start scene first, then each scene
+        /// loaded by a name not listed yet.</summary>
         public static readonly List<string> BuildScenes = new List<string>();
         static Scene active = new Scene { name_ = "", index_ = -1 };
         static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
@@ -74,6 +75,7 @@ namespace UnityEngine.SceneManagement
         {
             pending.Clear();
             History.Clear();
+            BuildScenes.Clear();
             active = Make(sceneName ?? "");
         }
         static Scene Make(string n)

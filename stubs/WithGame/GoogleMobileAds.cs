@@ -1,7 +1,9 @@
 // Compiled with the game (stubs/WithGame): it uses the game's own AdFailedToLoadEventArgs.
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api), an ad service that is not rebuilt: an ad is
-// ready once requested, a rewarded video shown raises opening, rewarded and closed in that order, an
-// interstitial raises opening and closed. The game's own AdFailedToLoadEventArgs is used as it is.
+// ready once requested; a rewarded video shown raises opening at once, then rewarded and closed on the next
+// frame (when the player has watched it); an interstitial raises opening and closed.
+// The game's own AdFailedToLoadEventArgs is used as it is.
+#pragma warning disable CS0067 // events the game subscribes to that this stand-in never raises
 using System;
 using System.Collections.Generic;
 
@@ -50,9 +52,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "Reward", Amount = 1 });
-            OnAdCompleted?.Invoke(this, EventArgs.Empty);
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            UnityEngine.Engine.Later(() =>
+            {
+                OnAdRewarded?.Invoke(this, new Reward { Type = "Reward", Amount = 1 });
+                OnAdCompleted?.Invoke(this, EventArgs.Empty);
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
         }
         /// <summary>Stand-in only: a fresh SDK singleton with no handlers.</summary>
         public static void Reset() => Instance = new RewardBasedVideoAd();

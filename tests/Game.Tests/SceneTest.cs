@@ -20,6 +20,14 @@ public abstract class SceneTest
         GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
         FirebaseAnalytics.Events.Clear();
         Debug.Messages.Clear();
+        // The game's own statics outlive a scene, as they do in the player: start each test clean.
+        System.Array.Clear(PersonResources.Resource, 0, PersonResources.Resource.Length);
+        PersonResources.ChangeListener = null;
+        PersonResources.ChangeResource = PersonResources.Message;
+        UnityAds.AdCounter = 0;
+        ADS.countADS = 0;
+        ComaState.IsComa = false;
+        ComaState.SpeedUp = false;
     }
 
     /// <summary>A new object, inactive until the test has set it up, as a scene's objects are before Awake.</summary>
