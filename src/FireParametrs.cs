@@ -161,9 +161,15 @@ public class FireParametrs : MonoBehaviour
                 _cookTime = cookTime[bonfireLevel-1];
                 if (currentCook == AvailibleCook.Water)
                 {
+                    int boiled = BtnCookResource(PersonResources.GetResource(PersonResources.AvailibleResources.Water));
+                    PersonResources.DecResource(PersonResources.AvailibleResources.Water, boiled * 3);
+                    PersonResources.AddResource(PersonResources.AvailibleResources.BoiledWater, boiled);
                 }
                 if (currentCook == AvailibleCook.Food)
                 {
+                    int roasted = BtnCookResource(PersonResources.GetResource(PersonResources.AvailibleResources.Food));
+                    PersonResources.DecResource(PersonResources.AvailibleResources.Food, roasted * 3);
+                    PersonResources.AddResource(PersonResources.AvailibleResources.RoastedFood, roasted);
                 }
                 isCook = false;
             }

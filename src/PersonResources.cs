@@ -99,6 +99,8 @@ public static class PersonResources
     }
 
     public static void SetResourceMaximum(AvailibleResources type, int count) {
+        if (Resource[(int)type] > count)
+            Resource[(int)type] = count;
     }
 
     //A little more complicated connected with "Inventory"

@@ -96,6 +96,7 @@ public class SleepPlace : MonoBehaviour
             if (_RestoreTimer < 0)
             {
                 _RestoreTimer = RestoreTime[SleepPlaceLevel - 1];
+                PersonState.AddHealth(_LifeIncrease);
             }
         }
     }

@@ -48,7 +48,7 @@ public class StateControl : MonoBehaviour
 		for (;;)
 		{
 			yield return new WaitForSeconds(0.1f);
-			if ((PersonState.GetDry() <= 0 || PersonState.GetHealth() <= 0) && !this.ComaState)
+			if ((PersonState.GetDry() <= 0 || PersonState.GetHungry() <= 0) && !this.ComaState)
 			{
 				PersonState.AddZeroDryOrHungryState();
 			}
