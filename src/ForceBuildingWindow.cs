@@ -76,5 +76,7 @@ public class ForceBuildingWindow : MonoBehaviour {
     }
     public void ForceForUnityAds()
     {
+        UnityAds.TypeOfBuild = TypeOfBuild;
+        UnityAds.ShowAd(3);
     }
 }

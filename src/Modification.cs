@@ -407,13 +407,13 @@ public class Modification : MonoBehaviour, ICampManager
         // Storage and Abatis pass the same quest key but different building parameters.
         switch (ModificateType) {
             case Modification_.ModificateType.Storage:
-                Tasks.HandleStartModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Canopy, "Tasks.Name.2.8");
+                Tasks.HandleStartModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Canopy, Localizator.GetTextValue("Tasks.Name.2.8"));
                 break;
             case Modification_.ModificateType.Bonfire:
-                Tasks.HandleStartModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, "Tasks.Name.2.4");
+                Tasks.HandleStartModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, Localizator.GetTextValue("Tasks.Name.2.4"));
                 break;
             case Modification_.ModificateType.Abatis:
-                Tasks.HandleStartModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Abatis, "Tasks.Name.2.8");
+                Tasks.HandleStartModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Abatis, Localizator.GetTextValue("Tasks.Name.2.8"));
                 break;
         }
     }
@@ -551,13 +551,13 @@ public class Modification : MonoBehaviour, ICampManager
         switch (ModificateType)
         {
             case Modification_.ModificateType.Storage:
-                Tasks.HandleModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Canopy, "Tasks.Name.2.8");
+                Tasks.HandleModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Canopy, Localizator.GetTextValue("Tasks.Name.2.8"));
                 break;
             case Modification_.ModificateType.Bonfire:
-                Tasks.HandleModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, "Tasks.Name.2.4");
+                Tasks.HandleModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, Localizator.GetTextValue("Tasks.Name.2.4"));
                 break;
             case Modification_.ModificateType.Abatis:
-                Tasks.HandleModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Abatis, "Tasks.Name.2.8");
+                Tasks.HandleModify(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Abatis, Localizator.GetTextValue("Tasks.Name.2.8"));
                 break;
         }
     }

@@ -72,7 +72,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) list.Add(go);
                 foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) list.Add(c);
+                    if (type.IsInstanceOfType(c)) list.Add(c);
             }
             return list.ToArray();
         }
@@ -182,7 +182,7 @@ namespace UnityEngine
                 foreach (var item in list) nl.Add(CopyValue(item, map));
                 return nl;
             }
-            if (t.GetCustomAttribute<SerializableAttribute>() != null && !(v is Delegate) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if ((t.Attributes & TypeAttributes.Serializable) != 0 && !(v is Delegate) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
                 var n = Activator.CreateInstance(t, true);
                 map[v] = n;
@@ -198,20 +198,34 @@ namespace UnityEngine
             if (depth > 4) return;
             foreach (var f in Fields(target.GetType()))
             {
-                if (!IsSerialized(f) || f.GetValue(target) != null) continue;
+                if (!IsSerialized(f)) continue;
                 Type ft = f.FieldType;
+                if (f.GetValue(target) is Array existing && IsEntry(ft.GetElementType()))
+                {
+                    for (int i = 0; i < existing.Length; i++)
+                        if (existing.GetValue(i) == null) existing.SetValue(NewEntry(ft.GetElementType(), depth), i);
+                    continue;
+                }
+                if (f.GetValue(target) != null) continue;
                 if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
-                else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && !ft.IsAbstract
-                         && (ft.GetCustomAttribute<SerializableAttribute>() != null && ft.Namespace != "System" || typeof(Events.UnityEventBase).IsAssignableFrom(ft))
-                         && ft.GetConstructor(Type.EmptyTypes) != null)
-                {
-                    var inst = Activator.CreateInstance(ft);
-                    InitSerialized(inst, depth + 1);
-                    f.SetValue(target, inst);
-                }
+                else if (IsEntry(ft))
+                    f.SetValue(target, NewEntry(ft, depth));
             }
+        }
+
+        // A class Unity serializes inline (never null): [Serializable] plain classes and UnityEvents.
+        static bool IsEntry(Type ft) =>
+            ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && !ft.IsAbstract
+            && ((ft.Attributes & TypeAttributes.Serializable) != 0 && ft.Namespace != "System" || typeof(Events.UnityEventBase).IsAssignableFrom(ft))
+            && ft.GetConstructor(Type.EmptyTypes) != null;
+
+        static object NewEntry(Type ft, int depth)
+        {
+            var inst = Activator.CreateInstance(ft);
+            InitSerialized(inst, depth + 1);
+            return inst;
         }
     }
 }

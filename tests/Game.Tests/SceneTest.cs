@@ -1,6 +1,7 @@
 // Base of every test: the engine's state is global, so tests run one at a time and each starts from a
 // new empty scene, empty PlayerPrefs, a fresh clock and fresh ad and analytics SDKs.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using Firebase.Analytics;
 using UnityEngine;
@@ -81,4 +82,81 @@ public abstract class SceneTest
     }
 
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+}
+
+/// <summary>
+/// Lays out a component's inspector references as a scene would: each empty GameObject or component
+/// field gets a child object of its name (with that component), each empty array of them n children,
+/// and each array of [Serializable] entries n entries filled the same way. Fields already set stay.
+/// </summary>
+public static class SceneLayout
+{
+    public static T Fill<T>(T target, int n = 3, Transform parent = null) where T : class
+    {
+        parent ??= (target as Component)?.transform;
+        foreach (FieldInfo f in Fields(target.GetType()))
+        {
+            object value = f.GetValue(target);
+            Type t = f.FieldType;
+            if (t.IsArray)
+            {
+                Type e = t.GetElementType();
+                if (value is Array a && a.Length > 0 && a.GetValue(0) != null) continue;
+                if (!IsRef(e) && !IsEntry(e)) continue;
+                Array arr = Array.CreateInstance(e, n);
+                for (int i = 0; i < n; i++) arr.SetValue(Make(e, f.Name + i, parent, n), i);
+                f.SetValue(target, arr);
+            }
+            else if (value == null || value is UnityEngine.Object o && !o)
+            {
+                if (IsRef(t) || IsEntry(t)) f.SetValue(target, Make(t, f.Name, parent, n));
+            }
+        }
+        return target;
+    }
+
+    static IEnumerable<FieldInfo> Fields(Type type)
+    {
+        for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)) yield return f;
+    }
+
+    static bool IsRef(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly || t == typeof(Sprite);
+    static bool IsEntry(Type t) => t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null && t.Namespace != "System";
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    /// <summary>A mission as a mission list holds it, with every list empty.</summary>
+    public static Tasks.MissionStruct Mission(string name, params Tasks.MissionsType[] types) => new Tasks.MissionStruct
+    {
+        Name = name, Description = "", FinishName = "", Subtasks = new List<string>(), Type = types,
+        Resources = new Tasks.KeyValueStruct[0], ResourcesForAccumulate = new Tasks.KeyValueStruct[0],
+        Items = new Tasks.KeyValueStructItem[0], StartItems = new Tasks.KeyValueStructItem[0],
+        RewardResources = new Tasks.KeyValueStruct[0], RewardItems = new Tasks.KeyValueStructItem[0],
+    };
+
+    static object Make(Type t, string name, Transform parent, int n)
+    {
+        if (t == typeof(Sprite)) return new Sprite { name = name };
+        if (IsEntry(t)) return Fill(Activator.CreateInstance(t), n, parent);
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        // A button object carries its Image and Button, as Unity's UI button does.
+        if (typeof(UnityEngine.UI.Selectable).IsAssignableFrom(t) || t == typeof(GameObject) && (name.Contains("Button") || name.Contains("Btn")))
+        {
+            go.AddComponent<UnityEngine.UI.Image>();
+            if (t == typeof(GameObject)) { go.AddComponent<UnityEngine.UI.Button>(); Child(go, "Text").AddComponent<UnityEngine.UI.Text>(); }
+        }
+        if (t == typeof(GameObject)) return go;
+        if (t == typeof(Transform) || t == typeof(RectTransform)) return go.transform;
+        var c = go.AddComponent(t);
+        if (c is TextPic pic) pic.inspectorIconList = new[] { new TextPic.IconName { name = "crystal" } };
+        return c;
+    }
 }

@@ -1,0 +1,280 @@
+// Area C: the camp screen (CampManager with its Building, Crafting, Modification and Storage windows)
+// and the older camp of the first version (newBuildWindow, BuildingsState timers, CampControl).
+using System.Linq;
+using System.Reflection;
+using Unity.Notifications.Android;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using R = PersonResources.AvailibleResources;
+using CT = Crafting_.CraftType;
+
+public class CampTests : SceneTest
+{
+    public CampTests() : base("Camp")
+    {
+        Tasks.CurrentMissionsList = new Tasks.MissionStruct[0];
+        Tasks.CurrentMission = 0;
+        AndroidNotificationCenter.Sent.Clear();
+        TutorialConstructor.Step = 30;
+    }
+
+    static Crafting_.RequiredResources Recipe(CT type, params (R res, int count)[] parts)
+    {
+        var recipe = new Crafting_.RequiredResources();
+        Set(recipe, "craftType", type);
+        Set(recipe, "requiredResources", parts.Select(p =>
+        {
+            var r = new Crafting_.RequiredResources.Resource { resource = p.res };
+            Set(r, "Count", p.count);
+            return r;
+        }).ToArray());
+        return recipe;
+    }
+
+    // A window button: a Button with a Slider and a Text inside, as the camp's progress buttons are.
+    static GameObject ProgressButton(string name, Transform parent, bool sliderShown = false)
+    {
+        var go = Child(name, parent);
+        go.AddComponent<Image>();
+        go.AddComponent<Button>();
+        var slider = Child("Slider", go.transform).AddComponent<Slider>();
+        slider.gameObject.SetActive(sliderShown);
+        Child("Text", go.transform).AddComponent<Text>();
+        return go;
+    }
+
+    class Camp { public CampManager Manager; public Building Building; public Crafting Crafting; public Modification Modification; public GameObject Root; }
+
+    Camp BuildCamp(bool crafting = false, bool modification = false)
+    {
+        var camp = new Camp { Root = new GameObject("Camp") };
+        new GameObject("Buttons").AddComponent<InteractiveButtonsControl>();
+        var b = Inactive("Building", camp.Root.transform).AddComponent<Building>();
+        Set(b, "TypeForManager", CampManager_.TypeForCampManager.Build);
+        Set(b, "BuildProgressButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Build" + i, b.transform)).ToArray());
+        Set(b, "BoostButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Boost" + i, b.transform)).ToArray());
+        SceneLayout.Fill(b);
+        camp.Building = b;
+        if (crafting)
+        {
+            var c = Inactive("Crafting", camp.Root.transform).AddComponent<Crafting>();
+            Set(c, "TypeForManager", CampManager_.TypeForCampManager.Bonfire);
+            var window = Child("WindowCrafting", c.transform);
+            var scroll = Child("Scroll", window.transform).AddComponent<ScrollRect>();
+            scroll.content = (RectTransform)Child("Content", scroll.transform).transform;
+            for (int i = 0; i < 6; i++) Child("ContentButton_(" + i + ")", scroll.content).AddComponent<Button>();
+            Set(c, "WindowCrafting", window);
+            Set(c, "InformationProgressButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Point" + i, c.transform, true)).ToArray());
+            SceneLayout.Fill(c);
+            camp.Crafting = c;
+        }
+        if (modification)
+        {
+            var m = Inactive("Modification", camp.Root.transform).AddComponent<Modification>();
+            Set(m, "TypeForManager", CampManager_.TypeForCampManager.Bonfire);
+            Set(m, "ModificateType", Modification_.ModificateType.Bonfire);
+            Set(m, "ModificationProgressButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Mod" + i, m.transform)).ToArray());
+            Set(m, "BoostButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("ModBoost" + i, m.transform)).ToArray());
+            SceneLayout.Fill(m);
+            camp.Modification = m;
+        }
+        foreach (Transform t in camp.Root.transform) t.gameObject.SetActive(true);
+
+        var manager = Inactive("CampManager").AddComponent<CampManager>();
+        SceneLayout.Fill(manager);
+        var sides = (CampManager_.LeftRigthButtons[])System.Enum.GetValues(typeof(CampManager_.TypeForCampManager)).Cast<CampManager_.TypeForCampManager>()
+            .Select(type => { var e = SceneLayout.Fill(new CampManager_.LeftRigthButtons(), 1, manager.transform); Set(e, "Type", type); return e; }).ToArray();
+        Set(manager, "LeftRigthButtons", sides);
+        Set(manager, "Crafting_RequiredResources", new[]
+        {
+            Recipe(CT.Bonfire, (R.Wood, 3)), Recipe(CT.Canopy, (R.Wood, 10), (R.Rope, 2)), Recipe(CT.Abatis, (R.Wood, 20)),
+            Recipe(CT.Axe, (R.Wood, 2), (R.Stone, 1)), Recipe(CT.Antidot, (R.LeafHeal, 3)),
+        });
+        var bonfireUpgrade = new Modification_.RequiredResources();
+        Set(manager, "Modification_RequiredResources", new[] { bonfireUpgrade });
+        manager.gameObject.SetActive(true);
+        camp.Manager = manager;
+        return camp;
+    }
+
+    [Fact]
+    public void CampManagerOpensOneWindowAtATimeAndRemembersCampButtons()
+    {
+        var camp = BuildCamp(crafting: true);
+        Engine.Frame();
+        var bonfireWindow = Get<GameObject>(camp.Manager, "Bonfire_WindowCraftingModification");
+        var buildWindow = Get<GameObject>(camp.Manager, "Build_WindowStorageModification");
+        Assert.True(buildWindow.activeSelf);
+        Assert.True(Get<GameObject>(camp.Building, "WindowBuilding").activeSelf);
+
+        camp.Manager.ButtonBonfireOpen();
+        Assert.True(bonfireWindow.activeSelf);
+        Assert.False(buildWindow.activeSelf);
+        Assert.True(Get<GameObject>(camp.Crafting, "WindowCrafting").activeSelf);
+        Assert.True(Get<GameObject>(camp.Manager, "CloseAllButton").activeSelf);
+
+        camp.Manager.ButtonCloseAll();
+        Assert.False(bonfireWindow.activeSelf);
+        Assert.True(buildWindow.activeSelf);
+
+        camp.Manager.OpenCampButton(CampManager_.TypeForCampManager.Abatis);
+        Assert.Equal(1, PlayerPrefs.GetInt("OpenedCampButtonAbatis"));
+    }
+
+    [Fact]
+    public void BuildingABonfireTakesItsRecipeRunsItsTimerAndOpensTheCampButton()
+    {
+        PersonResources.AddResource(R.Wood, 5);
+        var camp = BuildCamp();
+        Engine.Frame();
+        var buttons = Get<GameObject[]>(camp.Building, "BuildProgressButtons");
+        Assert.True(buttons[0].GetComponent<Button>().interactable);
+        Assert.False(buttons[1].GetComponent<Button>().interactable);
+
+        camp.Building.ButtonOpenBuildPreview(0);
+        Assert.Equal(Localizator.GetTextValue("Camp.Build.Bonfire"), Get<Text>(camp.Building, "BuildPreviewNameText").text);
+        camp.Building.Build();
+        Assert.Equal(2, PersonResources.GetResource(R.Wood));
+        Assert.Equal(Localizator.GetTextValue("ManagerNotify.PushText.Build.Bonfire"), AndroidNotificationCenter.Sent.Single().notification.Text);
+        Engine.Frame(0.5f);
+        Assert.Equal("05:00", Get<Text[]>(camp.Building, "Timers")[0].text);
+
+        Engine.Run(301f, 1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("BuildedBuild0"));
+        Assert.False(buttons[0].activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("OpenedCampButtonBonfire"));
+    }
+
+    [Fact]
+    public void BuildingResumesAfterTimeAwayAndCrystalsFinishIt()
+    {
+        PersonResources.AddResource(R.Wood, 30);
+        PersonResources.AddResource(R.Rope, 2);
+        var camp = BuildCamp();
+        Engine.Frame();
+        camp.Building.ButtonOpenBuildPreview(1);
+        camp.Building.Build();
+        Engine.Run(10f, 1f);
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Camp");
+        Engine.Frame();
+        var away = System.DateTime.Now.AddMinutes(-10);
+        PlayerPrefs.SetString("BuildingDataTimeBuild", away.Year + ";" + away.Month + ";" + away.Day + ";" + away.Hour + ";" + away.Minute + ";" + away.Second);
+
+        PersonResources.AddResource(R.Crystals, 20);
+        camp = BuildCamp();
+        Engine.Frame();
+        var slider = Get<GameObject[]>(camp.Building, "BuildProgressButtons")[1].GetComponentInChildren<Slider>(true);
+        Assert.True(slider.gameObject.activeSelf);
+        Assert.InRange(slider.value, 609f, 612f);
+
+        camp.Building.ButtonOpenBoostPreview(0);
+        camp.Building.ButtonBoostCraftProgress_Crystals();
+        Assert.Equal(12, PersonResources.GetResource(R.Crystals));
+        Engine.Run(2f, 1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("BuildedBuild1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("OpenedCampButtonStorage"));
+    }
+
+    [Fact]
+    public void CraftingAnAxeUsesAFreeSlotAndAddsTheItemAndItsBoost()
+    {
+        BoostsKeeper.BoostsStore.Clear();
+        PersonResources.AddResource(R.Wood, 2);
+        PersonResources.AddResource(R.Stone, 1);
+        var camp = BuildCamp(crafting: true);
+        Engine.Frame();
+        var craftButton = Get<Button>(camp.Crafting, "CraftButton");
+        camp.Crafting.ButtonOpenCraftPreview((int)CT.Antidot);
+        Assert.False(craftButton.interactable);
+
+        camp.Crafting.ButtonOpenCraftPreview((int)CT.Axe);
+        Assert.True(craftButton.interactable);
+        Assert.Equal(Localizator.GetTextValue("Camp.Storage.Axe.Name"), Get<Text[]>(camp.Crafting, "ItemNames")[0].text);
+        camp.Crafting.CraftItem();
+        Assert.Equal(0, PersonResources.GetResource(R.Wood));
+        var points = Get<GameObject[]>(camp.Crafting, "InformationProgressButtons");
+        Assert.True(points[0].activeSelf);
+        camp.Crafting.CraftItem();
+        Assert.False(points[1].activeSelf);
+
+        Engine.Run(301f, 1f);
+        Assert.Equal(1, PersonResources.GetResource(R.Axe));
+        Assert.False(points[0].activeSelf);
+        Assert.Equal(3, BoostsKeeper.BoostsStore.Single(b => b.Type == R.Axe).Defence);
+    }
+
+    [Fact]
+    public void UpgradingTheBonfireRaisesItsLevelOpensACraftSlotAndCompletesTheMission()
+    {
+        var mission = SceneLayout.Mission("Tasks.Name.2.4", Tasks.MissionsType.Modify);
+        mission.MissionInProcess = true;
+        Tasks.CurrentMissionsList = new[] { mission };
+        var camp = BuildCamp(crafting: true, modification: true);
+        Engine.Frame();
+        var closed = Get<GameObject[]>(camp.Crafting, "ClosedCraftPointImage");
+        Assert.True(closed[1].activeSelf);
+
+        camp.Modification.Modificate();
+        Engine.Run(1501f, 1f);
+
+        Assert.Equal(1, camp.Modification._itemLevel);
+        Assert.Equal(1, PlayerPrefs.GetInt("ModificationLevelBonfire"));
+        Assert.False(closed[1].activeSelf);
+        Assert.Equal("true", PlayerPrefs.GetString("OpenedCraftPointWindowBonfire1"));
+        Assert.True(Tasks.CurrentMissionsList[0].isModify);
+    }
+
+    [Fact]
+    public void OlderCampBuildsOnTimeAndAdOrCrystalsSpeedItUp()
+    {
+        BuildingsState.ClearAllBuildingsParameters();
+        PersonResources.AddResource(R.Wood, 31);
+        new GameObject("Sounds").AddComponent<AudioSource>().gameObject.AddComponent<Sounds1>();
+        var windowObject = Inactive("BuildWindow");
+        var window = windowObject.AddComponent<newBuildWindow>();
+        SceneLayout.Fill(window, 7);
+        foreach (var part in window.campParts) part.AddComponent<Animator>();
+        foreach (var text in new[] { window.buildTimeText, window.resource1text, window.resource2text, window.resource3text, window.textBuildItem, window.buildButtonText }) text.AddComponent<Text>();
+        foreach (var icon in new[] { window.resource1icon, window.resource2icon, window.resource3icon, window.iconBuildItem }) icon.AddComponent<Image>();
+        window.buildButton.AddComponent<Button>();
+        var data = Inactive("CampData");
+        var control = data.AddComponent<CampControl>();
+        control.textLevelUp = windowObject;
+        Set(control, "buildPanels", new[] { Inactive("Panel1"), Inactive("Panel2") });
+        data.SetActive(true);
+        Engine.Frame();
+        Assert.True(Get<GameObject[]>(control, "buildPanels")[0].activeSelf);
+        Assert.False(Get<GameObject[]>(control, "buildPanels")[1].activeSelf);
+
+        window.windowAppear(1);
+        Assert.Equal("01:00", window.buildTimeText.GetComponent<Text>().text);
+        window.Build();
+        Assert.True(BuildingsState.GetBuilidngState(BuildingsState.BuildingsTimeParameters.Fire));
+        Engine.Run(61f, 1f);
+        Assert.Equal("true", PlayerPrefs.GetString("task1completed"));
+        Assert.False(window.btns[0].activeSelf);
+
+        window.windowAppear(2);
+        window.Build();
+        Engine.Run(10f, 1f);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Map");
+        Engine.Frame();
+        Assert.Equal("true", PlayerPrefs.GetString("BuildingsTimeParameters._isBuildingHut"));
+
+        PlayerPrefs.SetString("BuildingsTimeParameters.OutTime", NISTTime.GetNISTDate().AddSeconds(-300).ToString());
+        BuildingsState.LoadAllBuildingsParameters();
+        BuildingsState.DeltaAsume();
+        Assert.InRange(BuildingsState.GetBuilidngCurrentTime(BuildingsState.BuildingsTimeParameters.Hut), 309f, 312f);
+
+        var ad = Inactive("Force").AddComponent<ForceBuildingWindow>();
+        ad.SetTypeOfBuild(1);
+        new GameObject("UnityAds").AddComponent<UnityAds>();
+        ad.ForceForUnityAds();
+        Engine.Frame();
+        Assert.InRange(BuildingsState.GetBuilidngCurrentTime(BuildingsState.BuildingsTimeParameters.Hut), 609f, 613f);
+        Assert.True(BuildingsState.GetBuilidngFinishState(BuildingsState.BuildingsTimeParameters.Hut));
+        Assert.Equal(1, PlayerPrefs.GetInt("BuildingState.RememberBuild"));
+    }
+}
