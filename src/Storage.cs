@@ -1252,9 +1252,9 @@ public class Storage : MonoBehaviour, ICampManager
             // Entries with a positive count are sorted into three buckets: equippable entries,
             // consumables (isEat on key minus 1000), and other resources. Entries with a count of
             // 0 go into no bucket.
-            if (IsItem(i))
+            if (IsItem(intValueOfContentButtons[i]))
             {
-                if (PersonResources.GetResource(EquipTypeAdapter((Storage_.EquipType)i, 1000)) > 0)
+                if (PersonResources.GetResource(EquipTypeAdapter((Storage_.EquipType)intValueOfContentButtons[i], 1000)) > 0)
                 {
                     itemsCatch.Add(i);
                 }

@@ -277,4 +277,104 @@ public class CampTests : SceneTest
         Assert.True(BuildingsState.GetBuilidngFinishState(BuildingsState.BuildingsTimeParameters.Hut));
         Assert.Equal(1, PlayerPrefs.GetInt("BuildingState.RememberBuild"));
     }
+
+    [Fact]
+    public void StorehouseEquipsReturnsFeedsAndUnlocksSlots()
+    {
+        BoostsKeeper.BoostsStore.Clear();
+        PersonResources.AddItem(R.Lance, 2);
+        PersonResources.AddItem(R.Torch, 1);
+        PersonResources.AddResource(R.Water, 3);
+        PersonResources.AddResource(R.Crystals, 5);
+        PersonState.SetDry(50);
+        var camp = BuildCamp();
+        var st = Inactive("Storage", camp.Root.transform).AddComponent<Storage>();
+        Set(st, "TypeForManager", CampManager_.TypeForCampManager.Storage);
+        var window = Child("WindowStorage", st.transform);
+        var scroll = Child("Scroll", window.transform).AddComponent<ScrollRect>();
+        scroll.content = (RectTransform)Child("Content", scroll.transform).transform;
+        foreach (int id in new[] { (int)Storage_.EquipType.Lance, (int)Storage_.EquipType.Torch, 1000 + (int)R.Water })
+        {
+            var b = Child("ContentButton_(" + id + ")", scroll.content);
+            b.AddComponent<Button>();
+            Child("Count", b.transform).AddComponent<Text>();
+        }
+        Set(st, "WindowStorage", window);
+        Set(st, "EquipmentButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Slot" + i, st.transform)).ToArray());
+        SceneLayout.Fill(st);
+        st.gameObject.SetActive(true);
+        Engine.Frame();
+
+        st.ButtonOpenEquipPreview((int)Storage_.EquipType.Lance);
+        Assert.Equal("2", Get<Text>(st, "ItemTotalCount_Equip").text);
+        st.ButtonEquip();
+        var slots = Get<GameObject[]>(st, "EquipmentButtons");
+        Assert.True(slots[0].activeSelf);
+        Assert.Equal((int)Storage_.EquipType.Lance, PlayerPrefs.GetInt("EquipmentStorage0"));
+        Assert.Equal(2, PlayerPrefs.GetInt("CountEquipmentStorage0"));
+        Assert.Equal(0, PersonResources.GetResource(R.Lance));
+        Assert.Equal(2, BoostsKeeper.ReturnEquipedType(R.Lance));
+
+        st.ButtonOpenInformaion(0);
+        st.ButtonToStorage();
+        Assert.False(slots[0].activeSelf);
+        Assert.Equal(2, PersonResources.GetResource(R.Lance));
+
+        st.ButtonOpenEquipPreview(1000 + (int)R.Water);
+        Assert.True(Get<Button>(st, "EatButton").interactable);
+        st.ButtonEat();
+        Assert.Equal(51, PersonState.GetDry());
+        Assert.Equal(2, PersonResources.GetResource(R.Water));
+
+        st.ButtonOpenEquipmentPointPreview(1);
+        Assert.True(Get<Button>(st, "buttonOpenEquipmentPoint").interactable);
+        st.ButtonOpenEquipmentPoint();
+        Assert.Equal(2, PersonResources.GetResource(R.Crystals));
+        Assert.Equal("true", PlayerPrefs.GetString("OpenedEquipmentPointWindowStorage1"));
+    }
+
+    [Fact]
+    public void SmallCampViewsFollowTheSavedState()
+    {
+        var picture = new GameObject("Picture").AddComponent<Image>();
+        var hut = new Sprite(); var camp = new Sprite();
+        var point = Inactive("CampPoint").AddComponent<CampPoint>();
+        Set(point, "CampPointPicture", picture); Set(point, "CampSprites", new[] { hut, camp });
+        point.gameObject.SetActive(true);
+        Assert.Same(hut, picture.sprite);
+        PlayerPrefs.SetInt("ModificationLevelStorage", 1);
+        point.GetStateFromSheduler();
+        Assert.Same(camp, picture.sprite);
+
+        var panel = Inactive("Special").AddComponent<SpecialItemsPanel>();
+        SceneLayout.Fill(panel, 2);
+        var item = new GameObject("Radio").AddComponent<SpecialItem>();
+        Set(item, "Panel", panel);
+        item.OpenDescription();
+        Assert.Equal(Localizator.GetTextValue("Camp.Storage.Radio.Name"), Get<Text>(panel, "ItemName").text);
+
+        var bar = Inactive("Bar").AddComponent<BarSheduler>();
+        bar.Bar = new GameObject("Fill"); bar.Bar.AddComponent<Image>().fillAmount = 0f;
+        bar.CurrentBar = (int)BarSheduler.BarAvailible.Health;
+        PersonState.SetHealth(50);
+        bar.gameObject.SetActive(true);
+        Engine.Run(1f, 0.01f);
+        Assert.InRange(bar.Bar.GetComponent<Image>().fillAmount, 0.48f, 0.52f);
+
+        var mission = SceneLayout.Mission("Tasks.Name.3", Tasks.MissionsType.Build);
+        Tasks.CurrentMissionsList = new[] { mission };
+        var building = Inactive("Bonfire");
+        building.AddComponent<DeactiveBuilding>().task = "Tasks.Name.3";
+        building.SetActive(true);
+        Engine.Frame();
+        Assert.False(building.activeSelf);
+
+        var description = Inactive("Description");
+        description.AddComponent<ResourcesDescription>();
+        description.SetActive(true);
+        Assert.Equal(0f, Time.timeScale);
+        description.SetActive(false);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(R.Branches, ResourceAdapter.FieldTypeToPersonResource(6));
+    }
 }
