@@ -47,13 +47,13 @@ public class MapData : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("MapData.OpenedLocations.Glade", 0) == 1)
 		{
-			this.Forest.SetActive(true);
-			this.AnimateFirstTimeOpenLocationAnimation(this.Forest);
+			this.Glade.SetActive(true);
+			this.AnimateFirstTimeOpenLocationAnimation(this.Glade);
 		}
 		if (PlayerPrefs.GetInt("MapData.OpenedLocations.Bay", 0) == 1)
 		{
-			this.Forest.SetActive(true);
-			this.AnimateFirstTimeOpenLocationAnimation(this.Forest);
+			this.Bay.SetActive(true);
+			this.AnimateFirstTimeOpenLocationAnimation(this.Bay);
 		}
 		if (PlayerPrefs.GetInt("MapData.OpenedLocations.Bog", 0) == 1 && this.Bog != null)
 		{

@@ -144,7 +144,7 @@ public class UIBackPack : MonoBehaviour
         {
             if(CurrentCellIndex >= MaxCellIndex && PlayerPrefs.GetInt(DisableBackButton_Key, 0).Equals(0))
             {
-                PlayerPrefs.GetInt(DisableBackButton_Key, 1);
+                PlayerPrefs.SetInt(DisableBackButton_Key, 1);
                 BackButton.interactable = true;
             }
             else

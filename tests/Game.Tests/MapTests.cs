@@ -1,0 +1,335 @@
+// Area D: the mission engine, find-location progress and map unlocks, entering a location, the
+// backpack of collect levels, the older world map and its daily tasks.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using R = PersonResources.AvailibleResources;
+using MT = Tasks.MissionsType;
+
+public class MapTests : SceneTest
+{
+    public MapTests() : base("Home")
+    {
+        Tasks.CurrentMission = 0;
+        Tasks.CurrentEpisode = 1;
+        MapData.FindStatus = 0; MapData.OpenedLocations = 0; MapData.BushEnter = 0;
+        PersonState.SetHealth(100); PersonState.SetEnergy(100);
+        BoostsKeeper.BoostsStore.Clear();
+    }
+
+    static Tasks.MissionStruct Mission(string name, MT type, string scene = "")
+    {
+        var m = SceneLayout.Mission(name, type);
+        m.Scene = scene;
+        return m;
+    }
+
+    static Tasks StartTasks(params Tasks.MissionStruct[] missions)
+    {
+        var go = Inactive("Tasks");
+        var tasks = go.AddComponent<Tasks>();
+        tasks.MissionsList1 = missions;
+        go.SetActive(true);
+        return tasks;
+    }
+
+    [Fact]
+    public void MissionsCompleteByTheirRuleRewardAndMoveOn()
+    {
+        var gather = Mission("Tasks.Name.1", MT.GetResource);
+        gather.Resources = new[] { new Tasks.KeyValueStruct { ResourceType = R.Wood, AmountOfResources = 5, MaxOfResources = 5 } };
+        gather.RewardResources = new[] { new Tasks.KeyValueStruct { ResourceType = R.Crystals, AmountOfResources = 3 } };
+        var build = Mission("Tasks.Name.3", MT.Build);
+        var find = Mission("Tasks.Name.4", MT.FindLocation);
+        var hoard = Mission("Tasks.Name.5", MT.AccumulateResource);
+        hoard.Resources = new[] { new Tasks.KeyValueStruct { ResourceType = R.Water, AmountOfResources = 4, MaxOfResources = 4 } };
+        var tasks = StartTasks(gather, build, find, hoard);
+        Assert.True(Tasks.CurrentMissionsList[0].MissionInProcess);
+
+        PersonResources.AddResource(R.Wood, 3);
+        Engine.Run(1.1f);
+        Assert.False(Tasks.CurrentMissionsList[0].MissionComplete);
+        Assert.Equal(2, Tasks.CurrentMissionsList[0].Resources[0].AmountOfResources);
+        tasks.ButtonReward();
+        Assert.Equal(0, Tasks.CurrentMission);
+
+        PersonResources.AddResource(R.Wood, 2);
+        Engine.Run(1.1f);
+        Assert.True(Tasks.CurrentMissionsList[0].MissionComplete);
+        tasks.ButtonReward();
+        Assert.Equal(3, PersonResources.GetResource(R.Crystals));
+        Assert.Equal(1, Tasks.CurrentMission);
+        Assert.True(Tasks.CurrentMissionsList[1].MissionInProcess);
+
+        Tasks.HandleBuild(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, "Tasks.Name.3");
+        Engine.Run(1.1f);
+        Assert.False(Tasks.CurrentMissionsList[1].MissionComplete);
+        Tasks.HandleBuild(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, Localizator.GetTextValue("Tasks.Name.3"));
+        Engine.Run(1.1f);
+        tasks.ButtonReward();
+        Assert.Equal(2, Tasks.CurrentMission);
+
+        for (int i = 0; i < 4; i++) MapData.CheckAndAddFindLocation();
+        Assert.Equal(0, PlayerPrefs.GetInt("MapData.OpenedLocations.Airplane"));
+        MapData.CheckAndAddFindLocation();
+        Assert.Equal(1, PlayerPrefs.GetInt("MapData.OpenedLocations.Airplane"));
+        Engine.Run(1.1f);
+        tasks.ButtonReward();
+        Assert.Equal(0, MapData.FindStatus);
+
+        PersonResources.AddResource(R.Water, 4);
+        Engine.Run(1.1f);
+        tasks.ButtonReward();
+        Assert.Equal(0, Tasks.CurrentMission);
+        Assert.Equal(2, Tasks.CurrentEpisode);
+        Assert.Equal(1, PlayerPrefs.GetInt("RateWindow.AllowAppear"));
+    }
+
+    [Fact]
+    public void MissionProgressIsSavedAndLoadedWithTheList()
+    {
+        var gather = Mission("Tasks.Name.1", MT.GetResource);
+        gather.Resources = new[] { new Tasks.KeyValueStruct { ResourceType = R.Wood, AmountOfResources = 5, MaxOfResources = 5 } };
+        var tasks = StartTasks(gather, Mission("Tasks.Name.3", MT.Build));
+        PersonResources.AddResource(R.Wood, 2);
+        Engine.Quit();
+        Assert.Equal(3, PlayerPrefs.GetInt("Tasks.Tasks.Name.1.Resources.AmountOfResources.0"));
+
+        Object.DestroyImmediate(tasks.gameObject);
+        gather.Resources = new[] { new Tasks.KeyValueStruct { ResourceType = R.Wood, AmountOfResources = 5, MaxOfResources = 5 } };
+        StartTasks(gather, Mission("Tasks.Name.3", MT.Build));
+        Assert.Equal(3, Tasks.CurrentMissionsList[0].Resources[0].AmountOfResources);
+    }
+
+    [Fact]
+    public void TaskWindowShowsTheMissionAndItsRewardButton()
+    {
+        var m = Mission("Tasks.Name.3", MT.Build);
+        m.Description = "Tasks.Description.3"; m.FinishName = "Tasks.FinishText.3";
+        m.RewardResources = new[] { new Tasks.KeyValueStruct { ResourceType = R.Wood, AmountOfResources = 7 } };
+        var tasks = StartTasks(m, Mission("Tasks.Name.4", MT.FindLocation));
+        var uiObject = Inactive("UITasks");
+        var ui = uiObject.AddComponent<UITasks>();
+        SceneLayout.Fill(ui, 40);
+        var buttonText = Get<GameObject>(ui, "ButtonText");
+        buttonText.AddComponent<Text>();
+        buttonText.transform.SetParent(Get<GameObject>(ui, "MainPanel").transform, false);
+        Get<GameObject>(ui, "MainPanel").AddComponent<Button>();
+        foreach (var n in new[] { "TaskName", "TaskDescription" }) Get<GameObject>(ui, n).AddComponent<Text>();
+        Get<GameObject>(ui, "TaskImage").AddComponent<Image>();
+        var reward = Engine.Prefab("Reward");
+        var rewardUi = reward.AddComponent<UIReward>();
+        rewardUi.Image = new GameObject("Image"); rewardUi.Image.AddComponent<Image>(); rewardUi.Image.transform.SetParent(reward.transform);
+        rewardUi.Text = new GameObject("Text"); rewardUi.Text.AddComponent<Text>(); rewardUi.Text.transform.SetParent(reward.transform);
+        Set(ui, "RewardPrefab", reward);
+        var bar = SceneLayout.Fill(Engine.Prefab("Bar").AddComponent<UIBar>());
+        bar.Picture.AddComponent<Image>(); bar.Bar.AddComponent<Image>(); bar.TextMaximum.AddComponent<Text>(); bar.TextCurrent.AddComponent<Text>();
+        Set(ui, "BarPrefab", bar.gameObject);
+        uiObject.SetActive(true);
+        Engine.Frame();
+
+        Assert.Equal(Localizator.GetTextValue("Tasks.Name.3"), Get<GameObject>(ui, "TaskName").GetComponent<Text>().text);
+        var shown = Get<GameObject>(ui, "RewardPanel").GetComponentInChildren<UIReward>();
+        Assert.Equal("7", shown.Text.GetComponent<Text>().text);
+        Assert.False(Get<GameObject>(ui, "MainPanel").GetComponent<Button>().interactable);
+
+        Tasks.HandleBuild(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, Localizator.GetTextValue("Tasks.Name.3"));
+        Engine.Run(1.1f);
+        Assert.True(Get<GameObject>(ui, "MainPanel").GetComponent<Button>().interactable);
+        ui.ButtonReward();
+        Assert.Equal(7, PersonResources.GetResource(R.Wood));
+        Assert.Equal(1, Tasks.CurrentMission);
+    }
+
+    [Fact]
+    public void MapShowsUnlockedLocationsAndBushWinsCountTowardsThem()
+    {
+        Engine.Reset("Map");
+        PlayerPrefs.SetInt("MapData.OpenedLocations.Glade", 1);
+        PlayerPrefs.SetInt("MapData.OpenedLocations.Bay", 1);
+        var map = Inactive("Map").AddComponent<MapData>();
+        SceneLayout.Fill(map, 2);
+        foreach (var n in new[] { "Forest", "Glade", "Bay", "Mountain", "Airplane" }) Get<GameObject>(map, n).SetActive(false);
+        map.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.True(Get<GameObject>(map, "Glade").activeSelf);
+        Assert.True(Get<GameObject>(map, "Bay").activeSelf);
+        Assert.False(Get<GameObject>(map, "Forest").activeSelf);
+        var glade = Get<GameObject>(map, "Glade");
+        Engine.Run(1f);
+        Assert.NotEqual(Vector3.one, glade.transform.localScale);
+        map.Click(glade);
+        Engine.Run(0.1f);
+        Assert.Equal(Vector3.one, glade.transform.localScale);
+
+        // A won Bush level counts a find for the current mission and a step towards the next spot.
+        Engine.Reset("Bush");
+        Tasks.CurrentMissionsList = new[] { Mission("Tasks.Name.6", MT.FindLocation) };
+        var condition = Inactive("Clear").AddComponent<GameClearCondition_Collect>();
+        condition.gameObject.SetActive(true);
+        for (int i = 0; i < 8; i++)
+        {
+            Assert.True(condition.isClear());
+            Assert.True(condition.isClear());
+            Set(condition, "<WinRegister>k__BackingField", false);
+        }
+        Assert.Equal(10, PersonResources.GetResource(R.Branches));
+        Assert.Equal(1, PlayerPrefs.GetInt("MapData.OpenedLocations.Forest"));
+        Assert.True(Tasks.CurrentMissionsList[0].isLocationFind);
+        Assert.Equal(1, PlayerPrefs.GetInt("MapData.OpenedLocations"));
+    }
+
+    EnterLocation EntryPanel()
+    {
+        var panel = Inactive("EnterPanel").AddComponent<EnterLocation>();
+        SceneLayout.Fill(panel, 16);
+        panel.Picture.AddComponent<Image>();
+        panel.Name.AddComponent<Text>(); panel.Info.AddComponent<Text>(); panel.Energy.AddComponent<TextPic>();
+        panel.StartBtn.AddComponent<Button>();
+        foreach (var n in new[] { "DangerPrefab", "ReqPrefab", "ReqPrefabHarpoon", "ReqPrefabSnares", "ResourcePrefab" })
+        {
+            var prefab = Engine.Prefab(n);
+            var icon = prefab.AddComponent<UIReward>();
+            icon.Image = new GameObject("Image"); icon.Image.AddComponent<Image>(); icon.Image.transform.SetParent(prefab.transform);
+            Set(panel, n, prefab);
+        }
+        return panel;
+    }
+
+    [Fact]
+    public void EnteringALocationNeedsEnergyAndItsToolAndSpendsThem()
+    {
+        Engine.Reset("Map");
+        var panel = EntryPanel();
+        panel.Appear("Forest");
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal(10, EnterLocation.Cost);
+        Assert.Equal(2, Get<GameObject>(panel, "ResourcesPanel").GetComponentsInChildren<UIReward>().Length);
+        Assert.Equal(Localizator.GetTextValue("Map.EnterLocationPanel.Name.Forest"), panel.Name.GetComponent<Text>().text);
+        Engine.Frame();
+        Assert.False(panel.StartBtn.GetComponent<Button>().interactable);
+
+        PersonResources.AddItem(R.Axe);
+        BoostsKeeper.AddBoost(new BoostsKeeper.Boosts { Type = R.Axe, Count = 1, Defence = 1 });
+        Engine.Frame();
+        Assert.True(panel.StartBtn.GetComponent<Button>().interactable);
+        panel.OpenLocation();
+        Engine.Frame();
+        Assert.Equal("Forest", Scene);
+        Assert.Equal(90, PersonState.GetEnergy());
+        Assert.Equal(0, PersonResources.GetResource(R.Axe));
+
+        PersonState.SetEnergy(5);
+        panel = EntryPanel();
+        panel.Appear("Bush");
+        Engine.Frame();
+        Assert.False(panel.StartBtn.GetComponent<Button>().interactable);
+        PersonState.SetEnergy(7);
+        Engine.Frame();
+        Assert.True(panel.StartBtn.GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void BackpackFillsItsCellsAndOpensTheBackButtonWhenFull()
+    {
+        Engine.Reset("Bush");
+        var block = Engine.Prefab("Wood");
+        block.AddComponent<SpriteRenderer>().sprite = new Sprite();
+        block.AddComponent<Blocks>()._type = 2;
+        var conditionObject = Inactive("Clear");
+        var condition = conditionObject.AddComponent<GameClearCondition_Collect>();
+        condition._types = new[] { block };
+        condition._backpack = 12;
+        conditionObject.AddComponent<GameMessage>();
+        conditionObject.SetActive(true);
+        var pack = Inactive("Backpack").AddComponent<UIBackPack>();
+        SceneLayout.Fill(pack, 9);
+        Set(pack, "ClearCondition", conditionObject);
+        foreach (var n in new[] { "CellPrefab", "TurnsPrefab" })
+        {
+            var prefab = Engine.Prefab(n);
+            var r = prefab.AddComponent<UIReward>();
+            r.Image = new GameObject("Image"); r.Image.AddComponent<Image>(); r.Image.transform.SetParent(prefab.transform);
+            r.Text = new GameObject("Text"); r.Text.AddComponent<Text>(); r.Text.transform.SetParent(prefab.transform);
+            Set(pack, n, prefab);
+        }
+        pack.gameObject.SetActive(true);
+        Engine.Frame();
+        var back = Get<Button>(pack, "BackButton");
+        Assert.False(back.interactable);
+
+        for (int i = 0; i < 9; i++) conditionObject.GetComponent<GameMessage>().RemoveThreeOrMore(2);
+        Assert.Equal(3, condition._backpack);
+        Assert.Equal(1, pack.GetBackPackResourcesTypes());
+        Engine.Frame();
+        Assert.True(back.interactable);
+        Assert.Equal(1, PlayerPrefs.GetInt("DisableBackButton_Key"));
+        Engine.Run(1.1f);
+        Assert.Equal("3", Get<GameObject>(pack, "ParentPanel").GetComponentInChildren<UIReward>().Text.GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void OlderMapOpensTheDescriptionPanelForALevel()
+    {
+        Engine.Reset("WorldScreen");
+        var world = new GameObject("WorldControl").AddComponent<WorldControl>();
+        world.enabled = false;
+        var list = Inactive("Locations").AddComponent<LocationsList>();
+        SceneLayout.Fill(list, 2);
+        var description = Inactive("DescriptionLevelPanel");
+        description.AddComponent<DescriptionPanel>();
+        list.descriptionPanel = description;
+        list.world = world.gameObject;
+        list.viewPort.AddComponent<Animator>();
+        foreach (var n in new[] { "energyText", "nameText", "descriptionText" }) ((GameObject)typeof(LocationsList).GetField(n).GetValue(list)).AddComponent<Text>();
+        foreach (var n in new[] { "amountofFood", "amountofWater", "amountofWood", "amountofWolfs", "picWolfs", "negativePic", "locationImage" }) ((GameObject)typeof(LocationsList).GetField(n).GetValue(list)).AddComponent<Image>();
+        list.gameObject.SetActive(true);
+        Engine.Frame();
+
+        PersonState.SetEnergy(20);
+        list.FoodEasy();
+        Assert.True(description.activeSelf);
+        Assert.Equal(5, PlayerPrefs.GetInt("dec"));
+        Assert.Equal(30, PlayerPrefs.GetInt("damage"));
+        Assert.Equal("Easy", PlayerPrefs.GetString("difficult"));
+        Assert.Equal(Localizator.GetTextValue("loc2"), PlayerPrefs.GetString("location"));
+
+        world.ComaState = true;
+        list.FoodEasy();
+        Engine.Frame();
+        Assert.Equal("Camp", Scene);
+    }
+
+    [Fact]
+    public void DailyTaskRenewsWhenStaleAndPaysWhenDone()
+    {
+        PlayerPrefs.SetString("DailyTasks.LaunchDate", System.DateTime.Now.AddDays(-2).ToString());
+        PlayerPrefs.SetInt("dailyTaskNumber", 0);
+        PlayerPrefs.SetInt("woodTaskCollected", 12);
+        var daily = Inactive("Daily").AddComponent<dailyTasks>();
+        daily.taskExistenceLimit = 86400;
+        daily.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.InRange(daily.currentTask, 1, 5);
+        Assert.Equal(0, PlayerPrefs.GetInt("woodTaskCollected"));
+        Assert.Equal(daily.currentTask, PlayerPrefs.GetInt("dailyTaskNumber"));
+
+        daily.currentTask = 2;
+        TaskButton.NotifyEnabled = false;
+        daily.CompleteTask();
+        Assert.Equal(0, PersonResources.GetResource(R.Wood));
+        PlayerPrefs.SetInt("waterTaskCollected", 20);
+        daily.CompleteTask();
+        Assert.Equal(10, PersonResources.GetResource(R.Wood));
+        Assert.True(TaskButton.NotifyEnabled);
+        Assert.Equal(0, PlayerPrefs.GetInt("dailyTaskNumber"));
+
+        var badge = Inactive("Badge");
+        var button = Inactive("TaskButton").AddComponent<TaskButton>();
+        Set(button, "notify", badge);
+        button.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.True(badge.activeSelf);
+    }
+}
