@@ -332,4 +332,39 @@ public class MapTests : SceneTest
         Engine.Frame();
         Assert.True(badge.activeSelf);
     }
+
+    [Fact]
+    public void OlderStoryTaskRewardsAndOpensTheNextBuildPanel()
+    {
+        Engine.Reset("Camp");
+        PlayerPrefs.SetInt("taskV2", 1);
+        PlayerPrefs.SetString("task1completed", "true");
+        var data = Inactive("CampData");
+        var control = data.AddComponent<CampControl>();
+        var panels = new[] { Inactive("BuildPanel1"), Inactive("BuildPanel2") };
+        Set(control, "buildPanels", panels);
+        data.SetActive(true);
+        var panel = Inactive("TaskPanel").AddComponent<newTaskPanel>();
+        SceneLayout.Fill(panel, 6);
+        panel.finishButton.AddComponent<Image>();
+        foreach (var task in panel.tasks)
+        {
+            var inner = new GameObject("Panel");
+            inner.transform.SetParent(new GameObject("Background").transform, false);
+            inner.transform.parent.SetParent(task.transform, false);
+            foreach (var n in new[] { "Text1", "Text2", "Text3" }) { var t = new GameObject(n); t.AddComponent<Text>(); t.transform.SetParent(inner.transform, false); }
+            foreach (var n in new[] { "Image11", "Image22", "Image33" }) { var i = new GameObject(n); i.AddComponent<Image>(); i.transform.SetParent(inner.transform, false); }
+        }
+        panel.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.False(panels[1].activeSelf);
+        Assert.True(panel.complited);
+        Assert.True(panel.finishText.activeSelf);
+
+        panel.Reward();
+        Assert.Equal(5, PersonResources.GetResource(R.Food));
+        Assert.Equal(2, PlayerPrefs.GetInt("taskV2"));
+        Assert.True(panels[1].activeSelf);
+        Assert.Equal("true", PlayerPrefs.GetString("FoodEasyOpen"));
+    }
 }
