@@ -385,17 +385,24 @@ public class GridScriptTutorial: MonoBehaviour
 			}
 			// Important: Keep this down here
 			EnableColliders(true);
-			// Overrides the EnableColliders(true) above on the component found on the object named
-			// "Grid". Only cells (0,4) and (1,4) stay clickable, which starts the first tutorial
-			// step.
-			GameObject obj = GameObject.Find ("Grid");
-			obj.GetComponent<GridScriptTutorial>().EnableOneTutorialCollider();
+			EnableStartColliders();
 
 		}
 		else
 		{
 			print("not Enough Elements");
 		}
+	}
+
+	/// <summary>
+	/// Overrides the EnableColliders(true) of OnEnable on the component found on the object named
+	/// "Grid". Only cells (0,4) and (1,4) stay clickable, which starts the first tutorial step.
+	/// The level board (GridScript) leaves every tile clickable.
+	/// </summary>
+	protected virtual void EnableStartColliders()
+	{
+		GameObject obj = GameObject.Find ("Grid");
+		obj.GetComponent<GridScriptTutorial>().EnableOneTutorialCollider();
 	}
 
 	/// <summary>
@@ -478,7 +485,10 @@ public class GridScriptTutorial: MonoBehaviour
 		else if(isTimeEnabled && timeOut && _areCollidersEnabled)
 		{
 			EnableColliders(false);
+			// Time is up: the collector ends the gathering level as a win with what was cleared.
 			GameObject obj = GameObject.Find ("Collector");
+			if (obj != null)
+				obj.GetComponent<Date>().overflow = true;
 			if (timer != null)
 			{
 				timer.GetComponent<Text>().text = "0";
@@ -674,7 +684,7 @@ public class GridScriptTutorial: MonoBehaviour
 	/// direction. A swipe off the edge fails the bounds check, sets no flags and changes nothing
 	/// except the hint reset. Update commits the result to the arrays later.
 	/// </summary>
-	public void MoveTile(Vector2 tileCoor, TileScript.Direction direction, bool undo = false)
+	public virtual void MoveTile(Vector2 tileCoor, TileScript.Direction direction, bool undo = false)
 	{
 		if(areHintsEnabled && _isHintInPlace)
 			DeactivateHint();
@@ -1202,7 +1212,7 @@ public class GridScriptTutorial: MonoBehaviour
 				{
 					_elementsReferences[i, rtd].GetComponent<TileScript>().TriggerExplosion();
 					_elementsMap[i, rtd] = -1;
-					tilesToBeDestroyed.Add(new Vector2());
+					tilesToBeDestroyed.Add(new Vector2(i, rtd));
 				}
 			}
 		}
@@ -1216,7 +1226,7 @@ public class GridScriptTutorial: MonoBehaviour
 				{
 					_elementsReferences[ctd, j].GetComponent<TileScript>().TriggerExplosion();
 					_elementsMap[ctd, j] = -1;
-					tilesToBeDestroyed.Add(new Vector2());
+					tilesToBeDestroyed.Add(new Vector2(ctd, j));
 				}
 			}
 		}
@@ -1230,9 +1240,14 @@ public class GridScriptTutorial: MonoBehaviour
 			score += tilesToBeDestroyed.Count * scorePerTile;
 
 			// Colour is read from the prefab name, which Instantiate suffixes with "(Clone)".
-			// Names not listed are not counted.
+			// Names not listed are not counted. The collector's colors count every cleared tile by
+			// that name; its rewards multiply them.
+			GameObject collector = GameObject.Find("Collector");
 			foreach (var item in tilesToBeDestroyed) 
 			{
+				string clearedName = _elementsReferences [(int)item.x, (int)item.y].name;
+				if (collector != null && collector.GetComponent<Date>().colors.ContainsKey(clearedName))
+					collector.GetComponent<Date>().colors[clearedName]++;
 				switch(_elementsReferences [(int)item.x, (int)item.y].name)
 				{
 				case "Black(Clone)":
@@ -1741,6 +1756,14 @@ public class GridScriptTutorial: MonoBehaviour
 	}
 
 	/// <summary>
+	/// Type that replaces a tile of a starting triple: prefab 1 on the tutorial board.
+	/// </summary>
+	protected virtual int StartReplacementType()
+	{
+		return 1;
+	}
+
+	/// <summary>
 	/// Removes starting triples deterministically: the right or upper tile of each triple is
 	/// replaced immediately with prefab 1 at the same spot, without animation. Scans repeat until
 	/// one replaces nothing, and only then is the field marked initialized.
@@ -1756,7 +1779,7 @@ public class GridScriptTutorial: MonoBehaviour
 					&& _elementsMap[i, j] == _elementsMap[i + 1, j] && _elementsMap[i, j] != -1)
 				{
 					int rand = 1;
-					int type = 1;
+					int type = StartReplacementType();
 					// DestroyImmediate removes the old object before the scan continues, so no
 					// object is left behind during the same frame.
 					DestroyImmediate(_elementsReferences[i + rand, j]);
@@ -1774,7 +1797,7 @@ public class GridScriptTutorial: MonoBehaviour
 					&& _elementsMap[i, j] == _elementsMap[i, j + 1])
 				{
 					int rand = 1;
-					int type = 1;
+					int type = StartReplacementType();
 					DestroyImmediate(_elementsReferences[i, j + rand]);
 					GameObject temp = Instantiate(elements[type], _coordinates[i, j + rand] + TransformV2(), Quaternion.Euler(Vector3.zero)) as GameObject;
 					temp.transform.SetParent(transform);
@@ -2547,7 +2570,7 @@ public class GridScriptTutorial: MonoBehaviour
 	/// end. With 56 entries, the 57th call returns the first entry again. Every tile created by
 	/// PopulateGrid, PopulateFromTop and RepopulateGridWhenNoMoreMoves takes its type from here.
 	/// </summary>
-	int GenerationType() 
+	protected virtual int GenerationType() 
 	{
 		int masMassive = 0;
 

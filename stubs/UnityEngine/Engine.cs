@@ -176,10 +176,16 @@ namespace UnityEngine
         public static void Pause(bool paused) { foreach (var mb in Behaviours()) if (mb.isActiveAndEnabled) Call(mb, "OnApplicationPause", paused); }
         /// <summary>Sends OnApplicationQuit to every active component.</summary>
         public static void Quit() { foreach (var mb in Behaviours()) if (mb.isActiveAndEnabled) Call(mb, "OnApplicationQuit", null); }
-        /// <summary>A click released over the object's collider: OnMouseUp on its components.</summary>
-        public static void MouseUp(GameObject go) { foreach (var mb in go.GetComponents<MonoBehaviour>()) if (mb.isActiveAndEnabled) Call(mb, "OnMouseUp", null); }
+        /// <summary>A click released over the object's collider: OnMouseUp on its components, as Unity sends it
+        /// only to an active object whose collider is enabled.</summary>
+        public static void MouseUp(GameObject go) => Mouse(go, "OnMouseUp");
         /// <summary>A press over the object's collider: OnMouseDown on its components.</summary>
-        public static void MouseDown(GameObject go) { foreach (var mb in go.GetComponents<MonoBehaviour>()) if (mb.isActiveAndEnabled) Call(mb, "OnMouseDown", null); }
+        public static void MouseDown(GameObject go) => Mouse(go, "OnMouseDown");
+        static void Mouse(GameObject go, string message)
+        {
+            if (!go.activeInHierarchy || !go.GetComponents<Behaviour>().Any(b => (b is Collider2D || b is Collider) && b.enabled)) return;
+            foreach (var mb in go.GetComponents<MonoBehaviour>()) if (mb.isActiveAndEnabled) Call(mb, message, null);
+        }
 
         // ---- timers ----
         /// <summary>Runs the action during the next frame, as an outside service's callback arrives after the call that asked for it.</summary>

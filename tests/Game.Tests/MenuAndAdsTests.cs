@@ -11,6 +11,28 @@ public class MenuAndAdsTests : SceneTest
 {
     public MenuAndAdsTests() : base("Start") { }
 
+    [Fact]
+    public void OlderNewGameResetsProgressPrefsAndOpensComics()
+    {
+        PlayerPrefs.SetInt("loadIsAvailible", 1);
+        PlayerPrefs.SetInt("campLevel", 4);
+        PersonState.SetEnergy(10);
+        var window = Inactive("tutorialWindow").AddComponent<tutorialWindow>();
+        new GameObject("WorldControl").AddComponent<WorldControl>().enabled = false;
+
+        window.Appear();
+        Assert.True(window.gameObject.activeSelf);
+        window.No();
+        Assert.Equal(100, PersonState.GetEnergy());
+        Assert.Equal(100, PersonState.GetHungry());
+        window.Yes();
+        Engine.Frame();
+
+        Assert.Equal(1, PlayerPrefs.GetInt("campLevel"));
+        Assert.Equal(95, PersonState.GetDry());
+        Assert.Equal("Comics", Scene);
+    }
+
     Touch BuildComic(int panels)
     {
         var canvas = new GameObject("Canvas");
