@@ -47,6 +47,9 @@ public static partial class Localizator {
                     { "Map.EnterLocationPanel.Name.River",        "Река"  },
                     { "Map.EnterLocationPanel.Name.Fruit",        "Фруктовая роща"  },
                     { "Map.EnterLocationPanel.Name.Forest",       "Лес"  },
+                    { "loc1",                          "Лес"  },
+                    { "loc2",                          "Фруктовая роща"  },
+                    { "loc3",                          "Река"  },
                     { "Map.EnterLocationPanel.Name.Home",         "Лагерь"  },
                     { "Map.EnterLocationPanel.Name.Bush",         "Заросли"  },
 
@@ -423,6 +426,9 @@ public static partial class Localizator {
                     { "Map.EnterLocationPanel.Name.River",        "River"  },
                     { "Map.EnterLocationPanel.Name.Fruit",        "Fruit grove"  },
                     { "Map.EnterLocationPanel.Name.Forest",       "Forest"  },
+                    { "loc1",                          "Forest"  },
+                    { "loc2",                          "Fruit grove"  },
+                    { "loc3",                          "River"  },
                     { "Map.EnterLocationPanel.Name.Home",         "Camp"  },
                     { "Map.EnterLocationPanel.Name.Bush",         "Bush"  },
 
@@ -800,6 +806,9 @@ public static partial class Localizator {
                     { "Map.EnterLocationPanel.Name.River",        "Río"  },
                     { "Map.EnterLocationPanel.Name.Fruit",        "Arboleda frutal"  },
                     { "Map.EnterLocationPanel.Name.Forest",       "Bosque"  },
+                    { "loc1",                          "Bosque"  },
+                    { "loc2",                          "Arboleda frutal"  },
+                    { "loc3",                          "Río"  },
                     { "Map.EnterLocationPanel.Name.Home",         "Campamento"  },
                     { "Map.EnterLocationPanel.Name.Bush",         "Matorrales"  },
 
@@ -1170,6 +1179,9 @@ public static partial class Localizator {
                     { "Map.EnterLocationPanel.Name.River",        "Rio"  },
                     { "Map.EnterLocationPanel.Name.Fruit",        "Bosque de frutas"  },
                     { "Map.EnterLocationPanel.Name.Forest",       "Floresta"  },
+                    { "loc1",                          "Floresta"  },
+                    { "loc2",                          "Bosque de frutas"  },
+                    { "loc3",                          "Rio"  },
                     { "Map.EnterLocationPanel.Name.Home",         "Acampamento"  },
                     { "Map.EnterLocationPanel.Name.Bush",         "Matagal"  },
 
@@ -1544,6 +1556,9 @@ public static partial class Localizator {
                     { "Map.EnterLocationPanel.Name.River",        "Fluss"  },
                     { "Map.EnterLocationPanel.Name.Fruit",        "Obsthain"  },
                     { "Map.EnterLocationPanel.Name.Forest",       "Wald"  },
+                    { "loc1",                          "Wald"  },
+                    { "loc2",                          "Obsthain"  },
+                    { "loc3",                          "Fluss"  },
                     { "Map.EnterLocationPanel.Name.Home",         "Lager"  },
                     { "Map.EnterLocationPanel.Name.Bush",         "Dickicht"  },
 
@@ -1915,6 +1930,9 @@ public static partial class Localizator {
                     { "Map.EnterLocationPanel.Name.River",        "Rzeka"  },
                     { "Map.EnterLocationPanel.Name.Fruit",        "Owocowy gaj"  },
                     { "Map.EnterLocationPanel.Name.Forest",       "Las"  },
+                    { "loc1",                          "Las"  },
+                    { "loc2",                          "Owocowy gaj"  },
+                    { "loc3",                          "Rzeka"  },
                     { "Map.EnterLocationPanel.Name.Home",         "Obóz"  },
                     { "Map.EnterLocationPanel.Name.Bush",         "Zarośla"  },
 
@@ -2290,6 +2308,9 @@ public static partial class Localizator {
                     { "Map.EnterLocationPanel.Name.River",        "Rivière"  },
                     { "Map.EnterLocationPanel.Name.Fruit",        "Verger"  },
                     { "Map.EnterLocationPanel.Name.Forest",       "Forêt"  },
+                    { "loc1",                          "Forêt"  },
+                    { "loc2",                          "Verger"  },
+                    { "loc3",                          "Rivière"  },
                     { "Map.EnterLocationPanel.Name.Home",         "Camp"  },
                     { "Map.EnterLocationPanel.Name.Bush",         "Broussailles"  },
 

@@ -144,8 +144,11 @@ namespace UnityEngine
             return go;
         }
 
+        // Unity serializes public and [SerializeField] fields, but not multidimensional arrays or dictionaries.
         internal static bool IsSerialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null);
+            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)
+            && !(f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1)
+            && !(f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>));
 
         internal static IEnumerable<FieldInfo> Fields(Type t)
         {

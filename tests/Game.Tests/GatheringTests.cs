@@ -1,0 +1,383 @@
+// Area E1-E3: the tile board (GridScript over the tutorial board's logic) and Date, the collector
+// that ends gathering levels, quests and the board tutorial.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using R = PersonResources.AvailibleResources;
+
+public class GatheringTests : SceneTest
+{
+    static readonly string[] Colours = { "Black", "Blue", "Green", "Orange", "Red", "Yellow", "White" };
+
+    public GatheringTests() : base("PlayScene")
+    {
+        Random.InitState(7);
+        PersonState.SetHealth(100); PersonState.SetEnergy(100);
+        TileScript.stopDamage = false;
+        TutorialConstructor.Step = 30;
+    }
+
+    static GameObject TilePrefab(string name)
+    {
+        var prefab = Engine.Prefab(name);
+        prefab.AddComponent<SpriteRenderer>();
+        prefab.AddComponent<BoxCollider2D>();
+        prefab.AddComponent<TileScript>();
+        return prefab;
+    }
+
+    // The "Grid" object as a level scene holds it: the board, its sound manager and the tile prefabs.
+    static T BuildGrid<T>(bool timed = true) where T : GridScriptTutorial
+    {
+        var grid = Inactive("Grid");
+        var board = grid.AddComponent<T>();
+        board.elements = Colours.Select(TilePrefab).ToArray();
+        board.trashObject = TilePrefab("Trash");
+        board.cell = Engine.Prefab("Cell");
+        board.availible = new GameObject("Availible");
+        board.timer = new GameObject("Timer");
+        board.timer.AddComponent<Text>();
+        board.xSeparationBetweenElements = 1; board.ySeparationBetweenElements = 1;
+        board.scorePerTile = 10;
+        board.tileMoveTimeDuration = 0.1f; board.cascadeTimeDuration = 0.1f;
+        board.availibleDelayMS = 500;
+        board.isTimeEnabled = timed;
+        board.arePowersEnabled = true;
+        grid.AddComponent<AudioSource>();
+        Set(grid.AddComponent<SoundManager>(), "clips", new[] { new AudioClip(), new AudioClip(), new AudioClip() });
+        return board;
+    }
+
+    // "Collector" with Date and every object its handlers touch.
+    static Date BuildCollector(GameObject grid)
+    {
+        var canvas = new GameObject("Canvas");
+        canvas.AddComponent<CanvasScaler>();
+        var collector = Inactive("Collector");
+        var date = collector.AddComponent<Date>();
+        SceneLayout.Fill(date, 2, canvas.transform);
+        foreach (var f in typeof(Date).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+        {
+            var go = (GameObject)f.GetValue(date);
+            if (go == null || go.GetComponent<Text>() != null) continue;
+            go.AddComponent<Text>(); go.AddComponent<Image>(); go.AddComponent<Animator>();
+        }
+        foreach (var m in date.multipliers) m.AddComponent<Image>();
+        date.grid = grid;
+        date.canvas = canvas;
+        foreach (var panel in new[] { date.end, date.WinPanel, date.BadPanel, date.btnsForWin, date.btnsForLose, date.ExitPanel }) panel.SetActive(false);
+        date.end.AddComponent<endPanel>().enabled = false;
+        foreach (var bar in new[] { date.progressBar, date.progressBarWood, date.progressBarFood, date.progressBarWater, date.progressBarLeafHeal, date.progressBarLeafPoison })
+        {
+            Child("BarUp", bar.transform).AddComponent<Image>();
+            Child("Counter", bar.transform).AddComponent<Text>();
+        }
+        return date;
+    }
+
+    static int[,] Map(GridScriptTutorial b) => b._elementsMap;
+
+    static bool HasTriple(int[,] m)
+    {
+        int w = m.GetLength(0), h = m.GetLength(1);
+        for (int x = 0; x < w; x++)
+            for (int y = 0; y < h; y++)
+                if (x > 0 && x < w - 1 && m[x - 1, y] == m[x, y] && m[x, y] == m[x + 1, y] || y > 0 && y < h - 1 && m[x, y - 1] == m[x, y] && m[x, y] == m[x, y + 1])
+                    return true;
+        return false;
+    }
+
+    // A swap that makes a triple (found as a player would, by looking at the board), or one that doesn't.
+    static (Vector2 cell, TileScript.Direction dir)? FindSwap(int[,] m, bool matching)
+    {
+        int w = m.GetLength(0), h = m.GetLength(1);
+        for (int x = 0; x < w; x++)
+            for (int y = 0; y < h; y++)
+                foreach (var (dx, dy, dir) in new[] { (1, 0, TileScript.Direction.Right), (0, 1, TileScript.Direction.Up) })
+                {
+                    if (x + dx >= w || y + dy >= h) continue;
+                    var c = (int[,])m.Clone();
+                    (c[x, y], c[x + dx, y + dy]) = (c[x + dx, y + dy], c[x, y]);
+                    if (HasTriple(c) == matching) return (new Vector2(x, y), dir);
+                }
+        return null;
+    }
+
+    static void Swipe(GridScriptTutorial board, Vector2 cell, TileScript.Direction dir)
+    {
+        var tile = board._elementsReferences[(int)cell.x, (int)cell.y];
+        var delta = dir == TileScript.Direction.Right ? new Vector3(60, 0) : dir == TileScript.Direction.Left ? new Vector3(-60, 0)
+            : dir == TileScript.Direction.Up ? new Vector3(0, 60) : new Vector3(0, -60);
+        Input.SetMouse(new Vector3(200, 200), 0, true);
+        Engine.MouseDown(tile);
+        Input.SetMouse(new Vector3(200, 200) + delta, 0, false);
+        Engine.MouseUp(tile);
+    }
+
+    static void Settle(GridScriptTutorial board) => FramesUntil(() => !board._tilesAreMoving && board._elementsMovingReferences.Count == 0 && board._elementsReferences.Cast<GameObject>().All(t => t != null && !t.GetComponent<TileScript>().IsMoving), 200, 0.05f);
+
+    [Fact]
+    public void GatheringLevelPaysClearedTilesTimesTheDifficultyWhenTimeRunsOut()
+    {
+        PlayerPrefs.SetString("location", Localizator.GetTextValue("loc1"));
+        PlayerPrefs.SetString("difficult", "Medium");
+        PlayerPrefs.SetInt("timeLimit", 10);
+        var board = BuildGrid<GridScript>();
+        var date = BuildCollector(board.gameObject);
+        board.gameObject.SetActive(true);
+        date.gameObject.SetActive(true);
+        Engine.Frame(0.05f);
+        Assert.Equal(8, board.width);
+        Assert.Equal(7, board.height);
+        Assert.False(HasTriple(Map(board)));
+        Assert.True(board._elementsReferences.Cast<GameObject>().All(t => t.GetComponent<BoxCollider2D>().enabled));
+
+        var swap = FindSwap(Map(board), true).Value;
+        Swipe(board, swap.cell, swap.dir);
+        Assert.Equal(1, board._Turns);
+        Settle(board);
+        Assert.True(date.colors.Values.Sum() >= 3);
+        Assert.True(board.score >= 30);
+        Assert.Equal(board.scoreTest, date.colors.Values.Sum());
+
+        FramesUntil(() => date.end.activeSelf, 300, 0.1f);
+        Assert.True(board.timeOut);
+        Assert.True(date.overflow);
+        int wood = 2 * date.colors["Blue(Clone)"], food = 2 * date.colors["Orange(Clone)"];
+        Assert.Equal(wood, PersonResources.GetResource(R.Wood));
+        Assert.Equal(food, PersonResources.GetResource(R.Food));
+        Assert.Equal(wood, PlayerPrefs.GetInt("PersonResources.Wood"));
+        Assert.Equal(wood, PlayerPrefs.GetInt("woodTaskCollected"));
+        Assert.Equal(Localizator.GetTextValue("win"), date.status.GetComponent<Text>().text);
+        Assert.True(date.btnsForWin.activeSelf);
+        Assert.False(board._elementsReferences[0, 0].GetComponent<BoxCollider2D>().enabled);
+    }
+
+    [Fact]
+    public void LevelIsLostAtZeroHealthAndItsButtonsLeaveOrRetry()
+    {
+        PlayerPrefs.SetString("location", Localizator.GetTextValue("loc2"));
+        PlayerPrefs.SetInt("dec", 5);
+        var board = BuildGrid<GridScript>();
+        var date = BuildCollector(board.gameObject);
+        board.gameObject.SetActive(true);
+        date.gameObject.SetActive(true);
+        Engine.Frame();
+        PersonState.SetHealth(0);
+        Engine.Frame();
+        Assert.True(date.end.activeSelf);
+        Assert.True(date.btnsForLose.activeSelf);
+        Assert.Equal(Localizator.GetTextValue("lose"), date.status.GetComponent<Text>().text);
+
+        date.Reload();
+        Engine.Frame();
+        Assert.Equal(95, PersonState.GetEnergy());
+        Assert.Equal(new[] { "PlayScene" }, UnityEngine.SceneManagement.SceneManager.History);
+
+        Engine.Reset("PlayScene");
+        PlayerPrefs.SetString("location", Localizator.GetTextValue("loc2"));
+        board = BuildGrid<GridScript>();
+        date = BuildCollector(board.gameObject);
+        board.gameObject.SetActive(true);
+        date.gameObject.SetActive(true);
+        Engine.Frame();
+        // At the fruit grove the fourth prefab is the location's own tile (trashObject), and pays food.
+        date.colors["Trash(Clone)"] = 4; date.colors["Black(Clone)"] = 3;
+        PersonResources.AddResource(R.Crystals, 10);
+        date.SaveForCrystals();
+        Engine.Frame();
+        Assert.Equal(4, PersonResources.GetResource(R.Food));
+        Assert.Equal(3, PersonResources.GetResource(R.Water));
+        Assert.Equal(0, PersonResources.GetResource(R.Crystals));
+        Assert.Equal("Startscreen", Scene);
+    }
+
+    // A 5 x 5 tutorial board from a fixed sequence (column by column, bottom to top):
+    // row 4: 1 2 1 2 1 / row 3: 2 1 2 1 2 / row 2: 3 4 3 4 3 / row 1: 4 3 0 3 4 / row 0: 0 0 1 0 2.
+    GridScriptTutorial FixedBoard()
+    {
+        PlayerPrefs.SetInt("width", 5); PlayerPrefs.SetInt("height", 5);
+        var board = BuildGrid<GridScriptTutorial>(false);
+        board.OverridedMassive2 = new[] { 0, 4, 3, 2, 1, 0, 3, 4, 1, 2, 1, 0, 3, 2, 1, 0, 3, 4, 1, 2, 2, 4, 3, 2, 1 };
+        board.gameObject.SetActive(true);
+        board.EnableColliders(true);
+        return board;
+    }
+
+    [Fact]
+    public void SwapThatMatchesClearsAndRefillsAndFourInALineMakesAPowerTile()
+    {
+        var board = FixedBoard();
+        Assert.Equal(new[] { 0, 0, 1, 0, 2 }, Enumerable.Range(0, 5).Select(x => Map(board)[x, 0]));
+        var keep = board._elementsReferences[4, 0];
+        Swipe(board, new Vector2(2, 1), TileScript.Direction.Down);
+        Settle(board);
+
+        var power = board._elementsReferences.Cast<GameObject>().Where(t => t.GetComponent<TileScript>().HasPower).ToList();
+        Assert.Single(power);
+        Assert.Equal(new Vector2(2, 0), power[0].GetComponent<TileScript>().Coordinates);
+        Assert.Same(keep, board._elementsReferences[4, 0]);
+        Assert.True(board.score >= 30);
+        Assert.All(board._elementsReferences.Cast<GameObject>(), t => Assert.NotNull(t));
+    }
+
+    [Fact]
+    public void PowerTileInAMatchSweepsItsWholeRow()
+    {
+        var collector = new GameObject("Collector").AddComponent<Date>();
+        foreach (var c in Colours) collector.colors[c + "(Clone)"] = 0;
+        collector.enabled = false;
+        var board = FixedBoard();
+        board._elementsReferences[0, 0].GetComponent<TileScript>().HasPower = true;
+        // Row 0 after the swap: the tile swiped down from (2,1) takes (2,0)'s place.
+        var row = Enumerable.Range(0, 5).Select(x => board._elementsReferences[x, x == 2 ? 1 : 0]).ToList();
+        Swipe(board, new Vector2(2, 1), TileScript.Direction.Down);
+        Engine.Frame(0.05f); Engine.Frame(0.1f); Engine.Frame(0.1f);
+
+        Assert.All(row, t => Assert.True(t == null));
+        Assert.True(collector.colors["Green(Clone)"] >= 1);
+    }
+
+    [Fact]
+    public void SwapThatMakesNoMatchIsUndoneAndOffTheEdgeDoesNothing()
+    {
+        var board = FixedBoard();
+        var before = (int[,])Map(board).Clone();
+        var a = board._elementsReferences[4, 4];
+        Swipe(board, new Vector2(4, 4), TileScript.Direction.Left);
+        Assert.False(a.GetComponent<BoxCollider2D>().enabled);
+        Settle(board);
+        FramesUntil(() => a.GetComponent<BoxCollider2D>().enabled, 50, 0.05f);
+
+        Assert.Equal(before, Map(board));
+        Assert.Same(a, board._elementsReferences[4, 4]);
+        Assert.Equal(0, board.score);
+        Assert.True(a.GetComponent<BoxCollider2D>().enabled);
+
+        Swipe(board, new Vector2(4, 4), TileScript.Direction.Right);
+        Assert.False(board._tilesAreMoving);
+        Assert.True(a.GetComponent<BoxCollider2D>().enabled);
+    }
+
+    [Fact]
+    public void TutorialBoardRepeatsItsSequenceAndOpensOnlyTheFirstStep()
+    {
+        var board = BuildGrid<GridScriptTutorial>(false);
+        board.gameObject.SetActive(true);
+        var first = (int[,])Map(board).Clone();
+        var clickable = board._elementsReferences.Cast<GameObject>().Where(t => t.GetComponent<BoxCollider2D>().enabled)
+            .Select(t => t.GetComponent<TileScript>().Coordinates).OrderBy(c => c.x).ToList();
+        Assert.Equal(new[] { new Vector2(0, 4), new Vector2(1, 4) }, clickable);
+        Assert.False(HasTriple(first));
+        Assert.Equal(board.OverridedMassive2[0], first[0, 0]);
+
+        board.counterMassive = 0;
+        board.gameObject.SetActive(false);
+        board.gameObject.SetActive(true);
+        Assert.Equal(first, Map(board));
+
+        // Only the first step's tiles answer a swipe.
+        Swipe(board, new Vector2(3, 3), TileScript.Direction.Up);
+        Assert.False(board._tilesAreMoving);
+    }
+
+    [Fact]
+    public void WhiteTileClearedHurtsUntilTheLevelEnds()
+    {
+        var collector = new GameObject("Collector").AddComponent<Date>();
+        collector.enabled = false;
+        collector.damage = 30;
+        var board = FixedBoard();
+        var white = Object.Instantiate(board.elements[6]);
+        white.GetComponent<TileScript>().TriggerExplosion();
+        white.GetComponent<TileScript>().TriggerExplosion();
+        Assert.Equal(70, PersonState.GetHealth());
+        TileScript.stopDamage = true;
+        Object.Instantiate(board.elements[6]).GetComponent<TileScript>().TriggerExplosion();
+        Assert.Equal(70, PersonState.GetHealth());
+    }
+
+    Date Quest(string scene, params string[] canvasTexts)
+    {
+        Engine.Reset(scene);
+        var board = BuildGrid<GridScript>();
+        var date = BuildCollector(board.gameObject);
+        foreach (var n in canvasTexts)
+        {
+            var go = new GameObject(n);
+            go.AddComponent<Text>(); go.AddComponent<Animator>();
+            go.transform.SetParent(date.canvas.transform, false);
+        }
+        board.gameObject.SetActive(true);
+        date.gameObject.SetActive(true);
+        Engine.Frame();
+        return date;
+    }
+
+    [Fact]
+    public void QuestsEndOnTheirOwnGoals()
+    {
+        var date = Quest("AirplaneQuest", "Timer", "WaterCount");
+        var board = date.grid.GetComponent<GridScript>();
+        Assert.Equal(25, board.timeLimit);
+        date.colors["Black(Clone)"] = 10;
+        Engine.Frame();
+        Assert.True(date.WinPanel.activeSelf);
+        Assert.Equal("true", PlayerPrefs.GetString("task5completed"));
+
+        date = Quest("AirplaneQuest", "Timer", "WaterCount");
+        FramesUntil(() => date.BadPanel.activeSelf, 300, 0.1f);
+        Assert.True(date.BadPanel.activeSelf);
+        Assert.False(date.WinPanel.activeSelf);
+
+        date = Quest("MountainQuest", "Turns");
+        date.grid.GetComponent<GridScript>()._Turns = 5;
+        Engine.Frame();
+        Assert.True(date.WinPanel.activeSelf);
+        Assert.Equal("true", PlayerPrefs.GetString("task6completed"));
+
+        date = Quest("MountainQuest", "Turns");
+        date.colors["White(Clone)"] = 1;
+        Engine.Frame();
+        Assert.True(date.BadPanel.activeSelf);
+
+        date = Quest("LeafCollectionTask", "LeafsCount");
+        PersonState.AddBleeding();
+        date.colors["Red(Clone)"] = 5;
+        Engine.Frame();
+        Assert.True(date.WinPanel.activeSelf);
+        Assert.False(PersonState.GetBleeding());
+    }
+
+    [Fact]
+    public void BoardTutorialWinsWhenItsTimeIsUp()
+    {
+        Engine.Reset("TutorialScene");
+        PlayerPrefs.SetString("location", Localizator.GetTextValue("loc1"));
+        var board = BuildGrid<GridScriptTutorial>();
+        board.timeLimit = 10;
+        var date = BuildCollector(board.gameObject);
+        date.InfoWindow.AddComponent<InfoWindow>();
+        board.gameObject.SetActive(true);
+        date.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.True(date.InfoWindow.activeSelf);
+        var swap = FindSwap(Map(board), true);
+        board.EnableColliders(true);
+        Swipe(board, swap.Value.cell, swap.Value.dir);
+        Settle(board);
+        int wood = date.colors["Orange(Clone)"];
+
+        FramesUntil(() => date.transit, 300, 0.1f);
+        Assert.True(date.overflow);
+        Assert.Equal(wood, PersonResources.GetResource(R.Wood));
+
+        var animate = new GameObject("Resource");
+        animate.AddComponent<Canvas>();
+        animate.AddComponent<animateResource>().TransitLevel();
+        Engine.Frame();
+        Assert.Equal("Camp", Scene);
+    }
+}
