@@ -18,8 +18,15 @@ public class UIClickableBlock : MonoBehaviour {
         Text.GetComponent<Text>().text = txt;
     }
 
+    // The player picks this resource as the end panel's reward: the panel learns its Type, and this
+    // block's ground shows Active while the other choices show Inactive.
     public void Down()
     {
-        
+        UIEndPanel panel = FindObjectOfType<UIEndPanel>();
+        if (panel != null)
+            panel.type = Type;
+        foreach (UIClickableBlock block in FindObjectsOfType<UIClickableBlock>())
+            if (block.Ground != null)
+                block.Ground.GetComponent<Image>().sprite = block == this ? Active : Inactive;
     }
 }

@@ -297,6 +297,16 @@ public class GatheringTests : SceneTest
         TileScript.stopDamage = true;
         Object.Instantiate(board.elements[6]).GetComponent<TileScript>().TriggerExplosion();
         Assert.Equal(70, PersonState.GetHealth());
+
+        collector.damagePanel = Inactive("Claws");
+        new GameObject("Launcher").AddComponent<ClawLauncher>().LaunchClaws();
+        Assert.True(collector.damagePanel.activeSelf);
+        Assert.Equal(0.5f, Time.timeScale);
+        var disabler = new GameObject("Disabler").AddComponent<ClawDisabler>();
+        disabler.clawPanel = collector.damagePanel;
+        disabler.DisClaws();
+        Assert.False(collector.damagePanel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     Date Quest(string scene, params string[] canvasTexts)
