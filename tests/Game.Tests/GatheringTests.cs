@@ -17,6 +17,7 @@ public class GatheringTests : SceneTest
         PersonState.SetHealth(100); PersonState.SetEnergy(100);
         TileScript.stopDamage = false;
         TutorialConstructor.Step = 30;
+        TutorialConstructorSea.Step = 1;
     }
 
     static GameObject TilePrefab(string name)
