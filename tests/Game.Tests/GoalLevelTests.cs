@@ -45,7 +45,7 @@ public class GoalLevelTests : SceneTest
         return prefab;
     }
 
-    class Level { public GameSystem System; public GameObject Clear, Over, End; public UIBackPack Pack; public UIConditions Conditions; public GameObject Wood, Water; }
+    class Level { public GameSystem System; public GameObject Clear, Over; public UIBackPack Pack; public UIConditions Conditions; public GameObject Wood, Water; }
 
     Level BuildCollectLevel(int backpack, int moves)
     {
