@@ -52,6 +52,10 @@ public class MenuAndAdsTests : SceneTest
         var comic = BuildComic(3);
         comic.Down();
         Assert.Equal(0, comic.currentFrame);
+        new GameObject("Interectable").AddComponent<Interectable>().panel = comic.gameObject;
+        Object.FindObjectOfType<Interectable>().SetInteractable();
+        Assert.True(comic.interactible);
+        comic.interactible = false;
         Engine.Run(1.1f);
         Assert.Equal("appear", comic.Shadows[0].GetComponent<Animator>().State);
 
@@ -352,6 +356,17 @@ public class MenuAndAdsTests : SceneTest
         Assert.False(crystalsButton.interactable);
         panel.Crystals();
         Assert.Equal(50 + PersonState.MaxEnergy / 4 + panel.EnergyValue, PersonState.GetEnergy());
+
+        // The energy icon pulses while energy is at 7 or below and settles back when refilled.
+        var icon = Inactive("EnergyIcon");
+        icon.AddComponent<AddEnergyAnimate>();
+        PersonState.SetEnergy(5);
+        icon.SetActive(true);
+        Engine.Run(2f, 0.1f);
+        Assert.NotEqual(Vector3.one, icon.transform.localScale);
+        PersonState.SetEnergy(50);
+        Engine.Run(1.5f, 0.1f);
+        Assert.Equal(Vector3.one, icon.transform.localScale);
     }
 
     [Fact]

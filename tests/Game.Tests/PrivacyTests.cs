@@ -181,4 +181,37 @@ public class PrivacyTests : SceneTest, IDisposable
         look.DeniedPolicy();
         Assert.True(Application.QuitCalled);
     }
+
+    [Fact]
+    public void GateTextsAreLocalizedResizedAndAdsConsentToggles()
+    {
+        var label = Inactive("Label");
+        label.AddComponent<Text>();
+        var localized = label.AddComponent<PrivacyLocalizedText>();
+        localized.key = "PrivacyPolicy.Loading";
+        localized.uppper = true;
+        label.SetActive(true);
+        Assert.Equal(PrivacyLocalizator.GetTextValue("PrivacyPolicy.Loading").ToUpper(), label.GetComponent<Text>().text);
+
+        var resize = Inactive("Resize").AddComponent<TextComponentResize>();
+        var text = new GameObject("Policy").AddComponent<Text>();
+        text.text = "line\nline\nline";
+        var checks = (RectTransform)new GameObject("Checks").transform;
+        checks.sizeDelta = new Vector2(100, 40);
+        var content = (RectTransform)new GameObject("Content").transform;
+        Set(resize, "TextComponent", text); Set(resize, "ChecksPanel", checks); Set(resize, "Content", content);
+        resize.gameObject.SetActive(true);
+        Assert.Equal(text.preferredHeight + 40, content.sizeDelta.y);
+
+        var toggle = new GameObject("Toggle").AddComponent<Toggle>();
+        var consent = Inactive("Consent").AddComponent<PersonolizedAdsCheck>();
+        Set(consent, "CheckBox", toggle);
+        consent.gameObject.SetActive(true);
+        Assert.True(toggle.isOn);
+        consent.Change();
+        Assert.Equal("1", PlayerPrefs.GetString(PersonolizedAdsCheck.NonPersonKey));
+        consent.gameObject.SetActive(false);
+        consent.gameObject.SetActive(true);
+        Assert.False(toggle.isOn);
+    }
 }

@@ -391,6 +391,12 @@ public class SurvivalTests : SceneTest
         PlayerPrefs.SetString("EventLocationSheduler.OutTime", NISTTime.GetNISTDate().AddHours(-12).ToString());
         Engine.Pause(false);
         Assert.True(EventLocationSheduler.EventAvailible);
+        var pointPicture = new GameObject("PointPicture").AddComponent<Image>();
+        var point = Inactive("EventPoint").AddComponent<EventPoint>();
+        Set(point, "EventPointPicture", pointPicture);
+        Set(point, "EventSprites", new[] { new Sprite { name = "open" }, new Sprite { name = "closed" } });
+        point.gameObject.SetActive(true);
+        Assert.Equal("open", pointPicture.sprite.name);
         sheduler.OnEventLocationEnter();
         Engine.Frame();
         Assert.Equal("Event", Scene);
