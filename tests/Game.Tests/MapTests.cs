@@ -132,6 +132,23 @@ public class MapTests : SceneTest
         Assert.Equal(Localizator.GetTextValue("Tasks.Name.3"), Get<GameObject>(ui, "TaskName").GetComponent<Text>().text);
         var shown = Get<GameObject>(ui, "RewardPanel").GetComponentInChildren<UIReward>();
         Assert.Equal("7", shown.Text.GetComponent<Text>().text);
+        // Tapping a reward opens the resource tooltip under it.
+        var window = Engine.Prefab("ContextWindow");
+        foreach (var n in new[] { "Name", "Description" }) { var t = new GameObject(n); t.AddComponent<Text>(); t.transform.SetParent(window.transform, false); }
+        var tooltip = Inactive("Tooltip").AddComponent<ContextWindowInstantiate>();
+        Set(tooltip, "windowPrefab", window);
+        var woodSprite = new Sprite();
+        var entry = new CampManager_.ResourcesSprites();
+        Set(entry, "Type", R.Wood); Set(entry, "Sprite", woodSprite);
+        Set(tooltip, "resourcesSprites", new[] { entry });
+        tooltip.gameObject.SetActive(true);
+        shown.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(Localizator.GetTextValue("Camp.Storage.Wood.Name"), shown.transform.Find("ContextWindow(Clone)/Name").GetComponent<Text>().text);
+        shown.GetComponent<Button>().onClick.Invoke();
+        Engine.Frame();
+        Assert.Single(shown.GetComponentsInChildren<Transform>(), t => t.name == "ContextWindow(Clone)");
+        Assert.Same(woodSprite, ContextWindowInstantiate.ReturnAvailableResourceSprite(R.Wood, true));
+        Assert.Null(ContextWindowInstantiate.ReturnAvailableResourceSprite(R.Wood, false));
         Assert.False(Get<GameObject>(ui, "MainPanel").GetComponent<Button>().interactable);
 
         Tasks.HandleBuild(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, Localizator.GetTextValue("Tasks.Name.3"));
@@ -366,5 +383,28 @@ public class MapTests : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("taskV2"));
         Assert.True(panels[1].activeSelf);
         Assert.Equal("true", PlayerPrefs.GetString("FoodEasyOpen"));
+    }
+
+    [Fact]
+    public void OlderQuestFinishesOnlyWithEverythingItAsks()
+    {
+        var quest = new GameObject("Quest").AddComponent<QuestWindow>();
+        quest.enabled = false;
+        quest.QuestTag = "3";
+        PersonResources.AddResource(R.Wood, 200);
+        PersonResources.AddResource(R.Food, 50);
+        PersonResources.AddResource(R.Water, 49);
+        quest.Finish();
+        Assert.False(quest.gameObject.activeSelf);
+        Assert.Equal(200, PersonResources.GetResource(R.Wood));
+        Assert.False(PlayerPrefs.HasKey("task6completed"));
+
+        quest.gameObject.SetActive(true);
+        PersonResources.AddResource(R.Water, 1);
+        quest.Finish();
+        Assert.Equal(0, PersonResources.GetResource(R.Wood));
+        Assert.Equal(50, PersonState.GetEnergy());
+        Assert.Equal("true", PlayerPrefs.GetString("task6completed"));
+        Assert.Equal(2, ADS.countADS);
     }
 }
