@@ -407,4 +407,30 @@ public class MapTests : SceneTest
         Assert.Equal("true", PlayerPrefs.GetString("task6completed"));
         Assert.Equal(2, ADS.countADS);
     }
+
+    [Theory]
+    [InlineData("Bush", 7, null, 1)]
+    [InlineData("Airplane", 10, null, 0)]
+    [InlineData("River", 7, null, 1)]
+    [InlineData("Fruit", 7, null, 1)]
+    [InlineData("Event", 0, null, 0)]
+    [InlineData("Forest", 10, R.Axe, 1)]
+    [InlineData("Bay", 10, R.Harpoon, 1)]
+    [InlineData("Glade", 10, R.Snares, 1)]
+    public void EachLocationHasItsCostDangersAndTool(string location, int cost, R? tool, int dangers)
+    {
+        Engine.Reset("Map");
+        var panel = EntryPanel();
+        PersonState.SetEnergy(cost);
+        panel.Appear(location);
+        Engine.Frame();
+        Assert.Equal(cost, EnterLocation.Cost);
+        Assert.Equal(dangers, Get<GameObject>(panel, "DangersPanel").GetComponentsInChildren<UIReward>().Length);
+        Assert.Equal(tool == null, panel.StartBtn.GetComponent<Button>().interactable);
+        if (tool == null) return;
+        PersonResources.AddItem(tool.Value);
+        Engine.Frame();
+        Assert.True(panel.StartBtn.GetComponent<Button>().interactable);
+        Assert.Single(Get<GameObject>(panel, "ReqPanel").GetComponentsInChildren<UIReward>());
+    }
 }
