@@ -29,22 +29,6 @@ public class GoalLevelTests : SceneTest
         return prefab;
     }
 
-    static GameObject UiPrefab<T>(string name) where T : MonoBehaviour
-    {
-        var prefab = Engine.Prefab(name);
-        var ui = prefab.AddComponent<T>();
-        foreach (var n in new[] { "Image", "Text", "Ground" })
-        {
-            var f = typeof(T).GetField(n);
-            if (f == null) continue;
-            var go = new GameObject(n);
-            go.transform.SetParent(prefab.transform, false);
-            if (n == "Text") go.AddComponent<Text>(); else go.AddComponent<Image>();
-            f.SetValue(ui, go);
-        }
-        return prefab;
-    }
-
     class Level { public GameSystem System; public GameObject Clear, Over; public UIBackPack Pack; public UIConditions Conditions; public GameObject Wood, Water; }
 
     Level BuildCollectLevel(int backpack, int moves)
@@ -66,14 +50,14 @@ public class GoalLevelTests : SceneTest
         l.Pack = Inactive("Backpack").AddComponent<UIBackPack>();
         SceneLayout.Fill(l.Pack, 9);
         Set(l.Pack, "ClearCondition", l.Clear);
-        Set(l.Pack, "CellPrefab", UiPrefab<UIReward>("Cell"));
-        Set(l.Pack, "TurnsPrefab", UiPrefab<UIReward>("Turns"));
+        Set(l.Pack, "CellPrefab", SceneLayout.UiPrefab<UIReward>("Cell"));
+        Set(l.Pack, "TurnsPrefab", SceneLayout.UiPrefab<UIReward>("Turns"));
         l.Conditions = Inactive("UIConditions").AddComponent<UIConditions>();
         SceneLayout.Fill(l.Conditions);
         l.Conditions.GameClearConditionObject = l.Clear;
         l.Conditions.GameOverConditionObject = l.Over;
-        Set(l.Conditions, "TurnsPrefab", UiPrefab<UIReward>("ConditionTurns"));
-        Set(l.Conditions, "BarPrefab", UiPrefab<UIReward>("Bar"));
+        Set(l.Conditions, "TurnsPrefab", SceneLayout.UiPrefab<UIReward>("ConditionTurns"));
+        Set(l.Conditions, "BarPrefab", SceneLayout.UiPrefab<UIReward>("Bar"));
         new GameObject("Pause").AddComponent<GameUpdatePause>();
         foreach (var go in new[] { l.System.gameObject, l.Clear, l.Over, l.Pack.gameObject, l.Conditions.gameObject }) go.SetActive(true);
         Engine.Frame();
@@ -88,8 +72,8 @@ public class GoalLevelTests : SceneTest
         Set(end, "UiBackPack", l.Pack.gameObject);
         Set(end, "ClearCondition", l.Clear);
         Set(end, "OverCondition", l.Over);
-        Set(end, "BlockPrefab", UiPrefab<UIBlock>("Block"));
-        Set(end, "ClickableBlockPrefab", UiPrefab<UIClickableBlock>("Clickable"));
+        Set(end, "BlockPrefab", SceneLayout.UiPrefab<UIBlock>("Block"));
+        Set(end, "ClickableBlockPrefab", SceneLayout.UiPrefab<UIClickableBlock>("Clickable"));
         Get<GameObject>(end, "Counter").AddComponent<Text>();
         return end;
     }
@@ -305,8 +289,8 @@ public class GoalLevelTests : SceneTest
         var conditions = Inactive("UIConditions").AddComponent<UIConditions>();
         SceneLayout.Fill(conditions);
         conditions.GameClearConditionObject = clear; conditions.GameOverConditionObject = over;
-        Set(conditions, "TurnsPrefab", UiPrefab<UIReward>("ConditionTurns"));
-        Set(conditions, "BarPrefab", UiPrefab<UIReward>("Bar"));
+        Set(conditions, "TurnsPrefab", SceneLayout.UiPrefab<UIReward>("ConditionTurns"));
+        Set(conditions, "BarPrefab", SceneLayout.UiPrefab<UIReward>("Bar"));
         foreach (var go in new[] { clear, over, conditions.gameObject }) go.SetActive(true);
         Engine.Frame();
         clear.GetComponent<GameMessage>().RemoveThreeOrMore(2);

@@ -118,11 +118,7 @@ public class MapTests : SceneTest
         Get<GameObject>(ui, "MainPanel").AddComponent<Button>();
         foreach (var n in new[] { "TaskName", "TaskDescription" }) Get<GameObject>(ui, n).AddComponent<Text>();
         Get<GameObject>(ui, "TaskImage").AddComponent<Image>();
-        var reward = Engine.Prefab("Reward");
-        var rewardUi = reward.AddComponent<UIReward>();
-        rewardUi.Image = new GameObject("Image"); rewardUi.Image.AddComponent<Image>(); rewardUi.Image.transform.SetParent(reward.transform);
-        rewardUi.Text = new GameObject("Text"); rewardUi.Text.AddComponent<Text>(); rewardUi.Text.transform.SetParent(reward.transform);
-        Set(ui, "RewardPrefab", reward);
+        Set(ui, "RewardPrefab", SceneLayout.UiPrefab<UIReward>("Reward"));
         var bar = SceneLayout.Fill(Engine.Prefab("Bar").AddComponent<UIBar>());
         bar.Picture.AddComponent<Image>(); bar.Bar.AddComponent<Image>(); bar.TextMaximum.AddComponent<Text>(); bar.TextCurrent.AddComponent<Text>();
         Set(ui, "BarPrefab", bar.gameObject);
@@ -205,12 +201,7 @@ public class MapTests : SceneTest
         panel.Name.AddComponent<Text>(); panel.Info.AddComponent<Text>(); panel.Energy.AddComponent<TextPic>();
         panel.StartBtn.AddComponent<Button>();
         foreach (var n in new[] { "DangerPrefab", "ReqPrefab", "ReqPrefabHarpoon", "ReqPrefabSnares", "ResourcePrefab" })
-        {
-            var prefab = Engine.Prefab(n);
-            var icon = prefab.AddComponent<UIReward>();
-            icon.Image = new GameObject("Image"); icon.Image.AddComponent<Image>(); icon.Image.transform.SetParent(prefab.transform);
-            Set(panel, n, prefab);
-        }
+            Set(panel, n, SceneLayout.UiPrefab<UIReward>(n));
         return panel;
     }
 
@@ -264,13 +255,7 @@ public class MapTests : SceneTest
         SceneLayout.Fill(pack, 9);
         Set(pack, "ClearCondition", conditionObject);
         foreach (var n in new[] { "CellPrefab", "TurnsPrefab" })
-        {
-            var prefab = Engine.Prefab(n);
-            var r = prefab.AddComponent<UIReward>();
-            r.Image = new GameObject("Image"); r.Image.AddComponent<Image>(); r.Image.transform.SetParent(prefab.transform);
-            r.Text = new GameObject("Text"); r.Text.AddComponent<Text>(); r.Text.transform.SetParent(prefab.transform);
-            Set(pack, n, prefab);
-        }
+            Set(pack, n, SceneLayout.UiPrefab<UIReward>(n));
         pack.gameObject.SetActive(true);
         Engine.Frame();
         var back = Get<Button>(pack, "BackButton");

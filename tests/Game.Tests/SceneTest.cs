@@ -132,6 +132,24 @@ public static class SceneLayout
         return go;
     }
 
+    /// <summary>A UI prefab (UIReward, UIBlock, UIClickableBlock) whose Image, Text and Ground fields point at children
+    /// holding an Image or a Text, as the scene's prefabs do.</summary>
+    public static GameObject UiPrefab<T>(string name) where T : MonoBehaviour
+    {
+        var prefab = Engine.Prefab(name);
+        var ui = prefab.AddComponent<T>();
+        foreach (var n in new[] { "Image", "Text", "Ground" })
+        {
+            var f = typeof(T).GetField(n);
+            if (f == null) continue;
+            var go = new GameObject(n);
+            go.transform.SetParent(prefab.transform, false);
+            if (n == "Text") go.AddComponent<UnityEngine.UI.Text>(); else go.AddComponent<UnityEngine.UI.Image>();
+            f.SetValue(ui, go);
+        }
+        return prefab;
+    }
+
     /// <summary>A mission as a mission list holds it, with every list empty.</summary>
     public static Tasks.MissionStruct Mission(string name, params Tasks.MissionsType[] types) => new Tasks.MissionStruct
     {
