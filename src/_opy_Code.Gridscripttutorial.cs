@@ -1243,12 +1243,13 @@ public class GridScriptTutorial: MonoBehaviour
 			// Names not listed are not counted. The collector's colors count every cleared tile by
 			// that name; its rewards multiply them.
 			GameObject collector = GameObject.Find("Collector");
+			Date collectorDate = collector != null ? collector.GetComponent<Date>() : null;
 			foreach (var item in tilesToBeDestroyed) 
 			{
 				string clearedName = _elementsReferences [(int)item.x, (int)item.y].name;
-				if (collector != null && collector.GetComponent<Date>().colors.ContainsKey(clearedName))
-					collector.GetComponent<Date>().colors[clearedName]++;
-				switch(_elementsReferences [(int)item.x, (int)item.y].name)
+				if (collectorDate != null && collectorDate.colors.ContainsKey(clearedName))
+					collectorDate.colors[clearedName]++;
+				switch(clearedName)
 				{
 				case "Black(Clone)":
 					{
