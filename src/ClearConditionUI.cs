@@ -52,8 +52,8 @@ public class ClearConditionUI : ConditionUI {
 			int v1 = c._system.nowScore ();
 			int v2 = c._targetScore;
 			// Enlarges star i while i < score/target*3 - 1: target 300 and score 200 give 1, so
-			// only star 0; score 400 gives 3, so stars 0 to 2.
-			for (int i = 0; i < v1 / (float)v2*3-1; i++) {
+			// only star 0; score 400 gives 3, so stars 0 to 2, as far as there are stars.
+			for (int i = 0; i < v1 / (float)v2*3-1 && i < star.Length; i++) {
 					star [i].transform.localScale = (Vector3)new Vector2 (0.82f, 0.9f);
 			}
 			_text [0].text = v1 + "/" + v2;

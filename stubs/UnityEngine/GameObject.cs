@@ -59,6 +59,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            // A TextMesh brings the MeshRenderer that draws it, as Unity adds a required component.
+            if (type == typeof(TextMesh) && GetComponent<MeshRenderer>() == null) AddComponent<MeshRenderer>();
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject_ = this;
             InitSerialized(c);

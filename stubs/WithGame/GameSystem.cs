@@ -1,11 +1,17 @@
 // Stand-in for the match-3 kit's board (GameSystem) and block base (Blocks), which the goal levels (Bush,
-// Airplane) run on. The kit's whole board (swaps, matching, enemies) is not rebuilt; this keeps a grid of
-// blocks and does what the game's classes wait for from it: init(this) to each block it places, a
-// destroyed block's destroyEvent(), its neighbours' nearBlockDestroyed(), RemoveBlock(type) and
-// UpdateScore to every GameSystemMessage, SetGameSystem to every GameUpdatePause, Click() on a CLICK
-// block that is tapped, and a refill from the top while not paused. Compiled with the game, since the
-// game's blocks derive from Blocks.
+// Airplane) run on; compiled with the game, since the game's blocks derive from Blocks. It plays the board
+// as the kit does, kept to what the game's classes call or wait for: a press on a block and then on a
+// neighbouring one swaps them (Blocks.OnMouseDown); a swap that lines up three or more of a type is a move,
+// else it is swapped back. A move sends MoveBlock() to every GameSystemMessage and "move" to every over
+// condition and clear condition that has a message(string); each run's blocks are destroyed (destroyEvent,
+// neighbours' nearBlockDestroyed, RemoveBlock and UpdateScore) with RemoveThreeOrMore(type) once per run, a
+// run of four or more leaves the board's MATCHCROSS block, and the board refills and clears what the refill
+// lines up. After a move the enemies on the board attack (countAttack and message(type) to the health and
+// damage conditions). Each frame the game mode's end is checked: a met clear condition shows the end panel,
+// a move limit first offers more moves once (CalledPre), any other over condition shows the lose panel.
+// A CLICK block keeps its tap: Click(). The kit's animations are not rebuilt: a move resolves at once.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public enum CREATETYPE { NONE, MATCHCROSS }
@@ -29,6 +35,13 @@ public class Blocks : MonoBehaviour
     public virtual void Click() { }
     public virtual void nearBlockDestroyed() { }
 
+    // A press on the block: the board takes it as one end of a swap.
+    void OnMouseDown()
+    {
+        if (_useType != USETYPE.CLICK && _system != null)
+            _system.Press(this);
+    }
+
     // A tap on the block: the board hands it to Click when the block is clickable and play is not paused.
     void OnMouseUp()
     {
@@ -39,7 +52,7 @@ public class Blocks : MonoBehaviour
 
 public class GameSystem : MonoBehaviour
 {
-    /// <summary>Set once the level's "more moves" offer was made, so it is made only once.</summary>
+    /// <summary>Set once the level's "more moves" offer was taken, so it is made only once.</summary>
     public static bool CalledPre;
 
     public bool _updatePause;
@@ -50,8 +63,14 @@ public class GameSystem : MonoBehaviour
     public int _height = 7;
     public float _blockSize = 1f;
     public int _scorePerBlock = 10;
+    /// <summary>The game mode's panels: the won level's, the more-moves offer's and the lost level's.</summary>
+    public GameObject _endPanel;
+    public GameObject _preEndPanel;
+    public GameObject _losePanel;
 
     int score;
+    bool ended, offered;
+    Blocks pressed;
 
     public int nowScore() { return score; }
     public int maxX() { return _width; }
@@ -59,8 +78,9 @@ public class GameSystem : MonoBehaviour
 
     void Start()
     {
+        CalledPre = false;
         _boards = new Blocks[_height, _width];
-        Refill();
+        Refill(true);
         foreach (GameUpdatePause pause in FindObjectsOfType<GameUpdatePause>())
             pause.SendMessage("SetGameSystem", this);
     }
@@ -68,11 +88,151 @@ public class GameSystem : MonoBehaviour
     void Update()
     {
         if (!_updatePause)
-            Refill();
+            Refill(false);
+        CheckEnd();
     }
 
-    /// <summary>Places a copy of prefab at (x, y), replacing what was there.</summary>
-    public Blocks PlaceBlock(GameObject prefab, int x, int y)
+    // The game mode: a met goal ends the level, a move limit offers more moves once, any other limit loses it.
+    void CheckEnd()
+    {
+        if (ended || offered && _preEndPanel != null && _preEndPanel.activeSelf)
+            return;
+        GameClearCondition clear = FindObjectOfType<GameClearCondition>();
+        if (clear != null && clear.isClear())
+        {
+            End(_endPanel);
+            return;
+        }
+        GameOverCondition over = FindObjectsOfType<GameOverCondition>().FirstOrDefault(o => o.isOver());
+        if (over == null)
+        {
+            if (offered && _updatePause && FindObjectOfType<GameUpdatePause>() == null)
+                _updatePause = false;
+            return;
+        }
+        if (over.overType() != GameOverCondition.OverType.MOVE || CalledPre || _preEndPanel == null)
+            End(_losePanel);
+        else if (!offered)
+        {
+            offered = true;
+            _updatePause = true;
+            _preEndPanel.SetActive(true);
+        }
+    }
+
+    void End(GameObject panel)
+    {
+        ended = true;
+        _updatePause = true;
+        if (panel != null)
+            panel.SetActive(true);
+    }
+
+    /// <summary>One end of a swap: the first press picks the block, a press on a neighbour swaps the two.</summary>
+    public void Press(Blocks block)
+    {
+        if (_updatePause || ended || block._isDestroy || !block._canMove)
+        {
+            pressed = null;
+            return;
+        }
+        Blocks first = pressed;
+        pressed = block;
+        if (first == null || first == block || first._isDestroy || !first._canMove
+            || Mathf.Abs(first._posInBoard.x - block._posInBoard.x) + Mathf.Abs(first._posInBoard.y - block._posInBoard.y) != 1)
+            return;
+        pressed = null;
+        Swap(first, block);
+        List<List<Blocks>> runs = Runs();
+        if (runs.Count == 0)
+        {
+            Swap(first, block);
+            return;
+        }
+        foreach (GameSystemMessage message in FindObjectsOfType<GameSystemMessage>())
+            message.MoveBlock();
+        foreach (GameOverCondition over in FindObjectsOfType<GameOverCondition>())
+            over.message("move");
+        foreach (GameClearCondition clear in FindObjectsOfType<GameClearCondition>())
+            clear.GetType().GetMethod("message", new[] { typeof(string) })?.Invoke(clear, new object[] { "move" });
+        for (int i = 0; runs.Count > 0 && i < 100; i++, runs = Runs())
+        {
+            foreach (List<Blocks> run in runs)
+                ClearRun(run, run.Contains(block) ? block : run.Contains(first) ? first : run[0]);
+            Refill(false);
+        }
+        Attack(FindObjectsOfType<GameOverCondition_Health>().Select(h => ((GameOverCondition)h, h.enemies, (System.Action<int>)(n => h.countAttack = n))));
+        Attack(FindObjectsOfType<GameOverCondition_Damage>().Select(d => ((GameOverCondition)d, d.enemies, (System.Action<int>)(n => d.countAttack = n))));
+    }
+
+    // The enemies on the board attack: each condition learns how many of its enemy there are.
+    void Attack(IEnumerable<(GameOverCondition condition, GameObject enemies, System.Action<int> setCount)> conditions)
+    {
+        foreach (var c in conditions)
+        {
+            int type = c.enemies.GetComponent<Blocks>().type();
+            int count = _boards.Cast<Blocks>().Count(b => b != null && !b._isDestroy && b.type() == type);
+            c.setCount(count);
+            if (count > 0)
+                c.condition.message(type.ToString());
+        }
+    }
+
+    void ClearRun(List<Blocks> run, Blocks at)
+    {
+        int x = (int)at._posInBoard.x, y = (int)at._posInBoard.y;
+        foreach (Blocks b in run)
+            DestroyBlock(b);
+        foreach (GameSystemMessage message in FindObjectsOfType<GameSystemMessage>())
+            message.RemoveThreeOrMore(run[0].type());
+        GameObject cross = _blockPrefabs.FirstOrDefault(p => p.GetComponent<Blocks>().CreateType() == CREATETYPE.MATCHCROSS);
+        if (run.Count >= 4 && cross != null && _boards[y, x] == null)
+            PlaceBlock(cross, x, y);
+    }
+
+    void Swap(Blocks a, Blocks b)
+    {
+        Vector2 pa = a._posInBoard;
+        Put(a, b._posInBoard);
+        Put(b, pa);
+    }
+
+    void Put(Blocks block, Vector2 pos)
+    {
+        block._posInBoard = pos;
+        block.transform.localPosition = new Vector3(pos.x * _blockSize, pos.y * _blockSize);
+        _boards[(int)pos.y, (int)pos.x] = block;
+    }
+
+    // Every row and column run of three or more plain blocks of one type.
+    List<List<Blocks>> Runs()
+    {
+        var runs = new List<List<Blocks>>();
+        for (int y = 0; y < _height; y++)
+            Scan(runs, Enumerable.Range(0, _width).Select(x => _boards[y, x]).ToList());
+        for (int x = 0; x < _width; x++)
+            Scan(runs, Enumerable.Range(0, _height).Select(y => _boards[y, x]).ToList());
+        return runs;
+    }
+
+    static void Scan(List<List<Blocks>> runs, List<Blocks> line)
+    {
+        var run = new List<Blocks>();
+        foreach (Blocks b in line.Append(null))
+        {
+            bool plain = b != null && !b._isDestroy && b.CreateType() == CREATETYPE.NONE;
+            if (run.Count > 0 && (!plain || b.type() != run[0].type()))
+            {
+                if (run.Count >= 3)
+                    runs.Add(run);
+                run = new List<Blocks>();
+            }
+            if (plain)
+                run.Add(b);
+        }
+    }
+
+    Blocks PlaceBlock(GameObject prefab, int x, int y)
     {
         Blocks block = Instantiate(prefab, transform).GetComponent<Blocks>();
         block.transform.localPosition = new Vector3(x * _blockSize, y * _blockSize);
@@ -109,10 +269,12 @@ public class GameSystem : MonoBehaviour
         Destroy(block.gameObject);
     }
 
-    // Drops the blocks above each empty cell and fills the top from the block prefabs.
-    void Refill()
+    // Drops the blocks above each empty cell and fills the top from the plain block prefabs; the first
+    // fill lines up no run, as the kit's new board does.
+    void Refill(bool first)
     {
-        if (_blockPrefabs.Length == 0)
+        GameObject[] plain = _blockPrefabs.Where(p => p.GetComponent<Blocks>().CreateType() == CREATETYPE.NONE).ToArray();
+        if (plain.Length == 0)
             return;
         for (int x = 0; x < _width; x++)
         {
@@ -125,14 +287,20 @@ public class GameSystem : MonoBehaviour
             for (int y = 0; y < _height; y++)
             {
                 if (y < column.Count)
-                {
-                    _boards[y, x] = column[y];
-                    column[y]._posInBoard = new Vector2(x, y);
-                    column[y].transform.localPosition = new Vector3(x * _blockSize, y * _blockSize);
-                }
+                    Put(column[y], new Vector2(x, y));
                 else
-                    PlaceBlock(_blockPrefabs[Random.Range(0, _blockPrefabs.Length)], x, y);
+                {
+                    GameObject[] choice = first ? plain.Where(p => !Lines(p.GetComponent<Blocks>().type(), x, y)).ToArray() : plain;
+                    PlaceBlock((choice.Length > 0 ? choice : plain)[Random.Range(0, (choice.Length > 0 ? choice : plain).Length)], x, y);
+                }
             }
         }
+    }
+
+    // Whether a block of this type at (x, y) would finish a run with the two to its left or the two below.
+    bool Lines(int type, int x, int y)
+    {
+        bool Same(int cx, int cy) => cx >= 0 && cy >= 0 && _boards[cy, cx] != null && _boards[cy, cx].type() == type;
+        return Same(x - 1, y) && Same(x - 2, y) || Same(x, y - 1) && Same(x, y - 2);
     }
 }

@@ -1,6 +1,7 @@
-// Area E4-E6: goal levels on the block board (GameSystem stand-in): clear and over conditions, the
-// end panels and their rewards, special blocks and the boost tutorial. The kit's moves are played
-// through the game's own callbacks, as the board would call them.
+// Area E4-E6 with D2 and D4: goal levels on the block board (the kit's GameSystem stand-in), played by
+// presses on the board's blocks: clear and over conditions, the more-moves offer, the end and lose panels
+// and their rewards, the backpack and the map progress a won Bush level feeds, special blocks and the
+// boost tutorial.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,9 +15,8 @@ public class GoalLevelTests : SceneTest
         Random.InitState(3);
         PersonState.SetHealth(100); PersonState.SetEnergy(100);
         PersonState.Bleeding = false; PersonState.Poison = false;
-        GameSystem.CalledPre = false;
         MapData.OpenedLocations = 0; MapData.BushEnter = 0; MapData.FindStatus = 0;
-        Tasks.CurrentMissionsList = new[] { SceneLayout.Mission("Tasks.Name.1", Tasks.MissionsType.Build) };
+        Tasks.CurrentMissionsList = new[] { SceneLayout.Mission("Tasks.Name.6", Tasks.MissionsType.FindLocation) };
         Tasks.CurrentMission = 0;
     }
 
@@ -29,24 +29,31 @@ public class GoalLevelTests : SceneTest
         return prefab;
     }
 
-    class Level { public GameSystem System; public GameObject Clear, Over; public UIBackPack Pack; public UIConditions Conditions; public GameObject Wood, Water; }
-
-    Level BuildCollectLevel(int backpack, int moves)
+    class Level
     {
-        var l = new Level { Wood = Block<Blocks>("Wood", 2), Water = Block<Blocks>("Water", 1) };
+        public GameSystem System; public GameObject Clear, Over; public UIBackPack Pack; public UIConditions Conditions;
+        public UIEndPanel End; public UIPreEndPanel PreEnd; public UISaveConditionPanel Lose;
+        public GameOverCondition_Move Move => Over.GetComponent<GameOverCondition_Move>();
+    }
+
+    /// <summary>A goal level as its scene holds it: the board, its clear and over conditions, the goal and
+    /// backpack views and the board's three panels, with the tutorial's pause on until the test lifts it.</summary>
+    Level BuildLevel<TClear>(int moves, System.Action<TClear> goal, params GameObject[] blocks) where TClear : GameClearCondition
+    {
+        var l = new Level();
+        var wood = Block<Blocks>("Wood", 2); var water = Block<Blocks>("Water", 1); var fruits = Block<Blocks>("Fruits", 3);
         l.System = Inactive("GameSystem").AddComponent<GameSystem>();
-        l.System._blockPrefabs = new[] { l.Wood, l.Water };
-        l.System._width = 5; l.System._height = 5;
+        l.System._blockPrefabs = new[] { wood, water, fruits }.Concat(blocks).ToArray();
         l.Clear = Inactive("Clear");
-        var collect = l.Clear.AddComponent<GameClearCondition_Collect>();
-        collect._types = new[] { l.Wood, l.Water };
-        collect._backpack = backpack;
-        collect._system = l.System;
+        var clear = l.Clear.AddComponent<TClear>();
+        clear._system = l.System;
+        if (clear is GameClearCondition_Collect c) c._types = new[] { wood, water, fruits };
+        if (clear is GameClearCondition_Blocks b) b._types = new[] { wood, water };
+        goal(clear);
         l.Clear.AddComponent<GameMessage>();
         l.Over = Inactive("Over");
-        var move = l.Over.AddComponent<GameOverCondition_Move>();
-        move._move = moves;
-        move._system = l.System;
+        l.Over.AddComponent<GameOverCondition_Move>()._move = moves;
+        l.Move._system = l.System;
         l.Pack = Inactive("Backpack").AddComponent<UIBackPack>();
         SceneLayout.Fill(l.Pack, 9);
         Set(l.Pack, "ClearCondition", l.Clear);
@@ -58,94 +65,228 @@ public class GoalLevelTests : SceneTest
         l.Conditions.GameOverConditionObject = l.Over;
         Set(l.Conditions, "TurnsPrefab", SceneLayout.UiPrefab<UIReward>("ConditionTurns"));
         Set(l.Conditions, "BarPrefab", SceneLayout.UiPrefab<UIReward>("Bar"));
+        l.End = Inactive("EndPanel").AddComponent<UIEndPanel>();
+        SceneLayout.Fill(l.End);
+        Set(l.End, "UiConditions", l.Conditions.gameObject);
+        Set(l.End, "UiBackPack", l.Pack.gameObject);
+        Set(l.End, "ClearCondition", l.Clear);
+        Set(l.End, "OverCondition", l.Over);
+        Set(l.End, "BlockPrefab", SceneLayout.UiPrefab<UIBlock>("Block"));
+        Set(l.End, "ClickableBlockPrefab", SceneLayout.UiPrefab<UIClickableBlock>("Clickable"));
+        Get<GameObject>(l.End, "Counter").AddComponent<Text>();
+        l.PreEnd = Inactive("PreEndPanel").AddComponent<UIPreEndPanel>();
+        SceneLayout.Fill(l.PreEnd);
+        Set(l.PreEnd, "OverCondition", l.Move);
+        l.Lose = Inactive("LosePanel").AddComponent<UISaveConditionPanel>();
+        SceneLayout.Fill(l.Lose);
+        Set(l.Lose, "UIBackpack", l.Pack.gameObject);
+        l.System._endPanel = l.End.gameObject; l.System._preEndPanel = l.PreEnd.gameObject; l.System._losePanel = l.Lose.gameObject;
         new GameObject("Pause").AddComponent<GameUpdatePause>();
-        foreach (var go in new[] { l.System.gameObject, l.Clear, l.Over, l.Pack.gameObject, l.Conditions.gameObject }) go.SetActive(true);
+        foreach (var go in new[] { l.System.gameObject, l.Clear, l.Over, l.Conditions.gameObject }) go.SetActive(true);
+        l.Pack.gameObject.SetActive(clear is GameClearCondition_Collect);
         Engine.Frame();
         return l;
     }
 
-    UIEndPanel EndPanel(Level l)
+    Level BuildCollectLevel(int backpack, int moves, params GameObject[] blocks) =>
+        BuildLevel<GameClearCondition_Collect>(moves, c => c._backpack = backpack, blocks);
+
+    /// <summary>The tutorial's panel closes: its pause goes and the board plays.</summary>
+    static void LiftPause() { Object.Destroy(GameObject.Find("Pause")); Engine.Frame(); }
+
+    /// <summary>The player's move: presses a block and then the neighbour whose swap lines up three of a
+    /// type, as a player who sees the board would. False when the board holds no such swap.</summary>
+    static bool Play(GameSystem system)
     {
-        var end = Inactive("EndPanel").AddComponent<UIEndPanel>();
-        SceneLayout.Fill(end);
-        Set(end, "UiConditions", l.Conditions.gameObject);
-        Set(end, "UiBackPack", l.Pack.gameObject);
-        Set(end, "ClearCondition", l.Clear);
-        Set(end, "OverCondition", l.Over);
-        Set(end, "BlockPrefab", SceneLayout.UiPrefab<UIBlock>("Block"));
-        Set(end, "ClickableBlockPrefab", SceneLayout.UiPrefab<UIClickableBlock>("Clickable"));
-        Get<GameObject>(end, "Counter").AddComponent<Text>();
-        return end;
+        int w = system.maxX(), h = system.maxY();
+        for (int y = 0; y < h; y++)
+            for (int x = 0; x < w; x++)
+                foreach (var (dx, dy) in new[] { (1, 0), (0, 1) })
+                {
+                    if (x + dx >= w || y + dy >= h) continue;
+                    Blocks a = system._boards[y, x], b = system._boards[y + dy, x + dx];
+                    if (a == null || b == null || !a._canMove || !b._canMove || a._useType == Blocks.USETYPE.CLICK || b._useType == Blocks.USETYPE.CLICK) continue;
+                    int[,] types = new int[h, w];
+                    for (int yy = 0; yy < h; yy++)
+                        for (int xx = 0; xx < w; xx++)
+                            types[yy, xx] = system._boards[yy, xx] == null || system._boards[yy, xx].CreateType() != CREATETYPE.NONE ? -1 - xx - yy * w : system._boards[yy, xx].type();
+                    (types[y, x], types[y + dy, x + dx]) = (types[y + dy, x + dx], types[y, x]);
+                    if (!LinesUp(types)) continue;
+                    Engine.MouseDown(a.gameObject);
+                    Engine.MouseDown(b.gameObject);
+                    Engine.Frame();
+                    return true;
+                }
+        return false;
+    }
+
+    static bool LinesUp(int[,] t)
+    {
+        for (int y = 0; y < t.GetLength(0); y++)
+            for (int x = 0; x < t.GetLength(1); x++)
+                if (x >= 2 && t[y, x] == t[y, x - 1] && t[y, x] == t[y, x - 2] || y >= 2 && t[y, x] == t[y - 1, x] && t[y, x] == t[y - 2, x])
+                    return true;
+        return false;
     }
 
     [Fact]
-    public void CollectLevelWinFillsTheBackpackPaysItAndCountsTowardsTheMap()
+    public void BushLevelIsWonByMovesFillsTheBackpackPaysAndCountsTowardsTheMap()
     {
-        var l = BuildCollectLevel(4, 10);
-        Assert.Equal(25, l.System._boards.Cast<Blocks>().Count(b => b != null));
-        Assert.True(l.System._updatePause);
+        var l = BuildCollectLevel(9, 40);
         var collect = l.Clear.GetComponent<GameClearCondition_Collect>();
-        var move = l.Over.GetComponent<GameOverCondition_Move>();
-        for (int i = 0; i < 4; i++)
-        {
-            move.message("move");
-            l.Clear.GetComponent<GameMessage>().RemoveThreeOrMore(i % 2 == 0 ? 2 : 1);
-            Assert.False(move.isOver());
-        }
-        Assert.True(collect.isClear());
-        Assert.True(collect.isClear());
-        Assert.Equal(6, move._move);
+        var back = Get<Button>(l.Pack, "BackButton");
+        Assert.False(back.interactable);
+        var first = l.System._boards[0, 0];
+        Assert.True(Play(l.System));
+        Assert.Equal(40, l.Move._move);
+        Assert.Same(first, l.System._boards[0, 0]);
+
+        LiftPause();
+        Assert.True(Play(l.System));
+        Assert.InRange(collect._backpack, 0, 8);
+        Assert.Equal(9 - collect._backpack, l.Pack.GetBackPackResources().Values.Sum(c => c.count));
+        int moves = 1;
+        while (!l.End.gameObject.activeSelf && Play(l.System)) moves++;
+        Assert.True(l.End.gameObject.activeSelf);
+        Assert.Equal(0, collect._backpack);
+        Assert.Equal(40 - moves, l.Move._move);
+        Assert.All(Get<GameObject[]>(l.Pack, "BackpackCells"), cell => Assert.NotNull(cell.GetComponentInChildren<UIReward>()));
+        Assert.True(back.interactable);
+        Assert.True(Play(l.System));
+        Assert.Equal(40 - moves, l.Move._move);
+        Engine.Frame();
+        var held = l.Pack.GetBackPackResources();
+        Assert.Equal(9, held.Values.Sum(c => c.count));
+        Assert.Equal(held.TryGetValue("2", out var wood) ? wood.count : 0, PersonResources.GetResource(R.Wood));
+        Assert.Equal(held.TryGetValue("1", out var water) ? water.count : 0, PersonResources.GetResource(R.Water));
+        Assert.Equal(held.TryGetValue("3", out var fruits) ? fruits.count : 0, PersonResources.GetResource(R.Fruits));
         Assert.Equal(10, PersonResources.GetResource(R.Branches));
         Assert.Equal(1, MapData.BushEnter);
+        Assert.Equal(1, MapData.FindStatus);
 
-        var end = EndPanel(l);
-        end.gameObject.SetActive(true);
-        Engine.Frame();
-        Assert.Equal(2, PersonResources.GetResource(R.Wood));
-        Assert.Equal(2, PersonResources.GetResource(R.Water));
-        Assert.Equal(2, Get<GameObject>(end, "BlockPanel").GetComponentsInChildren<UIBlock>().Length);
+        // Seven more won Bush levels find the Forest for the mission and open the next spot; the first-win bonus stays single.
+        for (int i = 0; i < 7; i++)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Bush");
+            Engine.Frame();
+            l = BuildCollectLevel(1, 10);
+            LiftPause();
+            Assert.True(Play(l.System));
+            Engine.Frame();
+            Assert.True(l.End.gameObject.activeSelf);
+        }
+        Assert.Equal(10, PersonResources.GetResource(R.Branches));
+        Assert.Equal(1, PlayerPrefs.GetInt("MapData.OpenedLocations.Forest"));
+        Assert.True(Tasks.CurrentMissionsList[0].isLocationFind);
+        Assert.Equal(1, PlayerPrefs.GetInt("MapData.OpenedLocations"));
     }
 
     [Fact]
-    public void BoardHandsDestroysToBlocksNeighboursAndMessagesAndRefills()
+    public void MoveLimitOffersMoreMovesOnceThenTheLosePanelKeepsTheBackpackForEnergy()
     {
-        var l = BuildCollectLevel(9, 10);
-        Object.DestroyImmediate(GameObject.Find("Pause"));
+        var l = BuildCollectLevel(99, 2);
+        LiftPause();
+        PersonResources.AddResource(R.Crystals, 3);
+        Assert.True(Play(l.System) && Play(l.System));
+        Engine.Frame();
+        Assert.True(l.PreEnd.gameObject.activeSelf);
+        Assert.True(l.System._updatePause);
+        Assert.False(Get<GameObject>(l.PreEnd, "CrystalsButton").GetComponent<Button>().interactable);
+        Assert.True(Play(l.System));
+        Assert.Equal(0, l.Move._move);
+
+        var ads = Inactive("UnityAds");
+        ads.AddComponent<UnityAds>();
+        ads.SetActive(true);
+        l.PreEnd.Ads(8);
+        Engine.Frame();
+        Assert.Equal(5, l.Move._move);
+        Assert.True(GameSystem.CalledPre);
+        Engine.Frame();
         Assert.False(l.System._updatePause);
-        var cream = Block<CreamBlock>("Cream", 50);
-        var c = l.System.PlaceBlock(cream, 2, 2);
-        Assert.False(c._canMove);
-        var neighbour = l.System._boards[2, 1];
-        int before = l.Clear.GetComponent<GameClearCondition_Collect>()._backpack;
-        l.System.DestroyBlock(1, 2);
-        Assert.True(neighbour._isDestroy);
-        Assert.True(c._isDestroy);
-        Assert.Equal(20, l.System.nowScore());
-        Assert.Equal(before, l.Clear.GetComponent<GameClearCondition_Collect>()._backpack);
-        Engine.Frame();
-        Assert.All(l.System._boards.Cast<Blocks>(), b => Assert.True(b != null && !b._isDestroy));
+        for (int i = 0; i < 5; i++) Assert.True(Play(l.System));
+        Assert.False(l.PreEnd.gameObject.activeSelf);
+        Assert.True(l.Lose.gameObject.activeSelf);
+        Assert.False(l.End.gameObject.activeSelf);
 
-        var score = l.Clear.AddComponent<GameClearCondition_Score>();
-        score._system = l.System;
-        score._targetScore = 20;
-        Assert.False(score.isClear());
-        l.System.DestroyBlock(0, 0);
-        Assert.True(score.isClear());
+        var held = l.Pack.GetBackPackResources().Values.Sum(c => c.count);
+        var energy = Get<Button>(l.Lose, "BtnEnergy");
+        PersonState.SetEnergy(20);
+        Engine.Frame();
+        Assert.False(energy.interactable);
+        l.Lose.EnergyPointer();
+        Assert.True(Get<GameObject>(l.Lose, "EnergyPanel").activeSelf);
+        l.Lose.Energy();
+        Assert.Equal(0, PersonResources.GetResource(R.Wood) + PersonResources.GetResource(R.Water) + PersonResources.GetResource(R.Fruits));
+        PersonState.SetEnergy(40);
+        Engine.Frame();
+        Assert.True(energy.interactable);
+        l.Lose.Energy();
+        Engine.Frame();
+        Assert.Equal(held, PersonResources.GetResource(R.Wood) + PersonResources.GetResource(R.Water) + PersonResources.GetResource(R.Fruits));
+        Assert.Equal(15, PersonState.GetEnergy());
+        Assert.Equal("Home", Scene);
     }
 
     [Fact]
-    public void CrossBlockClickClearsItsRowAndColumnAndMissileHitsItsTarget()
+    public void EnemiesOnTheBoardAttackAfterEachMoveAndALostFightShowsTheLosePanel()
     {
-        var l = BuildCollectLevel(30, 10);
-        Object.DestroyImmediate(GameObject.Find("Pause"));
+        Engine.Reset("Airplane");
+        PersonState.SetHealth(100);
+        var wolf = Block<Blocks>("Wolf", 0);
+        var l = BuildLevel<GameClearCondition_Blocks>(30, b => b._count = new[] { 99, 99 }, wolf);
+        var health = l.Over.AddComponent<GameOverCondition_Health>();
+        health.enemies = wolf;
+        var info = Inactive("Info");
+        info.AddComponent<BleedOrPoisonPanel>();
+        Set(health, "BleedOrPoisonInfo", info);
+        LiftPause();
+        Assert.True(Play(l.System));
+        int wolves = l.System._boards.Cast<Blocks>().Count(b => b.type() == 0);
+        Assert.InRange(wolves, 3, 49);
+        Assert.Equal(100 - 3 * wolves, PersonState.GetHealth());
+        Assert.True(PersonState.GetBleeding());
+        Assert.True(info.activeSelf);
+        Assert.False(l.Lose.gameObject.activeSelf);
+
+        PersonState.SetHealth(3);
+        Assert.True(Play(l.System));
+        Assert.True(l.Lose.gameObject.activeSelf);
+        Assert.False(l.PreEnd.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void FourInALineLeavesACrossBlockWhoseTapClearsItsRowAndColumnAndTheCreamBesideIt()
+    {
         var cross = Block<MatchCrossBlocks>("Cross", 60);
         cross.GetComponent<MatchCrossBlocks>()._particle = Engine.Prefab("Particle");
-        var block = l.System.PlaceBlock(cross, 2, 3);
-        Assert.Equal(CREATETYPE.MATCHCROSS, block.CreateType());
-        var row = Enumerable.Range(0, 5).Select(x => l.System._boards[3, x]).ToList();
-        var column = Enumerable.Range(0, 5).Select(y => l.System._boards[y, 2]).ToList();
-        Engine.MouseUp(block.gameObject);
-        Assert.All(row.Concat(column), b => Assert.True(b._isDestroy));
+        var cream = Block<CreamBlock>("Cream", 50);
+        var l = BuildCollectLevel(99, 99, cross, cream);
+        LiftPause();
+        var creams = l.System._boards.Cast<Blocks>().Where(b => b.type() == 50).ToList();
+        Assert.NotEmpty(creams);
+        var c0 = creams[0];
+        var n = l.System._boards.Cast<Blocks>().First(b => Mathf.Abs(b._posInBoard.x - c0._posInBoard.x) + Mathf.Abs(b._posInBoard.y - c0._posInBoard.y) == 1);
+        Engine.MouseDown(n.gameObject); Engine.MouseDown(c0.gameObject);
+        Assert.Equal(99, l.Move._move);
+
+        Blocks made = null;
+        for (int i = 0; i < 40 && made == null; i++)
+        {
+            Assert.True(Play(l.System), "move " + i);
+            made = l.System._boards.Cast<Blocks>().FirstOrDefault(b => b.CreateType() == CREATETYPE.MATCHCROSS);
+        }
+        Assert.NotNull(made);
+        Engine.Frame();
+        int x = (int)made._posInBoard.x, y = (int)made._posInBoard.y;
+        var row = Enumerable.Range(0, 7).Select(i => l.System._boards[y, i]).ToList();
+        var column = Enumerable.Range(0, 7).Select(i => l.System._boards[i, x]).ToList();
+        var besideCream = l.System._boards.Cast<Blocks>().Where(b => b.type() == 50 && row.Concat(column).Any(r => r != b && r.type() != 50
+            && Mathf.Abs(r._posInBoard.x - b._posInBoard.x) + Mathf.Abs(r._posInBoard.y - b._posInBoard.y) == 1)).ToList();
+        Assert.NotEmpty(besideCream);
+        Engine.MouseDown(made.gameObject);
+        Engine.MouseUp(made.gameObject);
+        Assert.All(row.Concat(column).Concat(besideCream), b => Assert.True(b._isDestroy));
         Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Particle(Clone)"));
 
         Engine.Frame();
@@ -158,166 +299,63 @@ public class GoalLevelTests : SceneTest
     }
 
     [Fact]
-    public void MoveTimeHealthAndDamageEndTheRoundByTheirRules()
+    public void RemoveBlocksLevelPaysItsGoalAndTheChosenResourceForTheMovesLeft()
     {
-        var move = Inactive("Over").AddComponent<GameOverCondition_Move>();
-        move._move = 1;
-        move.message("swap");
-        Assert.False(move.isOver());
-        move.message("move");
-        Assert.True(move.isOver());
-
-        var time = Inactive("Timer").AddComponent<GameOverCondition_Time>();
-        time._time = 2;
-        time.gameObject.SetActive(true);
-        Engine.Run(1f);
-        Assert.False(time.isOver());
-        Engine.Run(1.1f);
-        Assert.True(time.isOver());
-
-        Engine.Reset("Airplane");
-        PersonState.SetHealth(100);
-        var wolf = Block<Blocks>("Wolf", 0);
-        var info = Inactive("Info");
-        info.AddComponent<BleedOrPoisonPanel>();
-        var health = Inactive("Health").AddComponent<GameOverCondition_Health>();
-        health.enemies = wolf;
-        Set(health, "BleedOrPoisonInfo", info);
-        // One attacker bleeds every third attack, two every second, three every time; each costs 3 per attacker.
-        for (int i = 0; i < 2; i++) { health.countAttack = 1; health.message("0"); }
-        Assert.False(PersonState.GetBleeding());
-        health.countAttack = 1; health.message("0");
-        Assert.True(PersonState.GetBleeding());
-        Assert.Equal(91, PersonState.GetHealth());
-        PersonState.DecBleeding();
-        health.countAttack = 2; health.message("0");
-        Assert.False(PersonState.GetBleeding());
-        health.countAttack = 2; health.message("0");
-        Assert.True(PersonState.GetBleeding());
-        PersonState.DecBleeding();
-        health.countAttack = 3; health.message("0");
-        Assert.True(PersonState.GetBleeding());
-        Assert.Equal(70, PersonState.GetHealth());
-        health.countAttack = 3; health.message("1");
-        Assert.Equal(70, PersonState.GetHealth());
-        Assert.False(health.isOver());
-        PersonState.SetHealth(0);
-        Assert.True(health.isOver());
-
-        PersonState.SetHealth(100);
-        var spider = Block<Blocks>("Spider", 100);
-        var damage = Inactive("Damage").AddComponent<GameOverCondition_Damage>();
-        damage.enemies = spider;
-        Assert.False(damage.isOver());
-        damage.countAttack = 3; damage.message("100");
-        Assert.True(damage.isOver());
-        Assert.True(PersonState.GetPoison());
-        Assert.Equal(91, PersonState.GetHealth());
-    }
-
-    [Fact]
-    public void MoreMovesAreOfferedOnceForCrystalsOrAnAd()
-    {
-        var l = BuildCollectLevel(9, 1);
-        var move = l.Over.GetComponent<GameOverCondition_Move>();
-        move.message("move");
-        Assert.True(move.isOver());
-        var pre = Inactive("PreEnd").AddComponent<UIPreEndPanel>();
-        var crystals = new GameObject("Crystals").AddComponent<Button>();
-        Set(pre, "CrystalsButton", crystals.gameObject);
-        Set(pre, "OverCondition", move);
-        pre.gameObject.SetActive(true);
+        var l = BuildLevel<GameClearCondition_Blocks>(20, b => b._count = new[] { 2, 1 });
+        var blocks = l.Clear.GetComponent<GameClearCondition_Blocks>();
+        LiftPause();
+        int moves = 0;
+        while (!l.End.gameObject.activeSelf && Play(l.System)) moves++;
+        Assert.True(l.End.gameObject.activeSelf);
+        Assert.Equal(new[] { 0, 0 }, blocks._count);
+        Assert.Equal("2/2", Get<GameObject[]>(l.Conditions, "RemoveBlocksCount")[0].GetComponent<UIReward>().Text.GetComponent<Text>().text);
         Engine.Frame();
-        Assert.False(crystals.interactable);
-        PersonResources.AddResource(R.Crystals, 10);
-        pre.Crystals();
-        Assert.Equal(5, move._move);
-        Assert.True(GameSystem.CalledPre);
-        Assert.Equal(0, PersonResources.GetResource(R.Crystals));
-
-        GameSystem.CalledPre = false;
-        var ads = Inactive("UnityAds");
-        ads.AddComponent<UnityAds>();
-        ads.SetActive(true);
-        UnityAds.ShowAd(8);
-        Engine.Frame();
-        Assert.Equal(10, move._move);
-        Assert.True(GameSystem.CalledPre);
-    }
-
-    [Fact]
-    public void LostLevelKeepsTheBackpackForEnergyOrAnAd()
-    {
-        var l = BuildCollectLevel(9, 5);
-        for (int i = 0; i < 3; i++) l.Clear.GetComponent<GameMessage>().RemoveThreeOrMore(2);
-        var save = Inactive("Save").AddComponent<UISaveConditionPanel>();
-        var btn = new GameObject("Energy").AddComponent<Button>();
-        var energyPanel = Inactive("EnergyPanel");
-        Set(save, "UIBackpack", l.Pack.gameObject);
-        Set(save, "BtnEnergy", btn);
-        Set(save, "EnergyPanel", energyPanel);
-        save.gameObject.SetActive(true);
-        PersonState.SetEnergy(20);
-        Engine.Frame();
-        Assert.False(btn.interactable);
-        save.EnergyPointer();
-        Assert.True(energyPanel.activeSelf);
-        save.Energy();
-        Assert.Equal(0, PersonResources.GetResource(R.Wood));
-
-        PersonState.SetEnergy(40);
-        Engine.Frame();
-        Assert.True(btn.interactable);
-        save.Energy();
-        Engine.Frame();
-        Assert.Equal(3, PersonResources.GetResource(R.Wood));
-        Assert.Equal(15, PersonState.GetEnergy());
-        Assert.Equal("Home", Scene);
-    }
-
-    [Fact]
-    public void RemoveBlocksLevelPaysTheChosenResourceForTheMovesLeft()
-    {
-        var wood = Block<Blocks>("Wood", 2); var water = Block<Blocks>("Water", 1);
-        var clear = Inactive("Clear");
-        var blocks = clear.AddComponent<GameClearCondition_Blocks>();
-        blocks._types = new[] { wood, water };
-        blocks._count = new[] { 2, 1 };
-        clear.AddComponent<GameMessage>();
-        var over = Inactive("Over");
-        over.AddComponent<GameOverCondition_Move>()._move = 4;
-        var conditions = Inactive("UIConditions").AddComponent<UIConditions>();
-        SceneLayout.Fill(conditions);
-        conditions.GameClearConditionObject = clear; conditions.GameOverConditionObject = over;
-        Set(conditions, "TurnsPrefab", SceneLayout.UiPrefab<UIReward>("ConditionTurns"));
-        Set(conditions, "BarPrefab", SceneLayout.UiPrefab<UIReward>("Bar"));
-        foreach (var go in new[] { clear, over, conditions.gameObject }) go.SetActive(true);
-        Engine.Frame();
-        clear.GetComponent<GameMessage>().RemoveThreeOrMore(2);
-        clear.GetComponent<GameMessage>().RemoveThreeOrMore(2);
-        Assert.False(blocks.isClear());
-        clear.GetComponent<GameMessage>().RemoveThreeOrMore(1);
-        Assert.True(blocks.isClear());
-        Engine.Frame();
-        Assert.Equal("2/2", Get<GameObject[]>(conditions, "RemoveBlocksCount")[0].GetComponent<UIReward>().Text.GetComponent<Text>().text);
-
-        var pack = Inactive("Backpack").AddComponent<UIBackPack>();
-        var l = new Level { Clear = clear, Over = over, Conditions = conditions, Pack = pack };
-        var end = EndPanel(l);
-        end.gameObject.SetActive(true);
-        Engine.Frame();
-        var choices = Get<GameObject>(end, "BlockPanel").GetComponentsInChildren<UIClickableBlock>();
+        var choices = Get<GameObject>(l.End, "BlockPanel").GetComponentsInChildren<UIClickableBlock>();
         Assert.Equal(2, choices.Length);
-        Assert.Equal("4", Get<GameObject>(end, "Counter").GetComponent<Text>().text);
+        Assert.Equal((20 - moves).ToString(), Get<GameObject>(l.End, "Counter").GetComponent<Text>().text);
         Assert.Equal(2, PersonResources.GetResource(R.Wood));
-        end.Accept();
+        l.End.Accept();
         Assert.Equal(1, PersonResources.GetResource(R.Water));
         choices.Single(c => c.Type == 1).Down();
-        Assert.Equal(1, end.type);
         Engine.Run(0.2f);
-        Assert.True(Get<GameObject>(end, "AcceptButton").GetComponent<Button>().interactable);
-        end.Accept();
-        Assert.Equal(5, PersonResources.GetResource(R.Water));
+        Assert.True(Get<GameObject>(l.End, "AcceptButton").GetComponent<Button>().interactable);
+        l.End.Accept();
+        Assert.Equal(1 + 20 - moves, PersonResources.GetResource(R.Water));
+    }
+
+    [Fact]
+    public void ScoreLevelShowsItsGoalStarsAndMovesLeftOnTheBoardPanels()
+    {
+        var l = BuildLevel<GameClearCondition_Score>(20, s => s._targetScore = 30);
+        new GameObject("Label").AddComponent<TextMesh>();
+        var goalView = Inactive("ClearConditionUI").AddComponent<ClearConditionUI>();
+        goalView.star = Enumerable.Range(0, 3).Select(i => Child("Star" + i, goalView.transform)).ToArray();
+        goalView.window = Child("Window", goalView.transform);
+        var movesView = Inactive("OverConditionUI").AddComponent<OverConditionUI>();
+        goalView.gameObject.SetActive(true); movesView.gameObject.SetActive(true);
+        LiftPause();
+        Assert.True(Play(l.System));
+        Engine.Frame();
+        Assert.True(l.End.gameObject.activeSelf);
+        Assert.True(l.System.nowScore() > 40, "a score above 4/3 of the target asks for more stars than there are");
+        Assert.All(goalView.star, s => Assert.Equal(0.82f, s.transform.localScale.x));
+        Assert.Equal(1.2f, goalView.window.transform.localScale.x);
+        var texts = goalView.GetComponentsInChildren<TextMesh>().Select(t => t.text).ToList();
+        Assert.Equal(new[] { "Score", l.System.nowScore() + "/30" }, texts);
+        Assert.Equal(new[] { "Move", "19" }, movesView.GetComponentsInChildren<TextMesh>().Select(t => t.text));
+    }
+
+    [Fact]
+    public void TimeLimitEndsTheLevelOnTheLosePanelWithoutAnOffer()
+    {
+        var l = BuildCollectLevel(99, 30);
+        l.Over.AddComponent<GameOverCondition_Time>()._time = 2;
+        LiftPause();
+        Engine.Run(1.5f);
+        Assert.False(l.Lose.gameObject.activeSelf);
+        Engine.Run(1f);
+        Assert.True(l.Lose.gameObject.activeSelf);
+        Assert.False(l.PreEnd.gameObject.activeSelf);
     }
 
     [Fact]

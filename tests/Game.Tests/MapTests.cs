@@ -1,5 +1,5 @@
-// Area D: the mission engine, find-location progress and map unlocks, entering a location, the
-// backpack of collect levels, the older world map and its daily tasks.
+// Area D: the mission engine, map unlocks, entering a location, the older world map and its daily
+// tasks (the find-location progress and the backpack that goal levels feed are in GoalLevelTests).
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -156,7 +156,7 @@ public class MapTests : SceneTest
     }
 
     [Fact]
-    public void MapShowsUnlockedLocationsAndBushWinsCountTowardsThem()
+    public void MapShowsUnlockedLocationsAndGrowsTheChosenOne()
     {
         Engine.Reset("Map");
         PlayerPrefs.SetInt("MapData.OpenedLocations.Glade", 1);
@@ -175,22 +175,6 @@ public class MapTests : SceneTest
         map.Click(glade);
         Engine.Run(0.1f);
         Assert.Equal(Vector3.one, glade.transform.localScale);
-
-        // A won Bush level counts a find for the current mission and a step towards the next spot.
-        Engine.Reset("Bush");
-        Tasks.CurrentMissionsList = new[] { Mission("Tasks.Name.6", MT.FindLocation) };
-        var condition = Inactive("Clear").AddComponent<GameClearCondition_Collect>();
-        condition.gameObject.SetActive(true);
-        for (int i = 0; i < 8; i++)
-        {
-            Assert.True(condition.isClear());
-            Assert.True(condition.isClear());
-            Set(condition, "<WinRegister>k__BackingField", false);
-        }
-        Assert.Equal(10, PersonResources.GetResource(R.Branches));
-        Assert.Equal(1, PlayerPrefs.GetInt("MapData.OpenedLocations.Forest"));
-        Assert.True(Tasks.CurrentMissionsList[0].isLocationFind);
-        Assert.Equal(1, PlayerPrefs.GetInt("MapData.OpenedLocations"));
     }
 
     EnterLocation EntryPanel()
@@ -236,39 +220,6 @@ public class MapTests : SceneTest
         PersonState.SetEnergy(7);
         Engine.Frame();
         Assert.True(panel.StartBtn.GetComponent<Button>().interactable);
-    }
-
-    [Fact]
-    public void BackpackFillsItsCellsAndOpensTheBackButtonWhenFull()
-    {
-        Engine.Reset("Bush");
-        var block = Engine.Prefab("Wood");
-        block.AddComponent<SpriteRenderer>().sprite = new Sprite();
-        block.AddComponent<Blocks>()._type = 2;
-        var conditionObject = Inactive("Clear");
-        var condition = conditionObject.AddComponent<GameClearCondition_Collect>();
-        condition._types = new[] { block };
-        condition._backpack = 12;
-        conditionObject.AddComponent<GameMessage>();
-        conditionObject.SetActive(true);
-        var pack = Inactive("Backpack").AddComponent<UIBackPack>();
-        SceneLayout.Fill(pack, 9);
-        Set(pack, "ClearCondition", conditionObject);
-        foreach (var n in new[] { "CellPrefab", "TurnsPrefab" })
-            Set(pack, n, SceneLayout.UiPrefab<UIReward>(n));
-        pack.gameObject.SetActive(true);
-        Engine.Frame();
-        var back = Get<Button>(pack, "BackButton");
-        Assert.False(back.interactable);
-
-        for (int i = 0; i < 9; i++) conditionObject.GetComponent<GameMessage>().RemoveThreeOrMore(2);
-        Assert.Equal(3, condition._backpack);
-        Assert.Equal(1, pack.GetBackPackResourcesTypes());
-        Engine.Frame();
-        Assert.True(back.interactable);
-        Assert.Equal(1, PlayerPrefs.GetInt("DisableBackButton_Key"));
-        Engine.Run(1.1f);
-        Assert.Equal("3", Get<GameObject>(pack, "ParentPanel").GetComponentInChildren<UIReward>().Text.GetComponent<Text>().text);
     }
 
     [Fact]
