@@ -702,6 +702,9 @@ public class Building : MonoBehaviour, ICampManager
                 Debug.Log("Building Call Bonfire");
                 ManagerNotify.BuildPostNotifiaction((float)ItemInProcess._craftTime, "ManagerNotify.PushText.Build.Bonfire");
                 break;
+            case 1:
+                ManagerNotify.BuildPostNotifiaction((float)ItemInProcess._craftTime, "ManagerNotify.PushText.Build.Canopy");
+                break;
             case 2:
                 Debug.Log("Building Call Abatis");
                 ManagerNotify.BuildPostNotifiaction((float)ItemInProcess._craftTime, "ManagerNotify.PushText.Build.Abatis");

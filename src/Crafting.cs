@@ -147,39 +147,6 @@ public class Crafting : MonoBehaviour, ICampManager
         PersonResources.AvailibleResources personResource = CraftTypeAdapter_ForItem(itemType, defaultValue);
         BuildingsState.Buildings campStorageItem = CraftTypeAdapter_ForBuilding(itemType, defaultValue);
 
-        // Для заданий, временная конструкция.
-        switch (personResource)
-        {
-            case PersonResources.AvailibleResources.Axe:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Axe, Localizator.GetTextValue("Tasks.Name.7"));
-                break;
-            case PersonResources.AvailibleResources.Torch:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Torch, Localizator.GetTextValue("Tasks.Name.14"));
-                break;
-            case PersonResources.AvailibleResources.Lance:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Lance, Localizator.GetTextValue("Tasks.Name.14"));
-                break;
-            case PersonResources.AvailibleResources.Bondage:
-                break;
-            case PersonResources.AvailibleResources.Antidot:
-                break;
-            case PersonResources.AvailibleResources.FruitDrink:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.FruitDrink, Localizator.GetTextValue("Tasks.Name.13"));
-                break;
-            case PersonResources.AvailibleResources.RawFish:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.RawFish, string.Empty);
-                break;
-            case PersonResources.AvailibleResources.RawMeat:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.RawMeat, string.Empty);
-                break;
-            case PersonResources.AvailibleResources.Harpoon:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Harpoon, string.Empty);
-                break;
-            case PersonResources.AvailibleResources.Snares:
-                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Snares, string.Empty);
-                break;
-        }
-
         if (personResource != (PersonResources.AvailibleResources)defaultValue)
         {
             PersonResources.AddItem(personResource, 1);
@@ -214,6 +181,39 @@ public class Crafting : MonoBehaviour, ICampManager
         }
         else if (campStorageItem != (BuildingsState.Buildings)defaultValue)
         {
+        }
+
+        // Для заданий, временная конструкция.
+        switch (personResource)
+        {
+            case PersonResources.AvailibleResources.Axe:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Axe, Localizator.GetTextValue("Tasks.Name.7"));
+                break;
+            case PersonResources.AvailibleResources.Torch:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Torch, Localizator.GetTextValue("Tasks.Name.14"));
+                break;
+            case PersonResources.AvailibleResources.Lance:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Lance, Localizator.GetTextValue("Tasks.Name.14"));
+                break;
+            case PersonResources.AvailibleResources.Bondage:
+                break;
+            case PersonResources.AvailibleResources.Antidot:
+                break;
+            case PersonResources.AvailibleResources.FruitDrink:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.FruitDrink, Localizator.GetTextValue("Tasks.Name.13"));
+                break;
+            case PersonResources.AvailibleResources.RawFish:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.RawFish, string.Empty);
+                break;
+            case PersonResources.AvailibleResources.RawMeat:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.RawMeat, string.Empty);
+                break;
+            case PersonResources.AvailibleResources.Harpoon:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Harpoon, string.Empty);
+                break;
+            case PersonResources.AvailibleResources.Snares:
+                Tasks.HandleCraftItem(Tasks.CurrentMissionsList, 1, PersonResources.AvailibleResources.Snares, string.Empty);
+                break;
         }
     }
 

@@ -61,9 +61,9 @@ public class DataKeeper : MonoBehaviour {
             //Simple parsing for date
             System.DateTime oldData;
             // A failed parse leaves oldData at DateTime.MinValue, which gives a very large
-            // positive gap. The saved date isn't removed, so a second call adds energy for the
-            // full gap again.
+            // positive gap. The saved date is removed, so the time away counts once.
             System.DateTime.TryParse(outData, out oldData);
+            PlayerPrefs.DeleteKey("ParametrsForSave." + parametr.ToString());
             //Calculated delta
             double deltaSeconds = (NISTTime.GetNISTDate() - oldData).TotalSeconds;
             // This if has no braces, so it controls the whole switch: a negative gap skips every

@@ -1321,12 +1321,12 @@ public class Storage : MonoBehaviour, ICampManager
             // Hidden buttons are updated too.
             if (ItemTypeIndex >= 1000)
             {
-                ContentButtons[i].GetComponentInChildren<Text>().text = PersonResources
+                ContentButtons[i].GetComponentInChildren<Text>(true).text = PersonResources
                     .GetResource((PersonResources.AvailibleResources)(ItemTypeIndex - 1000)).ToString();
             }
             else
             {
-                ContentButtons[i].GetComponentInChildren<Text>().text = PersonResources
+                ContentButtons[i].GetComponentInChildren<Text>(true).text = PersonResources
                     .GetResource
                     (EquipTypeAdapter((Storage_.EquipType)ItemTypeIndex, 1000))
                     .ToString();

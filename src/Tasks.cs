@@ -155,12 +155,14 @@ public class Tasks : MonoBehaviour, PersonResources.IPersonResources
 
                 case MissionsType.AccumulateResource:
                     Counter = 0;
-                    foreach (KeyValueStruct Resource in MissionsList[CurrentMission].Resources)
+                    KeyValueStruct[] Accumulate = MissionsList[CurrentMission].ResourcesForAccumulate;
+                    for (int i = 0; i < Accumulate.Length; i++)
                     {
-                        if (PersonResources.GetResource(Resource.ResourceType) >= Resource.AmountOfResources) Counter++;
+                        Accumulate[i].AmountOfResources = Mathf.Max(0, Accumulate[i].MaxOfResources - PersonResources.GetResource(Accumulate[i].ResourceType));
+                        if (Accumulate[i].AmountOfResources <= 0) Counter++;
                     }
 
-                    if (Counter == MissionsList[CurrentMission].Resources.Length) MissionCondition++;
+                    if (Counter == Accumulate.Length) MissionCondition++;
                     else CompliteStatus = false;
                     break;
 

@@ -31,9 +31,9 @@ public abstract class UIEnergyOrCrystalsPanel : MonoBehaviour{
         if (PersonResources.GetResource(PersonResources.AvailibleResources.Crystals) >= CrystalsCost)
         {
             PersonResources.DecResource(PersonResources.AvailibleResources.Crystals, CrystalsCost);
+            PostAction();
         }
 
-        PostAction();
         gameObject.SetActive(false);
     }
 

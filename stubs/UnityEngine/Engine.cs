@@ -96,7 +96,8 @@ namespace UnityEngine
         internal static void Awaken(Component c)
         {
             if (!(c is MonoBehaviour mb) || c.destroyed || !c.gameObject_.activeInHierarchy) return;
-            if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); }
+            // Unity sends OnApplicationPause(false) to every MonoBehaviour as it initializes, just after Awake.
+            if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); if (!mb.destroyed) Call(mb, "OnApplicationPause", false); }
             if (mb.enabled_ && !mb.onEnabled && !mb.destroyed && mb.gameObject_.activeInHierarchy) Enable(mb);
         }
         internal static void Enable(MonoBehaviour mb) { mb.onEnabled = true; Call(mb, "OnEnable", null); }

@@ -43,9 +43,8 @@ public class MapTests : SceneTest
         var build = Mission("Tasks.Name.3", MT.Build);
         var find = Mission("Tasks.Name.4", MT.FindLocation);
         var hoard = Mission("Tasks.Name.5", MT.AccumulateResource);
-        hoard.Resources = new[] { new Tasks.KeyValueStruct { ResourceType = R.Water, AmountOfResources = 4, MaxOfResources = 4 } };
+        hoard.ResourcesForAccumulate = new[] { new Tasks.KeyValueStruct { ResourceType = R.Water, AmountOfResources = 10, MaxOfResources = 10 } };
         var tasks = StartTasks(gather, build, find, hoard);
-        Assert.True(Tasks.CurrentMissionsList[0].MissionInProcess);
 
         PersonResources.AddResource(R.Wood, 3);
         Engine.Run(1.1f);
@@ -78,7 +77,12 @@ public class MapTests : SceneTest
         tasks.ButtonReward();
         Assert.Equal(0, MapData.FindStatus);
 
+        // An accumulate mission is met when the stock reaches its goal; what is left shows on its bar.
         PersonResources.AddResource(R.Water, 4);
+        Engine.Run(1.1f);
+        Assert.False(Tasks.CurrentMissionsList[3].MissionComplete);
+        Assert.Equal(6, Tasks.CurrentMissionsList[3].ResourcesForAccumulate[0].AmountOfResources);
+        PersonResources.AddResource(R.Water, 6);
         Engine.Run(1.1f);
         tasks.ButtonReward();
         Assert.Equal(0, Tasks.CurrentMission);

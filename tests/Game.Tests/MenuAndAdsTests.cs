@@ -355,7 +355,13 @@ public class MenuAndAdsTests : SceneTest
         Engine.Frame();
         Assert.False(crystalsButton.interactable);
         panel.Crystals();
+        Assert.Equal(50 + PersonState.MaxEnergy / 4, PersonState.GetEnergy());
+        Assert.False(panel.gameObject.activeSelf);
+        PersonResources.AddResource(PersonResources.AvailibleResources.Crystals, 8);
+        panel.gameObject.SetActive(true);
+        panel.Crystals();
         Assert.Equal(50 + PersonState.MaxEnergy / 4 + panel.EnergyValue, PersonState.GetEnergy());
+        Assert.Equal(0, PersonResources.GetResource(PersonResources.AvailibleResources.Crystals));
 
         // The energy icon pulses while energy is at 7 or below and settles back when refilled.
         var icon = Inactive("EnergyIcon");

@@ -126,16 +126,22 @@ public class SurvivalTests : SceneTest
     [Fact]
     public void TimeAwayGivesEnergyOncePerMinute()
     {
-        PersonState.SetEnergy(10);
-        DataKeeper.SaveOutDate(DataKeeper.ParametrsForSave.Energy);
-        Assert.Equal(10, PlayerPrefs.GetInt("energy"));
-        PlayerPrefs.SetString("ParametrsForSave.Energy", NISTTime.GetNISTDate().AddHours(-1).ToString());
-        DataKeeper.DeltaAsume(DataKeeper.ParametrsForSave.Energy, 60);
-        Assert.Equal(70, PersonState.GetEnergy());
+        // A session ends with energy 20 and its exit date saved; the player comes back 30 minutes later.
+        PlayerPrefs.SetInt("energy", 20);
+        var first = new GameObject("StateControl").AddComponent<StateControl>();
+        Engine.Quit();
+        Assert.Equal(20, PlayerPrefs.GetInt("energy"));
+        UnityEngine.Object.DestroyImmediate(first.gameObject);
+        PlayerPrefs.SetString("ParametrsForSave.Energy", NISTTime.GetNISTDate().AddMinutes(-30).ToString());
+        new GameObject("StateControl").AddComponent<StateControl>();
+        Engine.Frame();
+        Assert.Equal(50, PersonState.GetEnergy());
 
+        // A pause whose saved date lies ahead of the clock gives nothing.
+        Engine.Pause(true);
         PlayerPrefs.SetString("ParametrsForSave.Energy", NISTTime.GetNISTDate().AddHours(1).ToString());
-        DataKeeper.DeltaAsume(DataKeeper.ParametrsForSave.Energy, 60);
-        Assert.Equal(70, PersonState.GetEnergy());
+        Engine.Pause(false);
+        Assert.Equal(50, PersonState.GetEnergy());
         DataKeeper.SaveQuestData(DataKeeper.SaveQuestsData.BuildFire, true);
         Assert.Equal("true", PlayerPrefs.GetString("SaveQuestsData.BuildFire"));
     }
