@@ -444,7 +444,7 @@ public class Crafting : MonoBehaviour, ICampManager
                 ResoursesImages[j].raycastTarget = true;
 
                 if (ResoursesImages[j].gameObject.GetComponent<Button>() != null)
-                    Destroy(ResoursesImages[j].gameObject.GetComponent<Button>());
+                    DestroyImmediate(ResoursesImages[j].gameObject.GetComponent<Button>());
 
                 ContextWindowCaller caller = ResoursesImages[j].gameObject.GetComponent<ContextWindowCaller>();
 

@@ -148,7 +148,7 @@ public class PrivacyPolicyApplyWindow : MonoBehaviour
             }
             else
             {
-                CurrentUrl = 0;
+                isPoliticsLoaded = true;
                 isPoliticsLoading = false;
                 SetInterfaceToCurrentState();
             }
@@ -195,7 +195,7 @@ public class PrivacyPolicyApplyWindow : MonoBehaviour
                 }
                 else
                 {
-                    CurrentUrl = 0;
+                    isPoliticsLoaded = true;
                     isPoliticsLoading = false;
                     SetInterfaceToCurrentState();
                 }

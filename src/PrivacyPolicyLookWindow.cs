@@ -97,7 +97,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
             }
             else
             {
-                CurrentUrl = 0;
+                isPoliticsLoaded = true;
                 isPoliticsLoading = false;
                 SetInterfaceToCurrentState();
             }
@@ -142,7 +142,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
                 }
                 else
                 {
-                    CurrentUrl = 0;
+                    isPoliticsLoaded = true;
                     isPoliticsLoading = false;
                     SetInterfaceToCurrentState();
                 }

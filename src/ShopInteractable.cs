@@ -1,5 +1,6 @@
 /*
- * Checks every frame whether the camp tutorial has reached step 18.
+ * Checks every frame whether the camp tutorial has reached step 18; from then on the shop button on
+ * this object is interactable.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,5 +12,6 @@ public class ShopInteractable : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("tutorialCamp", 0) < 18)
             return;
+        GetComponent<Button>().interactable = true;
     }
 }

@@ -125,6 +125,12 @@ public class SleepPlace : MonoBehaviour
             _LianCost = LianCost[Level - 1];
         }
     }
+    // The build button: builds or raises the sleep place with what the player holds.
+    public void BuildSleepPlaceButton()
+    {
+        BuildSleepPlace(PersonResources.GetResource(PersonResources.AvailibleResources.Wood), PersonResources.GetResource(PersonResources.AvailibleResources.Stone),
+            PersonResources.GetResource(PersonResources.AvailibleResources.Lian), 0);
+    }
     //метод стоимости
     void BuildSleepPlace(int wood, int stone, int lian, int leaf)
     {

@@ -167,6 +167,7 @@ public class TutorialConstructorCraftBonfire : MonoBehaviour {
             Destroy(this.gameObject);
         }
         InitTutorialObjects();
+        LoadStep();
         
     }
 

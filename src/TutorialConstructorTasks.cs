@@ -121,6 +121,7 @@ public class TutorialConstructorTasks : MonoBehaviour
     void Awake()
     {
         InitTutorialObjects();  
+        LoadStep();
     }
 
     // Use this for initialization)

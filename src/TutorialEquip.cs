@@ -120,6 +120,7 @@ public class TutorialEquip : MonoBehaviour
             Destroy(gameObject);
         }
         InitTutorialObjects();
+        LoadStep();
     }
 
     void Start()

@@ -89,6 +89,7 @@ public class TutorialResourceUsage : MonoBehaviour
     private void Awake()
     {
         InitTutorialObjects();
+        LoadStep();
     }
 
     void Check()

@@ -132,6 +132,10 @@ public class UnityAds : MonoBehaviour
                 {
                     uIBackPack.ExtractAllResources();
                 }
+                // A gathering level pays its cleared tiles as its crystals button does.
+                Date date = FindObjectOfType<Date>();
+                if (date != null) date.BackWithSave();
+                else
                 SceneManager.LoadScene("Home");
             }
             if (AdIndex == 5)
@@ -248,6 +252,10 @@ public class UnityAds : MonoBehaviour
                     {
                         uIBackPack.ExtractAllResources();
                     }
+                    // A gathering level pays its cleared tiles as its crystals button does.
+                    Date date = FindObjectOfType<Date>();
+                    if (date != null) date.BackWithSave();
+                    else
                     SceneManager.LoadScene("Home");
                     
                 }
@@ -337,6 +345,10 @@ public class UnityAds : MonoBehaviour
             {
                 uIBackPack.ExtractAllResources();
             }
+            // A gathering level pays its cleared tiles as its crystals button does.
+            Date date = FindObjectOfType<Date>();
+            if (date != null) date.BackWithSave();
+            else
             SceneManager.LoadScene("Home");
 
         }

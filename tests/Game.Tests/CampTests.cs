@@ -11,7 +11,7 @@ using CT = Crafting_.CraftType;
 
 public class CampTests : SceneTest
 {
-    public CampTests() : base("Camp")
+    public CampTests() : base("Home")
     {
         Tasks.CurrentMissionsList = new Tasks.MissionStruct[0];
         Tasks.CurrentMission = 0;
@@ -44,9 +44,9 @@ public class CampTests : SceneTest
         return go;
     }
 
-    class Camp { public CampManager Manager; public Building Building; public Crafting Crafting; public Modification Modification; public GameObject Root; }
+    class Camp { public CampManager Manager; public Building Building; public Crafting Crafting; public Modification Modification; public Storage Storage; public GameObject Root; }
 
-    Camp BuildCamp(bool crafting = false, bool modification = false)
+    Camp BuildCamp(bool crafting = false, bool modification = false, bool storage = false)
     {
         var camp = new Camp { Root = new GameObject("Camp") };
         new GameObject("Buttons").AddComponent<InteractiveButtonsControl>();
@@ -79,6 +79,24 @@ public class CampTests : SceneTest
             SceneLayout.Fill(m);
             camp.Modification = m;
         }
+        if (storage)
+        {
+            var st = Inactive("Storage", camp.Root.transform).AddComponent<Storage>();
+            Set(st, "TypeForManager", CampManager_.TypeForCampManager.Storage);
+            var window = Child("WindowStorage", st.transform);
+            var scroll = Child("Scroll", window.transform).AddComponent<ScrollRect>();
+            scroll.content = (RectTransform)Child("Content", scroll.transform).transform;
+            foreach (int id in new[] { (int)Storage_.EquipType.Lance, (int)Storage_.EquipType.Torch, 1000 + (int)R.Water })
+            {
+                var item = Child("ContentButton_(" + id + ")", scroll.content);
+                item.AddComponent<Button>();
+                Child("Count", item.transform).AddComponent<Text>();
+            }
+            Set(st, "WindowStorage", window);
+            Set(st, "EquipmentButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Slot" + i, st.transform)).ToArray());
+            SceneLayout.Fill(st);
+            camp.Storage = st;
+        }
         foreach (Transform t in camp.Root.transform) t.gameObject.SetActive(true);
 
         var manager = Inactive("CampManager").AddComponent<CampManager>();
@@ -91,7 +109,21 @@ public class CampTests : SceneTest
             Recipe(CT.Bonfire, (R.Wood, 3)), Recipe(CT.Canopy, (R.Wood, 10), (R.Rope, 2)), Recipe(CT.Abatis, (R.Wood, 20)),
             Recipe(CT.Axe, (R.Wood, 2), (R.Stone, 1)), Recipe(CT.Antidot, (R.LeafHeal, 3)),
         });
+        // The Bonfire's upgrade costs, by level: level 1 takes 5 wood and 3 stone.
         var bonfireUpgrade = new Modification_.RequiredResources();
+        Set(bonfireUpgrade, "modificateType", Modification_.ModificateType.Bonfire);
+        Set(bonfireUpgrade, "resourcesForLevels", new[] { (R.Wood, 0), (R.Wood, 5), (R.Wood, 9) }.Select((cost, level) =>
+        {
+            var forLevel = new Modification_.RequiredResources.ResourcesForLevel();
+            var parts = new[] { (cost.Item1, cost.Item2), (R.Stone, level == 1 ? 3 : 0) }.Select(p =>
+            {
+                var r = new Modification_.RequiredResources.Resource { resource = p.Item1 };
+                Set(r, "Count", p.Item2);
+                return r;
+            }).ToArray();
+            Set(forLevel, "requiredResources", parts);
+            return forLevel;
+        }).ToArray());
         Set(manager, "Modification_RequiredResources", new[] { bonfireUpgrade });
         manager.gameObject.SetActive(true);
         camp.Manager = manager;
@@ -155,9 +187,10 @@ public class CampTests : SceneTest
         Engine.Frame();
         camp.Building.ButtonOpenBuildPreview(1);
         camp.Building.Build();
+        Assert.Equal(Localizator.GetTextValue("ManagerNotify.PushText.Build.Canopy"), AndroidNotificationCenter.Sent.Single().notification.Text);
         Engine.Run(10f, 1f);
 
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Camp");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Home");
         Engine.Frame();
         var away = System.DateTime.Now.AddMinutes(-10);
         PlayerPrefs.SetString("BuildingDataTimeBuild", away.Year + ";" + away.Month + ";" + away.Day + ";" + away.Hour + ";" + away.Minute + ";" + away.Second);
@@ -181,16 +214,30 @@ public class CampTests : SceneTest
     public void CraftingAnAxeUsesAFreeSlotAndAddsTheItemAndItsBoost()
     {
         BoostsKeeper.BoostsStore.Clear();
+        var mission = SceneLayout.Mission("Tasks.Name.7", Tasks.MissionsType.CraftItem);
+        mission.Items = new[] { new Tasks.KeyValueStructItem { ItemType = R.Axe, AmountOfItems = 1, MaxOfItems = 1 } };
+        Tasks.CurrentMissionsList = new[] { mission };
         PersonResources.AddResource(R.Wood, 2);
         PersonResources.AddResource(R.Stone, 1);
+        var tooltip = Inactive("Tooltip").AddComponent<ContextWindowInstantiate>();
+        var window = Engine.Prefab("ContextWindow");
+        Child("Name", window.transform).AddComponent<Text>();
+        Set(tooltip, "windowPrefab", window);
+        tooltip.gameObject.SetActive(true);
         var camp = BuildCamp(crafting: true);
         Engine.Frame();
         var craftButton = Get<Button>(camp.Crafting, "CraftButton");
         camp.Crafting.ButtonOpenCraftPreview((int)CT.Antidot);
         Assert.False(craftButton.interactable);
+        Engine.Frame();
 
+        // On each opening the recipe's icons open the resource tooltip.
         camp.Crafting.ButtonOpenCraftPreview((int)CT.Axe);
         Assert.True(craftButton.interactable);
+        Engine.Frame();
+        var icon = Get<Image[]>(camp.Crafting, "ResoursesImages")[0];
+        icon.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(Localizator.GetTextValue("Camp.Storage.Wood.Name"), icon.transform.Find("ContextWindow(Clone)/Name").GetComponent<Text>().text);
         Assert.Equal(Localizator.GetTextValue("Camp.Storage.Axe.Name"), Get<Text[]>(camp.Crafting, "ItemNames")[0].text);
         camp.Crafting.CraftItem();
         Assert.Equal(0, PersonResources.GetResource(R.Wood));
@@ -199,8 +246,10 @@ public class CampTests : SceneTest
         camp.Crafting.CraftItem();
         Assert.False(points[1].activeSelf);
 
+        Assert.Equal(1, Tasks.CurrentMissionsList[0].Items[0].AmountOfItems);
         Engine.Run(301f, 1f);
         Assert.Equal(1, PersonResources.GetResource(R.Axe));
+        Assert.Equal(0, Tasks.CurrentMissionsList[0].Items[0].AmountOfItems);
         Assert.False(points[0].activeSelf);
         Assert.Equal(3, BoostsKeeper.BoostsStore.Single(b => b.Type == R.Axe).Defence);
     }
@@ -211,12 +260,21 @@ public class CampTests : SceneTest
         var mission = SceneLayout.Mission("Tasks.Name.2.4", Tasks.MissionsType.Modify);
         mission.MissionInProcess = true;
         Tasks.CurrentMissionsList = new[] { mission };
+        PersonResources.AddResource(R.Wood, 7);
+        PersonResources.AddResource(R.Stone, 2);
         var camp = BuildCamp(crafting: true, modification: true);
         Engine.Frame();
         var closed = Get<GameObject[]>(camp.Crafting, "ClosedCraftPointImage");
         Assert.True(closed[1].activeSelf);
+        var upgrade = Get<GameObject[]>(camp.Modification, "ModificationProgressButtons")[1].GetComponent<Button>();
+        camp.Modification.ButtonModifications();
+        Assert.False(upgrade.interactable);
+        PersonResources.AddResource(R.Stone, 1);
+        Assert.True(upgrade.interactable);
 
         camp.Modification.Modificate();
+        Assert.Equal(2, PersonResources.GetResource(R.Wood));
+        Assert.Equal(0, PersonResources.GetResource(R.Stone));
         Engine.Run(1501f, 1f);
 
         Assert.Equal(1, camp.Modification._itemLevel);
@@ -263,10 +321,17 @@ public class CampTests : SceneTest
         Engine.Frame();
         Assert.Equal("true", PlayerPrefs.GetString("BuildingsTimeParameters._isBuildingHut"));
 
+        // Five minutes later the player is back in the camp: its controller adds the time away.
         PlayerPrefs.SetString("BuildingsTimeParameters.OutTime", NISTTime.GetNISTDate().AddSeconds(-300).ToString());
-        BuildingsState.LoadAllBuildingsParameters();
-        BuildingsState.DeltaAsume();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Camp");
+        Engine.Frame();
+        control = Inactive("CampData").AddComponent<CampControl>();
+        Set(control, "buildPanels", new GameObject[0]);
+        control.gameObject.SetActive(true);
+        Engine.Frame();
         Assert.InRange(BuildingsState.GetBuilidngCurrentTime(BuildingsState.BuildingsTimeParameters.Hut), 309f, 312f);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Map");
+        Engine.Frame();
 
         var ad = Inactive("Force").AddComponent<ForceBuildingWindow>();
         ad.SetTypeOfBuild(1);
@@ -287,24 +352,12 @@ public class CampTests : SceneTest
         PersonResources.AddResource(R.Water, 3);
         PersonResources.AddResource(R.Crystals, 5);
         PersonState.SetDry(50);
-        var camp = BuildCamp();
-        var st = Inactive("Storage", camp.Root.transform).AddComponent<Storage>();
-        Set(st, "TypeForManager", CampManager_.TypeForCampManager.Storage);
-        var window = Child("WindowStorage", st.transform);
-        var scroll = Child("Scroll", window.transform).AddComponent<ScrollRect>();
-        scroll.content = (RectTransform)Child("Content", scroll.transform).transform;
-        foreach (int id in new[] { (int)Storage_.EquipType.Lance, (int)Storage_.EquipType.Torch, 1000 + (int)R.Water })
-        {
-            var b = Child("ContentButton_(" + id + ")", scroll.content);
-            b.AddComponent<Button>();
-            Child("Count", b.transform).AddComponent<Text>();
-        }
-        Set(st, "WindowStorage", window);
-        Set(st, "EquipmentButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Slot" + i, st.transform)).ToArray());
-        SceneLayout.Fill(st);
-        st.gameObject.SetActive(true);
+        var camp = BuildCamp(storage: true);
+        var st = camp.Storage;
         Engine.Frame();
-
+        // Each list button shows its count, hidden buttons too, and follows every change of the stock.
+        string Count(int id) => st.GetComponentsInChildren<Text>(true).Single(t => t.transform.parent.name == "ContentButton_(" + id + ")").text;
+        Assert.Equal("3", Count(1000 + (int)R.Water));
         st.ButtonOpenEquipPreview((int)Storage_.EquipType.Lance);
         Assert.Equal("2", Get<Text>(st, "ItemTotalCount_Equip").text);
         st.ButtonEquip();
@@ -313,6 +366,7 @@ public class CampTests : SceneTest
         Assert.Equal((int)Storage_.EquipType.Lance, PlayerPrefs.GetInt("EquipmentStorage0"));
         Assert.Equal(2, PlayerPrefs.GetInt("CountEquipmentStorage0"));
         Assert.Equal(0, PersonResources.GetResource(R.Lance));
+        Assert.Equal("0", Count((int)Storage_.EquipType.Lance));
         Assert.Equal(2, BoostsKeeper.ReturnEquipedType(R.Lance));
 
         st.ButtonOpenInformaion(0);
@@ -325,6 +379,7 @@ public class CampTests : SceneTest
         st.ButtonEat();
         Assert.Equal(51, PersonState.GetDry());
         Assert.Equal(2, PersonResources.GetResource(R.Water));
+        Assert.Equal("2", Count(1000 + (int)R.Water));
 
         st.ButtonOpenEquipmentPointPreview(1);
         Assert.True(Get<Button>(st, "buttonOpenEquipmentPoint").interactable);

@@ -111,24 +111,21 @@ public class PrivacyTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void GateShowsLostConnectionWhenBothUrlsAreDownAndRetriesOnCheck()
+    public void GateLetsAnOfflinePlayerAcceptOnceBothUrlsAreDown()
     {
         MapHosts(closedPort, closedPort);
         var g = BuildGate();
-        FramesUntil(() => g.EnterText.text == PrivacyLocalizator.GetTextValue("PrivacyPolicy.LostIntenetConnection"), 5);
+        FramesUntil(() => g.Apply.activeSelf, 5);
 
-        Assert.Equal(PrivacyLocalizator.GetTextValue("PrivacyPolicy.LostIntenetConnection"), g.EnterText.text);
+        // Both fetches failed: the window counts the policy as loaded, with no text to show.
+        Assert.Equal(PrivacyLocalizator.GetTextValue("PrivacyPolicy.PolicyText"), g.EnterText.text);
         Assert.Equal("", g.PolicyText.text);
-        Assert.False(g.EnterButton.interactable);
-        Assert.True(g.Check.activeSelf);
-        Assert.False(g.Apply.activeSelf);
-
-        // The player taps "check connection" once the network is back: the window asks again.
-        MapHosts(server.Port, server.Port);
-        g.Window.CheckConnection();
+        Assert.True(g.EnterButton.interactable);
+        Assert.False(g.Check.activeSelf);
+        g.Window.CheckBoxChanged();
+        g.Window.ApplyPolicy();
         Engine.Frame();
-        Assert.StartsWith("Terms of Use", g.PolicyText.text);
-        Assert.True(g.Apply.activeSelf);
+        Assert.Equal("Start", Scene);
     }
 
     [Fact]

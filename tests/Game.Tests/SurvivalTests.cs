@@ -454,11 +454,11 @@ public class SurvivalTests : SceneTest
         SleepPlace.isBroken = false; PalisadeState.isBroken = false;
         var sleep = WithLevels<SleepPlace>("Tent", s =>
         {
-            s.SleepPlaceLevel = 1; s.MaxLevel = 1;
-            s.BuildTime = new List<float> { 5 }; s.LifeIncrease = new List<int> { 4 }; s.RestoreTime = new List<float> { 10 };
-            s.Defense = new List<int> { 60 }; s.LeafCost = new List<int> { 0 }; s.WoodCost = new List<int> { 0 };
-            s.StoneCost = new List<int> { 0 }; s.LianCost = new List<int> { 0 };
-            s.itCanBeBrokenBySmall = new List<bool> { true }; s.itCanBeBrokenByHuge = new List<bool> { true };
+            s.SleepPlaceLevel = 1; s.MaxLevel = 2;
+            s.BuildTime = new List<float> { 5, 5 }; s.LifeIncrease = new List<int> { 4, 6 }; s.RestoreTime = new List<float> { 10, 10 };
+            s.Defense = new List<int> { 60, 80 }; s.LeafCost = new List<int> { 0, 0 }; s.WoodCost = new List<int> { 0, 4 };
+            s.StoneCost = new List<int> { 0, 0 }; s.LianCost = new List<int> { 0, 0 };
+            s.itCanBeBrokenBySmall = new List<bool> { true, true }; s.itCanBeBrokenByHuge = new List<bool> { true, true };
         });
         var palisade = WithLevels<PalisadeState>("Palisade", p =>
         {
@@ -500,6 +500,16 @@ public class SurvivalTests : SceneTest
         Assert.Equal(0, PersonResources.GetResource(R.Wood));
         Engine.Run(6f, 1f);
         Assert.Equal(2, palisade.PalisadeLevel);
+
+        // The sleep place is raised by its button the same way.
+        PersonResources.AddResource(R.Wood, 3);
+        sleep.BuildSleepPlaceButton();
+        Assert.Equal(3, PersonResources.GetResource(R.Wood));
+        PersonResources.AddResource(R.Wood, 1);
+        sleep.BuildSleepPlaceButton();
+        Assert.Equal(0, PersonResources.GetResource(R.Wood));
+        Engine.Run(6f, 1f);
+        Assert.Equal(2, sleep.SleepPlaceLevel);
     }
 
     [Fact]

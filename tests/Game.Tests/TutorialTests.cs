@@ -87,6 +87,26 @@ public class TutorialTests : SceneTest
         t = Tutorial<TutorialConstructor>(4, out s);
         Engine.Frame();
         Assert.False(t.gameObject.activeSelf);
+
+        // A copy that stays hidden on a visit of a new session leaves the saved step as it was.
+        HiddenKeepsSavedStep<TutorialConstructorTasks>();
+        HiddenKeepsSavedStep<TutorialConstructorCraftBonfire>();
+        HiddenKeepsSavedStep<TutorialEquip>();
+        HiddenKeepsSavedStep<TutorialResourceUsage>();
+    }
+
+    static void HiddenKeepsSavedStep<T>() where T : MonoBehaviour
+    {
+        Engine.Reset("Camp");
+        string key = typeof(T).Name + ".Step";
+        PlayerPrefs.SetInt(key, 3);
+        typeof(T).GetField("Step").SetValue(null, 1);
+        var t = Tutorial<T>(4, out _);
+        Engine.Frame();
+        Assert.False(t.gameObject.activeSelf);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Map");
+        Engine.Frame();
+        Assert.Equal(3, PlayerPrefs.GetInt(key));
     }
 
     [Fact]
@@ -300,6 +320,15 @@ public class TutorialTests : SceneTest
         TutorialConstructorSea.Step = 6;
         Engine.Frame();
         Assert.True(btn.GetComponent<Button>().interactable);
+
+        // The shop button opens once the camp tutorial reaches step 18.
+        var shop = new GameObject("Shop"); shop.AddComponent<Button>().interactable = false; shop.AddComponent<ShopInteractable>();
+        PlayerPrefs.SetInt("tutorialCamp", 17);
+        Engine.Frame();
+        Assert.False(shop.GetComponent<Button>().interactable);
+        PlayerPrefs.SetInt("tutorialCamp", 18);
+        Engine.Frame();
+        Assert.True(shop.GetComponent<Button>().interactable);
 
         var info = Inactive("Info").AddComponent<InfoWindow>();
         info.WindowIndex = 3;
