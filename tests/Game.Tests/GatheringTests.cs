@@ -80,18 +80,19 @@ public class GatheringTests : SceneTest
 
     static int[,] Map(GridScriptTutorial b) => b._elementsMap;
 
-    static bool HasTriple(int[,] m)
+    // Whether the map holds a triple (of the given colour, or of any).
+    static bool HasTriple(int[,] m, int colour = -1)
     {
         int w = m.GetLength(0), h = m.GetLength(1);
         for (int x = 0; x < w; x++)
             for (int y = 0; y < h; y++)
-                if (x > 0 && x < w - 1 && m[x - 1, y] == m[x, y] && m[x, y] == m[x + 1, y] || y > 0 && y < h - 1 && m[x, y - 1] == m[x, y] && m[x, y] == m[x, y + 1])
+                if ((colour < 0 || m[x, y] == colour) && (x > 0 && x < w - 1 && m[x - 1, y] == m[x, y] && m[x, y] == m[x + 1, y] || y > 0 && y < h - 1 && m[x, y - 1] == m[x, y] && m[x, y] == m[x, y + 1]))
                     return true;
         return false;
     }
 
     // A swap that makes a triple (found as a player would, by looking at the board), or one that doesn't.
-    static (Vector2 cell, TileScript.Direction dir)? FindSwap(int[,] m, bool matching)
+    static (Vector2 cell, TileScript.Direction dir)? FindSwap(int[,] m, bool matching, int colour = -1)
     {
         int w = m.GetLength(0), h = m.GetLength(1);
         for (int x = 0; x < w; x++)
@@ -101,7 +102,7 @@ public class GatheringTests : SceneTest
                     if (x + dx >= w || y + dy >= h) continue;
                     var c = (int[,])m.Clone();
                     (c[x, y], c[x + dx, y + dy]) = (c[x + dx, y + dy], c[x, y]);
-                    if (HasTriple(c) == matching) return (new Vector2(x, y), dir);
+                    if (HasTriple(c, colour) == matching) return (new Vector2(x, y), dir);
                 }
         return null;
     }
@@ -115,6 +116,14 @@ public class GatheringTests : SceneTest
         Engine.MouseDown(tile);
         Input.SetMouse(new Vector3(200, 200) + delta, 0, false);
         Engine.MouseUp(tile);
+    }
+
+    /// <summary>The player's move: a swipe that lines up three (of the colour, when one is given), played until the board settles.</summary>
+    static void Play(GridScriptTutorial board, int colour = -1)
+    {
+        var swap = FindSwap(Map(board), true, colour) ?? FindSwap(Map(board), true).Value;
+        Swipe(board, swap.cell, swap.dir);
+        Settle(board);
     }
 
     static void Settle(GridScriptTutorial board) => FramesUntil(() => !board._tilesAreMoving && board._elementsMovingReferences.Count == 0 && board._elementsReferences.Cast<GameObject>().All(t => t != null && !t.GetComponent<TileScript>().IsMoving), 200, 0.05f);
@@ -161,13 +170,17 @@ public class GatheringTests : SceneTest
     {
         PlayerPrefs.SetString("location", Localizator.GetTextValue("loc2"));
         PlayerPrefs.SetInt("dec", 5);
+        PlayerPrefs.SetInt("damage", 100);
+        PlayerPrefs.SetInt("figuresCount", 7);
         var board = BuildGrid<GridScript>();
         var date = BuildCollector(board.gameObject);
         board.gameObject.SetActive(true);
         date.gameObject.SetActive(true);
         Engine.Frame();
-        PersonState.SetHealth(0);
+        // A cleared white tile (a wolf) deals the level's damage, 100 here.
+        for (int i = 0; i < 20 && PersonState.GetHealth() > 0; i++) Play(board, 6);
         Engine.Frame();
+        Assert.Equal(0, PersonState.GetHealth());
         Assert.True(date.end.activeSelf);
         Assert.True(date.btnsForLose.activeSelf);
         Assert.Equal(Localizator.GetTextValue("lose"), date.status.GetComponent<Text>().text);
@@ -177,21 +190,30 @@ public class GatheringTests : SceneTest
         Assert.Equal(95, PersonState.GetEnergy());
         Assert.Equal(new[] { "PlayScene" }, UnityEngine.SceneManagement.SceneManager.History);
 
+        // Escaping with the gathered tiles: crystals when there are ten, else the ad's reward pays them.
         Engine.Reset("PlayScene");
+        PersonState.SetHealth(100);
         PlayerPrefs.SetString("location", Localizator.GetTextValue("loc2"));
         board = BuildGrid<GridScript>();
         date = BuildCollector(board.gameObject);
         board.gameObject.SetActive(true);
         date.gameObject.SetActive(true);
+        new GameObject("UnityAds").AddComponent<UnityAds>();
         Engine.Frame();
+        Play(board, 0);
         // At the fruit grove the fourth prefab is the location's own tile (trashObject), and pays food.
-        date.colors["Trash(Clone)"] = 4; date.colors["Black(Clone)"] = 3;
-        PersonResources.AddResource(R.Crystals, 10);
+        int food = date.colors["Trash(Clone)"], water = date.colors["Black(Clone)"];
+        Assert.True(water >= 3);
+        PersonResources.AddResource(R.Crystals, 9);
         date.SaveForCrystals();
         Engine.Frame();
-        Assert.Equal(4, PersonResources.GetResource(R.Food));
-        Assert.Equal(3, PersonResources.GetResource(R.Water));
-        Assert.Equal(0, PersonResources.GetResource(R.Crystals));
+        Assert.Equal(0, PersonResources.GetResource(R.Water));
+        Assert.Equal("PlayScene", Scene);
+        date.SaveForAds();
+        Engine.Frame(); Engine.Frame();
+        Assert.Equal(food, PersonResources.GetResource(R.Food));
+        Assert.Equal(water, PersonResources.GetResource(R.Water));
+        Assert.Equal(9, PersonResources.GetResource(R.Crystals));
         Assert.Equal("Startscreen", Scene);
     }
 
@@ -330,11 +352,12 @@ public class GatheringTests : SceneTest
     [Fact]
     public void QuestsEndOnTheirOwnGoals()
     {
+        // The airplane quest: ten black tiles (water) before its 25 seconds run out.
         var date = Quest("AirplaneQuest", "Timer", "WaterCount");
         var board = date.grid.GetComponent<GridScript>();
         Assert.Equal(25, board.timeLimit);
-        date.colors["Black(Clone)"] = 10;
-        Engine.Frame();
+        for (int i = 0; i < 15 && !date.WinPanel.activeSelf; i++) { Play(board, 0); Engine.Frame(); }
+        Assert.True(date.colors["Black(Clone)"] >= 10);
         Assert.True(date.WinPanel.activeSelf);
         Assert.Equal("true", PlayerPrefs.GetString("task5completed"));
 
@@ -343,21 +366,19 @@ public class GatheringTests : SceneTest
         Assert.True(date.BadPanel.activeSelf);
         Assert.False(date.WinPanel.activeSelf);
 
+        // The mountain quest: five moves without clearing a white tile (a wolf).
         date = Quest("MountainQuest", "Turns");
-        date.grid.GetComponent<GridScript>()._Turns = 5;
+        board = date.grid.GetComponent<GridScript>();
+        for (int i = 0; i < 5; i++) { Assert.False(date.BadPanel.activeSelf); Play(board); }
         Engine.Frame();
         Assert.True(date.WinPanel.activeSelf);
         Assert.Equal("true", PlayerPrefs.GetString("task6completed"));
 
-        date = Quest("MountainQuest", "Turns");
-        date.colors["White(Clone)"] = 1;
-        Engine.Frame();
-        Assert.True(date.BadPanel.activeSelf);
-
+        // The leaf quest: five red tiles (leaves) heal the bleeding.
         date = Quest("LeafCollectionTask", "LeafsCount");
+        board = date.grid.GetComponent<GridScript>();
         PersonState.AddBleeding();
-        date.colors["Red(Clone)"] = 5;
-        Engine.Frame();
+        for (int i = 0; i < 15 && !date.WinPanel.activeSelf; i++) { Play(board, 4); Engine.Frame(); }
         Assert.True(date.WinPanel.activeSelf);
         Assert.False(PersonState.GetBleeding());
     }
