@@ -205,22 +205,24 @@ namespace UnityEngine
         public static bool pause { get; set; }
     }
 
+    /// <summary>A particle system: it plays on awake by default, and one that does not loop is alive for its
+    /// duration and then its particles' lifetime. Only its timing is kept; no particles are simulated.</summary>
     public class ParticleSystem : Component
     {
-        public struct MainModule { public float duration { get; set; } public bool loop { get; set; } public float startLifetime { get; set; } public Color startColor { get; set; } }
-        public struct EmissionModule { public bool enabled { get; set; } }
-        public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
-        public MainModule main => new MainModule();
-        public EmissionModule emission => new EmissionModule();
-        public void Play() => isPlaying = true;
-        public void Play(bool withChildren) => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Stop(bool withChildren) => isPlaying = false;
-        public bool IsAlive() => isPlaying;
-        public bool IsAlive(bool withChildren) => isPlaying;
-        public void Clear() { }
-        public void Emit(int count) { }
+        public struct MainModule
+        {
+            readonly ParticleSystem ps;
+            internal MainModule(ParticleSystem ps) { this.ps = ps; }
+            public float duration { get => ps.duration; set => ps.duration = value; }
+            public bool loop { get => ps.loop; set => ps.loop = value; }
+            public float startLifetime { get => ps.lifetime; set => ps.lifetime = value; }
+            public bool playOnAwake { get => ps.playOnAwake; set => ps.playOnAwake = value; }
+        }
+        float duration = 5f, lifetime = 5f, playedAt = -1f;
+        bool loop = true, playOnAwake = true;
+        public MainModule main => new MainModule(this);
+        internal void Awaken() { if (playOnAwake && playedAt < 0f) playedAt = Time.time; }
+        public bool IsAlive() => playedAt >= 0f && (loop || Time.time - playedAt < duration + lifetime);
     }
 
     public class Collider2D : Behaviour

@@ -64,7 +64,9 @@ namespace UnityEngine
         public static void LogError(object message) => Log(message);
         public static void LogError(object message, Object context) => Log(message);
         public static void LogErrorFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogException(Exception e) => Log(e);
+        /// <summary>Stand-in only: every exception logged, in order.</summary>
+        public static readonly List<Exception> Exceptions = new List<Exception>();
+        public static void LogException(Exception e) { Exceptions.Add(e); Log(e); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void Break() { }

@@ -43,7 +43,8 @@ namespace UnityEngine
         public static void Frame(float deltaTime = 1f / 60f)
         {
             Time.Advance(deltaTime);
-            foreach (var mb in Behaviours()) if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start", null); }
+            // An object destroyed before its first frame (in its own Awake) gets no Start.
+            foreach (var mb in Behaviours()) if (!mb.started && Runs(mb) && !DestroyPending(mb)) { mb.started = true; Call(mb, "Start", null); }
             foreach (var mb in Behaviours()) if (mb.started && Runs(mb)) Call(mb, "Update", null);
             foreach (var d in delays.Where(d => d.time <= Time.time).ToList()) { delays.Remove(d); d.action(); }
             foreach (var inv in invokes.Where(i => i.time <= Time.time).ToList())
@@ -82,6 +83,12 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours() =>
             objects.Where(o => !o.destroyed).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        static bool DestroyPending(MonoBehaviour mb)
+        {
+            if (pendingDestroy.Contains(mb)) return true;
+            for (Transform t = mb.transform; t != null; t = t.parent) if (pendingDestroy.Contains(t.gameObject)) return true;
+            return false;
+        }
         static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.enabled_ && mb.awoken && mb.gameObject_.activeInHierarchy;
 
         internal static int RootIndex(Transform t) => objects.Where(o => !o.destroyed && o.transform.parent == null).ToList().IndexOf(t.gameObject);
@@ -95,6 +102,7 @@ namespace UnityEngine
         }
         internal static void Awaken(Component c)
         {
+            if (c is ParticleSystem ps && !c.destroyed && c.gameObject_.activeInHierarchy) ps.Awaken();
             if (!(c is MonoBehaviour mb) || c.destroyed || !c.gameObject_.activeInHierarchy) return;
             // Unity sends OnApplicationPause(false) to every MonoBehaviour as it initializes, just after Awake.
             if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); if (!mb.destroyed) Call(mb, "OnApplicationPause", false); }
@@ -147,8 +155,11 @@ namespace UnityEngine
         {
             var m = Method(target.GetType(), method, arg);
             if (m == null) return false;
-            var result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
-            if (result is IEnumerator e && target.gameObject_.activeInHierarchy) StartCoroutine(target, e);
+            object result;
+            // As Unity does, an exception thrown from a message is logged and the frame goes on.
+            try { result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }
+            if (result is IEnumerator en && target.gameObject_.activeInHierarchy) StartCoroutine(target, en);
             return true;
         }
         internal static object Invoke(MonoBehaviour target, string method, object arg)
@@ -241,7 +252,11 @@ namespace UnityEngine
             while (!done && stack.Count > 0)
             {
                 var top = stack.Peek();
-                if (!top.MoveNext()) { stack.Pop(); continue; }
+                bool more;
+                // An exception stops the coroutine and is logged, as in Unity.
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); Stop(); return; }
+                if (!more) { stack.Pop(); continue; }
                 object y = top.Current;
                 waiting = y;
                 if (y is WaitForSecondsRealtime r) until = Time.realtimeSinceStartup + r.waitTime;

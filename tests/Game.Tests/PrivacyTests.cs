@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class PrivacyTests : SceneTest, IDisposable
+public class PrivacyTests : SceneTest
 {
     const string FirstHost = "privacy-api.example", SecondHost = "privacy-text.example";
     readonly PolicyServer server;
@@ -20,10 +20,11 @@ public class PrivacyTests : SceneTest, IDisposable
         closedPort = FreePort();
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
         server.Dispose();
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
+        base.Dispose();
     }
 
     static int FreePort()

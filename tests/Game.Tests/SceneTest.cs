@@ -10,7 +10,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class SceneTest
+public abstract class SceneTest : IDisposable
 {
     protected SceneTest() : this("") { }
 
@@ -21,6 +21,7 @@ public abstract class SceneTest
         GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
         FirebaseAnalytics.Events.Clear();
         Debug.Messages.Clear();
+        Debug.Exceptions.Clear();
         // The game's own statics outlive a scene, as they do in the player: start each test clean.
         System.Array.Clear(PersonResources.Resource, 0, PersonResources.Resource.Length);
         PersonResources.ChangeListener = null;
@@ -30,6 +31,9 @@ public abstract class SceneTest
         ComaState.IsComa = false;
         ComaState.SpeedUp = false;
     }
+
+    /// <summary>The engine logs what a script throws and goes on, as Unity does: a job whose scripts threw fails.</summary>
+    public virtual void Dispose() => Assert.Empty(Debug.Exceptions);
 
     /// <summary>A new object, inactive until the test has set it up, as a scene's objects are before Awake.</summary>
     protected static GameObject Inactive(string name, Transform parent = null)

@@ -146,11 +146,14 @@ public class TutorialTests : SceneTest
         Assert.True(t.gameObject.activeSelf);
         Assert.Equal(Localizator.GetTextValue("Common.Yes"), PanelText(s));
 
+        // Once shown, it removes itself on awaking and shows nothing.
         Engine.Reset("Camp");
+        PersonResources.AddItem(PersonResources.AvailibleResources.Lance);
         PlayerPrefs.SetInt("FirstPointInstantiated.Equip", 1);
-        t = Tutorial<TutorialEquip>(4, out _);
+        t = Tutorial<TutorialEquip>(4, out s);
         Engine.Frame();
         Assert.True(t == null);
+        Assert.Empty(s.PanelParent.GetComponentsInChildren<Text>());
     }
 
     [Fact]
@@ -288,17 +291,17 @@ public class TutorialTests : SceneTest
         Assert.Equal(0.5f, scaler.GetComponent<CanvasScaler>().scaleFactor);
         Screen.height = 1920;
 
+        // A one-shot smoke effect (1 s, particles living 0.5 s) is drawn on top and removes itself when it is over.
         var smoke = Inactive("Smoke");
-        var ps = smoke.AddComponent<ParticleSystem>();
+        var main = smoke.AddComponent<ParticleSystem>().main;
+        main.loop = false; main.duration = 1f; main.startLifetime = 0.5f;
         smoke.AddComponent<Renderer>();
         smoke.AddComponent<Particle>();
         smoke.AddComponent<DestroySelf>();
-        ps.Play();
         smoke.SetActive(true);
-        Engine.Frame();
+        Engine.Run(1.4f);
         Assert.Equal(2, smoke.GetComponent<Renderer>().sortingOrder);
-        ps.Stop();
-        Engine.Frame();
+        Engine.Run(0.2f);
         Assert.True(smoke == null);
 
         var anim = new GameObject("Anim"); anim.AddComponent<Animator>(); anim.AddComponent<StopAnim>().StopAnim2();
