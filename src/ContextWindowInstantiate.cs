@@ -2,7 +2,7 @@
  * The scene's resource tooltip. ShowWindow replaces the open tooltip with a copy of windowPrefab under
  * the caller's parent, its "Name" and "Description" texts filled from the resource's
  * "Camp.Storage.<resource>.Name" and "Camp.Storage.<resource>" keys. ReturnAvailableResourceSprite gives
- * a resource's coloured sprite, or its grey one when the player lacks it.
+ * a resource's coloured sprite, or its grey one when the player lacks it, from the camp's CampManager.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,10 +13,6 @@ public class ContextWindowInstantiate : MonoBehaviour
 
     [SerializeField]
     private GameObject windowPrefab;
-    [SerializeField]
-    private CampManager_.ResourcesSprites[] resourcesSprites;
-    [SerializeField]
-    private CampManager_.ResourcesSprites[] resourcesSprites_Grey;
 
     private GameObject window;
 
@@ -40,11 +36,8 @@ public class ContextWindowInstantiate : MonoBehaviour
 
     public static Sprite ReturnAvailableResourceSprite(PersonResources.AvailibleResources resource, bool available)
     {
-        if (instance == null)
+        if (CampManager.instance == null)
             return null;
-        foreach (CampManager_.ResourcesSprites item in available ? instance.resourcesSprites : instance.resourcesSprites_Grey)
-            if (item.GetType().Equals(resource))
-                return item.GetSprite();
-        return null;
+        return available ? CampManager.instance.GetResourcesSprites(resource) : CampManager.instance.GetResourcesSprites_Grey(resource);
     }
 }

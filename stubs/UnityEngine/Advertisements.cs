@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine.Advertisements
 {
     public enum ShowResult { Failed, Skipped, Finished }
-    public class ShowOptions { public Action<ShowResult> resultCallback { get; set; } public string gamerSid { get; set; } }
+    public class ShowOptions { public Action<ShowResult> resultCallback { get; set; } }
 
     public static class Advertisement
     {

@@ -14,20 +14,15 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time - levelStart;
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime => deltaTime;
         public static int frameCount { get; private set; }
-        static float levelStart;
         internal static void Advance(float dt)
         {
             frameCount++;
             unscaledDeltaTime = dt; deltaTime = dt * timeScale;
             time += deltaTime; unscaledTime += dt; realtimeSinceStartup += dt;
         }
-        internal static void LevelLoaded() => levelStart = time;
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelStart = 0f; timeScale = 1f; frameCount = 0; }
+        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f; timeScale = 1f; frameCount = 0; }
     }
 
     public static class PlayerPrefs
@@ -50,26 +45,21 @@ namespace UnityEngine
         public static IEnumerable<string> Keys => prefs.Keys.ToList();
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
     public static class Debug
     {
         /// <summary>Stand-in only: every message logged, in order.</summary>
         public static readonly List<string> Messages = new List<string>();
-        public static bool isDebugBuild => true;
         public static void Log(object message) => Messages.Add(message?.ToString() ?? "Null");
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Log(message);
         public static void LogWarning(object message, Object context) => Log(message);
         public static void LogError(object message) => Log(message);
         public static void LogError(object message, Object context) => Log(message);
-        public static void LogErrorFormat(string format, params object[] args) => Log(string.Format(format, args));
         /// <summary>Stand-in only: every exception logged, in order.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static void LogException(Exception e) { Exceptions.Add(e); Log(e); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void Break() { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -92,10 +82,6 @@ namespace UnityEngine
         public static string identifier { get; set; } = "com.example.game";
         public static string version => "1.0";
         public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
-        public static string persistentDataPath => System.IO.Path.GetTempPath();
         /// <summary>Stand-in only: the URLs opened, in order.</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
         /// <summary>Stand-in only: true once Quit was called.</summary>
@@ -105,45 +91,24 @@ namespace UnityEngine
         internal static void Reset() { OpenedUrls.Clear(); QuitCalled = false; systemLanguage = SystemLanguage.English; internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi => 320f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int sleepTimeout { get; set; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Mouse0 = 323 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch { public Vector2 position; public TouchPhase phase; public int fingerId; public Vector2 deltaPosition; }
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        static readonly HashSet<int> mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
-        static readonly HashSet<int> mouseHeld = new HashSet<int>();
         /// <summary>Stand-in only: the key counts as pressed during the next frame.</summary>
         public static void PressKey(KeyCode key) => down.Add(key);
-        /// <summary>Stand-in only: the pointer's position and button state for the next frame.</summary>
-        public static void SetMouse(Vector3 position, int button, bool pressed)
-        {
-            mousePosition = position;
-            if (pressed) { mouseDown.Add(button); mouseHeld.Add(button); } else { mouseUp.Add(button); mouseHeld.Remove(button); }
-        }
+        /// <summary>Stand-in only: where the pointer is.</summary>
+        public static void SetMouse(Vector3 position) => mousePosition = position;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButtonDown(int button) => mouseDown.Contains(button);
-        public static bool GetMouseButtonUp(int button) => mouseUp.Contains(button);
-        public static bool GetMouseButton(int button) => mouseHeld.Contains(button);
         public static Vector3 mousePosition { get; private set; }
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => new Touch();
-        public static bool multiTouchEnabled { get; set; }
-        internal static void EndFrame() { down.Clear(); mouseDown.Clear(); mouseUp.Clear(); }
-        internal static void Reset() { EndFrame(); mouseHeld.Clear(); mousePosition = Vector3.zero; }
+        internal static void EndFrame() => down.Clear();
+        internal static void Reset() { EndFrame(); mousePosition = Vector3.zero; }
     }
 
     public static class Random
@@ -153,7 +118,6 @@ namespace UnityEngine
         public static float value => (float)rng.NextDouble();
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static Vector2 insideUnitCircle { get { float a = Range(0f, Mathf.PI * 2f), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
         public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
     }
 
@@ -178,10 +142,8 @@ namespace UnityEngine
             o.name = n;
             return o;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
         public static T GetBuiltinResource<T>(string path) where T : Object => Load<T>(path);
         public static Object GetBuiltinResource(Type type, string path) => Load(path, type);
-        public static AsyncOperation UnloadUnusedAssets() { var a = new AsyncOperation(); a.Complete(); return a; }
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
     }
 }

@@ -270,7 +270,6 @@ namespace UnityEngine
 
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -284,15 +283,12 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { waitTime = time; }
         public override bool keepWaiting => false;
     }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => p(); }
 
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
         public bool isDone => done;
         public float progress => done ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { done = true; completed?.Invoke(this); }

@@ -1,6 +1,6 @@
 // Stand-ins for outside packages the scripts name:
 // - TextPic, the Unity UI Extensions text with inline icons and links: a Text with its icon list and link event.
-// - AppAcheAdsIcon, an icon-ad SDK (ad service, not rebuilt): LoadAd records the request, Show shows the loaded icon.
+// - AppAcheAdsIcon, an icon-ad SDK (ad service, not rebuilt): LoadAd and Show answer and show nothing here.
 // - STORES_STORE, MoreMountains.NiceVibrations and UnityStandardAssets.Effects are only named in using lines.
 using System;
 using UnityEngine;
@@ -22,11 +22,8 @@ namespace UnityEngine
 
 public static class AppAcheAdsIcon
 {
-    static string loadedId;
-    /// <summary>Stand-in only: the icon ad shown, if any.</summary>
-    public static string ShownId { get; private set; }
-    public static void LoadAd(string appId, MonoBehaviour owner) => loadedId = appId;
-    public static void Show() { if (loadedId != null) ShownId = loadedId; }
+    public static void LoadAd(string appId, MonoBehaviour owner) { }
+    public static void Show() { }
 }
 
 namespace STORES_STORE { internal static class Placeholder { } }

@@ -9,7 +9,6 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
     public sealed class GameObject : Object
     {
@@ -40,10 +39,8 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public HideFlags hideFlags { get; set; }
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => !destroyed && !asset && activeSelf_ && (transform_.parent == null || transform_.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
         public Scene scene => scene_;
 
         public void SetActive(bool value)
@@ -136,7 +133,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
@@ -191,7 +187,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, onEnabled;
-        public bool useGUILayout { get; set; } = true;
 
         public static void print(object message) => Debug.Log(message);
 
@@ -209,10 +204,8 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines.Where(c => c.owner == this && c.root == routine).ToList()) c.Stop(); }
         public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines.Where(c => c.owner == this && c.method == methodName).ToList()) c.Stop(); }
-        public void StopAllCoroutines() { foreach (var c in Engine.coroutines.Where(c => c.owner == this).ToList()) c.Stop(); }
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         public bool IsInvoking() => Engine.invokes.Any(i => i.owner == this);

@@ -65,7 +65,6 @@ namespace UnityEngine.Networking
             return url;
         }
 
-        public void Abort() { }
         public void Dispose() { }
     }
 }

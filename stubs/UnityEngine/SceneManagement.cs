@@ -15,15 +15,7 @@ namespace UnityEngine.SceneManagement
         internal string name_;
         internal int index_;
         public string name => name_ ?? "";
-        public int buildIndex => index_;
-        public bool isLoaded => name_ != null;
-        public bool IsValid() => name_ != null;
         public string path => "Assets/Scenes/" + name + ".unity";
-        public GameObject[] GetRootGameObjects()
-        {
-            string n = name;
-            return Engine.AllObjects().Where(g => g.transform.parent == null && g.scene_.name == n).ToArray();
-        }
         public static bool operator ==(Scene a, Scene b) => a.name_ == b.name_;
         public static bool operator !=(Scene a, Scene b) => a.name_ != b.name_;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -39,15 +31,10 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
         /// <summary>Stand-in only: every scene loaded, in order.</summary>
         public static readonly List<string> History = new List<string>();
 
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => BuildScenes.Count;
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByName(string name) => name == active.name ? active : new Scene();
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(int sceneBuildIndex) => LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single);
@@ -68,8 +55,6 @@ namespace UnityEngine.SceneManagement
             return BuildScenes[index];
         }
 
-        /// <summary>Stand-in only: makes sceneName the active scene at once, as the player's first scene.</summary>
-        public static void SetStartScene(string sceneName) => Reset(sceneName);
 
         internal static void Reset(string sceneName)
         {
@@ -97,12 +82,9 @@ namespace UnityEngine.SceneManagement
                         Engine.DestroyNow(go);
                     Engine.FlushDestroys();
                     active = Make(name);
-                    sceneUnloaded?.Invoke(old);
-                    Time.LevelLoaded();
                 }
                 History.Add(name);
                 sceneLoaded?.Invoke(Make(name), mode);
-                if (mode == LoadSceneMode.Single) activeSceneChanged?.Invoke(old, active);
                 op?.Complete();
             }
         }

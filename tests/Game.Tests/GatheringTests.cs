@@ -112,9 +112,9 @@ public class GatheringTests : SceneTest
         var tile = board._elementsReferences[(int)cell.x, (int)cell.y];
         var delta = dir == TileScript.Direction.Right ? new Vector3(60, 0) : dir == TileScript.Direction.Left ? new Vector3(-60, 0)
             : dir == TileScript.Direction.Up ? new Vector3(0, 60) : new Vector3(0, -60);
-        Input.SetMouse(new Vector3(200, 200), 0, true);
+        Input.SetMouse(new Vector3(200, 200));
         Engine.MouseDown(tile);
-        Input.SetMouse(new Vector3(200, 200) + delta, 0, false);
+        Input.SetMouse(new Vector3(200, 200) + delta);
         Engine.MouseUp(tile);
     }
 

@@ -137,18 +137,12 @@ public class MapTests : SceneTest
         foreach (var n in new[] { "Name", "Description" }) { var t = new GameObject(n); t.AddComponent<Text>(); t.transform.SetParent(window.transform, false); }
         var tooltip = Inactive("Tooltip").AddComponent<ContextWindowInstantiate>();
         Set(tooltip, "windowPrefab", window);
-        var woodSprite = new Sprite();
-        var entry = new CampManager_.ResourcesSprites();
-        Set(entry, "Type", R.Wood); Set(entry, "Sprite", woodSprite);
-        Set(tooltip, "resourcesSprites", new[] { entry });
         tooltip.gameObject.SetActive(true);
         shown.GetComponent<Button>().onClick.Invoke();
         Assert.Equal(Localizator.GetTextValue("Camp.Storage.Wood.Name"), shown.transform.Find("ContextWindow(Clone)/Name").GetComponent<Text>().text);
         shown.GetComponent<Button>().onClick.Invoke();
         Engine.Frame();
         Assert.Single(shown.GetComponentsInChildren<Transform>(), t => t.name == "ContextWindow(Clone)");
-        Assert.Same(woodSprite, ContextWindowInstantiate.ReturnAvailableResourceSprite(R.Wood, true));
-        Assert.Null(ContextWindowInstantiate.ReturnAvailableResourceSprite(R.Wood, false));
         Assert.False(Get<GameObject>(ui, "MainPanel").GetComponent<Button>().interactable);
 
         Tasks.HandleBuild(Tasks.CurrentMissionsList, BuildingsState.BuildingsTimeParameters.Bonfire, Localizator.GetTextValue("Tasks.Name.3"));

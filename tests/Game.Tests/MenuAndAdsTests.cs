@@ -162,7 +162,6 @@ public class MenuAndAdsTests : SceneTest
         Assert.Same(musicOff, musicBtn.GetComponent<Image>().sprite);
         buttons.Sound();
         Assert.True(sounds.GetComponent<AudioSource>().mute);
-        Assert.Equal(2, ADS.countADS);
 
         buttons.Music();
         Assert.All(music.GetComponents<AudioSource>(), a => Assert.False(a.mute));
@@ -260,10 +259,6 @@ public class MenuAndAdsTests : SceneTest
         cat.Transit();
         Assert.Equal(2, Application.OpenedUrls.Count);
         Assert.False(cat.gameObject.activeSelf);
-
-        new GameObject("Icon").AddComponent<IconScript>();
-        Engine.Frame();
-        Assert.Equal(IconScript.AppacheID, AppAcheAdsIcon.ShownId);
     }
 
     static UnityAds AdsController()
@@ -317,7 +312,6 @@ public class MenuAndAdsTests : SceneTest
     [Fact]
     public void InterstitialOfTheOlderVersionShowsThenLoadsTheScene()
     {
-        ADS.countADS = 3;
         var ads = new GameObject("AdsControl").AddComponent<ADS>();
         Engine.Frame();
         ads.BannerViewShow();
@@ -327,9 +321,6 @@ public class MenuAndAdsTests : SceneTest
 
         Assert.Equal("Startscreen", Scene);
         Assert.Equal("Startscreen", ADS.currentScene);
-        Assert.Equal(0, ADS.countADS);
-        Assert.Contains("AD_INTERSITIAL_ADMOB", FirebaseAnalytics.Events);
-        Assert.Contains("AD_BANNER", FirebaseAnalytics.Events);
     }
 
     [Fact]

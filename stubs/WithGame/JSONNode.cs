@@ -1,3 +1,5 @@
+// Stand-in for the SimpleJSON code that the privacy plug-in bundles (outside code; the plug-in's own
+// JSONBinaryTag.cs stays in src/PolicySimpleJSON/). Compiled with the game, beside that file's namespace.
 /*
  * The parsed privacy-server reply: JSON.Parse reads a JSON text (System.Text.Json does the parsing and
  * throws on a malformed text); a node's string indexer gives the named member or null, and a node
