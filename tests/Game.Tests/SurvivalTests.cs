@@ -30,13 +30,17 @@ public class SurvivalTests : SceneTest
         PersonState.SetHealth(150);
         Assert.Equal(95, PersonState.GetHealth());
 
+        // A session quits with a boosted energy, hunger 40 and bleeding; the next session's StateControl loads them.
+        var session = new GameObject("StateControl").AddComponent<StateControl>();
+        PersonState.SetEnergy(100);
         PersonState.AddEnergyWithBoost(10);
         PersonState.SetHungry(40);
         PersonState.Bleeding = true;
-        PersonState.SaveAllState();
-        PersonState.SetEnergy(3); PersonState.SetHungry(1); PersonState.Bleeding = false;
-        PlayerPrefs.SetInt("BoostedEnergy", 1); PlayerPrefs.SetInt("BoostedEnergyValue", 10);
-        PersonState.LoadEnergyState(); PersonState.LoadHungryState(); PersonState.LoadBleedingState(); PersonState.LoadBoostedEnergyState();
+        Engine.Quit();
+        UnityEngine.Object.DestroyImmediate(session.gameObject);
+        PersonState.IsEnergyBoost = false; PersonState.EnergyBoost = 0;
+        PersonState.SetHungry(1); PersonState.Bleeding = false;
+        new GameObject("StateControl").AddComponent<StateControl>();
 
         Assert.Equal(100, PersonState.GetEnergy());
         Assert.Equal(40, PersonState.GetHungry());
@@ -182,16 +186,21 @@ public class SurvivalTests : SceneTest
         Assert.Equal("00:59:51", timer.GetComponent<Text>().text);
         Assert.False(use.Water.GetComponent<Button>().interactable);
 
-        UnityAds.AdIndex = 1;
-        ComaState.SpeedLimit = ComaState._Timer + 60f * 30f;
-        ComaState.SpeedUp = true;
+        // The coma panel's ad button: the watched ad speeds the countdown up by half an hour.
+        new GameObject("UnityAds").AddComponent<UnityAds>();
+        var adPanel = Inactive("ComaAdPanel").AddComponent<UIEnergyConditionPanel>();
+        SceneLayout.Fill(adPanel);
+        adPanel.gameObject.SetActive(true);
+        adPanel.Ads(1);
+        Engine.Frame(1f);
+        Assert.True(ComaState.SpeedUp);
         Engine.Frame(1f);
         Assert.False(speedBtn.interactable);
-        Assert.Equal(1010f, ComaState._Timer, 1);
+        Assert.Equal(1011f, ComaState._Timer, 1);
         Engine.Run(3f, 1f);
         Assert.False(ComaState.SpeedUp);
         Assert.True(ComaState.IsComa);
-        Assert.InRange(ComaState._Timer, 2800f, 3100f);
+        Assert.Equal(3012f, ComaState._Timer, 1);
         Engine.Run(600f, 10f);
 
         Assert.False(ComaState.IsComa);
@@ -232,18 +241,12 @@ public class SurvivalTests : SceneTest
     }
 
     [Fact]
-    public void EatingDrinkingHealingAndCooking()
+    public void CookingAndHealing()
     {
-        PersonState.SetDry(50); PersonState.SetHungry(50); PersonState.SetHealth(50);
-        PersonResources.AddResource(R.Water, 10);
-        PersonResources.AddResource(R.Food, 7);
-        FoodAndWaterLaw.ApplyUsableItem(FoodAndWaterLaw.UseableItems.Water);
-        FoodAndWaterLaw.ApplyUsableItem(FoodAndWaterLaw.UseableItems.Food);
-        Assert.Equal(51, PersonState.GetDry());
-        Assert.Equal(51, PersonState.GetHungry());
-        Assert.Equal(52, PersonState.GetHealth());
-        FoodAndWaterLaw.ApplyUsableItem(FoodAndWaterLaw.UseableItems.CookedFood);
-        Assert.Equal(51, PersonState.GetHungry());
+        // Raw supplies are eaten from the storehouse (CampTests); here the bonfire cooks them and the heal buttons use leaves and bandages.
+        PersonState.SetHealth(50);
+        PersonResources.AddResource(R.Water, 9);
+        PersonResources.AddResource(R.Food, 6);
 
         var fireObject = Inactive("Bonfire");
         var fire = fireObject.AddComponent<FireParametrs>();
@@ -262,8 +265,6 @@ public class SurvivalTests : SceneTest
         Assert.Equal(0, PersonResources.GetResource(R.Water));
         Assert.Equal(3, PersonResources.GetResource(R.BoiledWater));
         Assert.Equal(6, PersonResources.GetResource(R.Food));
-        FoodAndWaterLaw.ApplyUsableItem(FoodAndWaterLaw.UseableItems.CookedWater);
-        Assert.Equal(61, PersonState.GetDry());
 
         laws.CookFood();
         Engine.Run(6f, 1f);
@@ -275,7 +276,7 @@ public class SurvivalTests : SceneTest
         laws.ApplyHeal();
         Assert.False(PersonState.GetBleeding());
         new GameObject("Items").AddComponent<ItemsUsageLaw>().UseItem((int)R.Bondage);
-        Assert.Equal(53, PersonState.GetHealth());
+        Assert.Equal(51, PersonState.GetHealth());
     }
 
     [Fact]
