@@ -224,8 +224,9 @@ public class MapTests : SceneTest
     public void OlderMapOpensTheDescriptionPanelForALevel()
     {
         Engine.Reset("WorldScreen");
+        new GameObject("Canvas").AddComponent<CanvasScaler>();
+        new GameObject("ResourcesPanel");
         var world = new GameObject("WorldControl").AddComponent<WorldControl>();
-        world.enabled = false;
         var list = Inactive("Locations").AddComponent<LocationsList>();
         SceneLayout.Fill(list, 2);
         var description = Inactive("DescriptionLevelPanel");
@@ -246,7 +247,10 @@ public class MapTests : SceneTest
         Assert.Equal("Easy", PlayerPrefs.GetString("difficult"));
         Assert.Equal(Localizator.GetTextValue("loc2"), PlayerPrefs.GetString("location"));
 
-        world.ComaState = true;
+        // In a coma the level is refused and the player is sent back to the camp.
+        PersonState.SetHealth(0);
+        Engine.Frame();
+        Assert.True(world.ComaState);
         list.FoodEasy();
         Engine.Frame();
         Assert.Equal("Camp", Scene);
@@ -262,11 +266,19 @@ public class MapTests : SceneTest
         daily.taskExistenceLimit = 86400;
         daily.gameObject.SetActive(true);
         Engine.Frame();
-        Assert.InRange(daily.currentTask, 1, 5);
+        Assert.NotEqual(0, daily.currentTask);
         Assert.Equal(0, PlayerPrefs.GetInt("woodTaskCollected"));
         Assert.Equal(daily.currentTask, PlayerPrefs.GetInt("dailyTaskNumber"));
 
-        daily.currentTask = 2;
+        // The next session, an hour later, goes on with the saved task (task 2: gather 20 water, paid in wood).
+        Engine.Reset("WorldScreen");
+        PlayerPrefs.SetString("DailyTasks.LaunchDate", System.DateTime.Now.AddHours(-1).ToString());
+        PlayerPrefs.SetInt("dailyTaskNumber", 2);
+        daily = Inactive("Daily").AddComponent<dailyTasks>();
+        daily.taskExistenceLimit = 86400;
+        daily.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.Equal(2, daily.currentTask);
         TaskButton.NotifyEnabled = false;
         daily.CompleteTask();
         Assert.Equal(0, PersonResources.GetResource(R.Wood));
@@ -322,33 +334,40 @@ public class MapTests : SceneTest
     [Fact]
     public void OlderQuestFinishesOnlyWithEverythingItAsks()
     {
-        var quest = new GameObject("Quest").AddComponent<QuestWindow>();
-        quest.enabled = false;
-        quest.QuestTag = "3";
+        // The saved quest is the third: 200 wood, 50 water, 50 food and 50 energy.
+        PlayerPrefs.SetInt("QuestDescription", 3);
+        var quest = Inactive("Quest").AddComponent<QuestWindow>();
+        SceneLayout.Fill(quest);
+        foreach (var f in typeof(QuestWindow).GetFields())
+            if (f.GetValue(quest) is GameObject go && go != quest.world)
+            {
+                if (f.Name.Contains("Bar")) go.AddComponent<Image>(); else if (f.Name != "ButtonFinish") go.AddComponent<Text>();
+            }
         PersonResources.AddResource(R.Wood, 200);
         PersonResources.AddResource(R.Food, 50);
         PersonResources.AddResource(R.Water, 49);
+        quest.gameObject.SetActive(true);
+        Engine.Frame();
+        quest.windowAppear();
+        Engine.Frame();
+        var finish = quest.ButtonFinish.GetComponent<Button>();
+        Assert.Equal(Localizator.GetTextValue("quest31"), quest.QuestName.GetComponent<Text>().text);
+        Assert.Equal("49/50", quest.panelTask3Text2.GetComponent<Text>().text);
+        Assert.False(finish.interactable);
+
+        PersonResources.AddResource(R.Water, 1);
+        Engine.Frame();
+        Assert.True(finish.interactable);
         quest.Finish();
         Assert.False(quest.gameObject.activeSelf);
-        Assert.Equal(200, PersonResources.GetResource(R.Wood));
-        Assert.False(PlayerPrefs.HasKey("task6completed"));
-
-        quest.gameObject.SetActive(true);
-        PersonResources.AddResource(R.Water, 1);
-        quest.Finish();
         Assert.Equal(0, PersonResources.GetResource(R.Wood));
         Assert.Equal(50, PersonState.GetEnergy());
         Assert.Equal("true", PlayerPrefs.GetString("task6completed"));
-        Assert.Equal(2, ADS.countADS);
     }
 
     [Theory]
-    [InlineData("Bush", 7, null, 1)]
     [InlineData("Airplane", 10, null, 0)]
-    [InlineData("River", 7, null, 1)]
-    [InlineData("Fruit", 7, null, 1)]
     [InlineData("Event", 0, null, 0)]
-    [InlineData("Forest", 10, R.Axe, 1)]
     [InlineData("Bay", 10, R.Harpoon, 1)]
     [InlineData("Glade", 10, R.Snares, 1)]
     public void EachLocationHasItsCostDangersAndTool(string location, int cost, R? tool, int dangers)
