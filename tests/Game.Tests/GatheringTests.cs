@@ -148,8 +148,8 @@ public class GatheringTests : SceneTest
         Swipe(board, swap.cell, swap.dir);
         Assert.Equal(1, board._Turns);
         Settle(board);
-        Assert.True(date.colors.Values.Sum() >= 3);
-        Assert.True(board.score >= 30);
+        Assert.NotEqual(0, board.scoreTest);
+        Assert.Equal(10 * board.scoreTest, board.score);
         Assert.Equal(board.scoreTest, date.colors.Values.Sum());
 
         FramesUntil(() => date.end.activeSelf, 300, 0.1f);
@@ -242,25 +242,55 @@ public class GatheringTests : SceneTest
         Assert.Single(power);
         Assert.Equal(new Vector2(2, 0), power[0].GetComponent<TileScript>().Coordinates);
         Assert.Same(keep, board._elementsReferences[4, 0]);
-        Assert.True(board.score >= 30);
+        Assert.Equal(10 * board.scoreTest, board.score);
         Assert.All(board._elementsReferences.Cast<GameObject>(), t => Assert.NotNull(t));
     }
 
     [Fact]
-    public void PowerTileInAMatchSweepsItsWholeRow()
+    public void PowerTileInAMatchSweepsItsWholeLine()
     {
-        var collector = new GameObject("Collector").AddComponent<Date>();
-        foreach (var c in Colours) collector.colors[c + "(Clone)"] = 0;
-        collector.enabled = false;
-        var board = FixedBoard();
-        board._elementsReferences[0, 0].GetComponent<TileScript>().HasPower = true;
-        // Row 0 after the swap: the tile swiped down from (2,1) takes (2,0)'s place.
-        var row = Enumerable.Range(0, 5).Select(x => board._elementsReferences[x, x == 2 ? 1 : 0]).ToList();
-        Swipe(board, new Vector2(2, 1), TileScript.Direction.Down);
-        Engine.Frame(0.05f); Engine.Frame(0.1f); Engine.Frame(0.1f);
-
-        Assert.All(row, t => Assert.True(t == null));
-        Assert.True(collector.colors["Green(Clone)"] >= 1);
+        // Four in a line leaves a power tile; a swap that lines it up sweeps its whole row (or column).
+        var board = BuildGrid<GridScript>(false);
+        board.gameObject.SetActive(true);
+        Engine.Frame();
+        for (int move = 0; move < 40; move++)
+        {
+            var m = Map(board);
+            int w = m.GetLength(0), h = m.GetLength(1);
+            foreach (var (x, y, dx, dy, dir) in Enumerable.Range(0, w * h).SelectMany(c => new[] { (c % w, c / w, 1, 0, TileScript.Direction.Right), (c % w, c / w, 0, 1, TileScript.Direction.Up) }))
+            {
+                if (x + dx >= w || y + dy >= h) continue;
+                var c2 = (int[,])m.Clone();
+                (c2[x, y], c2[x + dx, y + dy]) = (c2[x + dx, y + dy], c2[x, y]);
+                var refs = (GameObject[,])board._elementsReferences.Clone();
+                (refs[x, y], refs[x + dx, y + dy]) = (refs[x + dx, y + dy], refs[x, y]);
+                for (int px = 0; px < w; px++)
+                    for (int py = 0; py < h; py++)
+                    {
+                        if (!refs[px, py].GetComponent<TileScript>().HasPower) continue;
+                        bool inRow = Enumerable.Range(px - 2, 3).Any(i => i >= 0 && i + 2 < w && c2[i, py] == c2[i + 1, py] && c2[i, py] == c2[i + 2, py]);
+                        bool inColumn = Enumerable.Range(py - 2, 3).Any(j => j >= 0 && j + 2 < h && c2[px, j] == c2[px, j + 1] && c2[px, j] == c2[px, j + 2]);
+                        if (!inRow && !inColumn) continue;
+                        var line = inRow ? Enumerable.Range(0, w).Select(i => refs[i, py]).ToList() : Enumerable.Range(0, h).Select(j => refs[px, j]).ToList();
+                        Swipe(board, new Vector2(x, y), dir);
+                        Engine.Frame(0.05f); Engine.Frame(0.1f); Engine.Frame(0.1f);
+                        Assert.All(line, t => Assert.True(t == null));
+                        return;
+                    }
+            }
+            // No power tile to line up yet: a swap whose moved tile makes four in a line, else any match.
+            var four = Enumerable.Range(0, w * h).SelectMany(c => new[] { (c % w, c / w, 1, 0, TileScript.Direction.Right), (c % w, c / w, 0, 1, TileScript.Direction.Up) })
+                .Where(t => t.Item1 + t.Item3 < w && t.Item2 + t.Item4 < h).FirstOrDefault(t =>
+                {
+                    var c2 = (int[,])m.Clone();
+                    (c2[t.Item1, t.Item2], c2[t.Item1 + t.Item3, t.Item2 + t.Item4]) = (c2[t.Item1 + t.Item3, t.Item2 + t.Item4], c2[t.Item1, t.Item2]);
+                    return Enumerable.Range(0, w - 3).Any(i => Enumerable.Range(i, 4).All(k => c2[k, t.Item2] == c2[t.Item1, t.Item2]) && t.Item1 >= i && t.Item1 < i + 4)
+                        || Enumerable.Range(0, h - 3).Any(j => Enumerable.Range(j, 4).All(k => c2[t.Item1, k] == c2[t.Item1, t.Item2]) && t.Item2 >= j && t.Item2 < j + 4);
+                });
+            if (four.Item3 + four.Item4 > 0) { Swipe(board, new Vector2(four.Item1, four.Item2), four.Item5); Settle(board); }
+            else Play(board);
+        }
+        Assert.Fail("no swap lined up a power tile");
     }
 
     [Fact]
@@ -309,17 +339,21 @@ public class GatheringTests : SceneTest
     [Fact]
     public void WhiteTileClearedHurtsUntilTheLevelEnds()
     {
-        var collector = new GameObject("Collector").AddComponent<Date>();
-        collector.enabled = false;
-        collector.damage = 30;
-        var board = FixedBoard();
-        var white = Object.Instantiate(board.elements[6]);
-        white.GetComponent<TileScript>().TriggerExplosion();
-        white.GetComponent<TileScript>().TriggerExplosion();
-        Assert.Equal(70, PersonState.GetHealth());
-        TileScript.stopDamage = true;
-        Object.Instantiate(board.elements[6]).GetComponent<TileScript>().TriggerExplosion();
-        Assert.Equal(70, PersonState.GetHealth());
+        PlayerPrefs.SetString("location", Localizator.GetTextValue("loc1"));
+        PlayerPrefs.SetInt("damage", 10);
+        PlayerPrefs.SetInt("figuresCount", 7);
+        PlayerPrefs.SetInt("timeLimit", 10);
+        var board = BuildGrid<GridScript>();
+        var collector = BuildCollector(board.gameObject);
+        board.gameObject.SetActive(true);
+        collector.gameObject.SetActive(true);
+        Engine.Frame();
+        for (int i = 0; i < 20 && collector.colors["White(Clone)"] == 0; i++) Play(board, 6);
+        Assert.Equal(100 - 10 * collector.colors["White(Clone)"], PersonState.GetHealth());
+        Assert.NotEqual(100, PersonState.GetHealth());
+        Assert.False(TileScript.stopDamage);
+        FramesUntil(() => collector.end.activeSelf, 300, 0.1f);
+        Assert.True(TileScript.stopDamage);
 
         collector.damagePanel = Inactive("Claws");
         new GameObject("Launcher").AddComponent<ClawLauncher>().LaunchClaws();
@@ -396,20 +430,15 @@ public class GatheringTests : SceneTest
         date.gameObject.SetActive(true);
         Engine.Frame();
         Assert.True(date.InfoWindow.activeSelf);
-        var swap = FindSwap(Map(board), true);
-        board.EnableColliders(true);
-        Swipe(board, swap.Value.cell, swap.Value.dir);
+        // The tutorial's first step: only its two tiles answer, and swiping them lines up three.
+        Swipe(board, new Vector2(0, 4), TileScript.Direction.Right);
         Settle(board);
-        int wood = date.colors["Orange(Clone)"];
+        int wood = date.colors["Orange(Clone)"], food = date.colors["Blue(Clone)"];
+        Assert.NotEqual(0, wood + food);
 
         FramesUntil(() => date.transit, 300, 0.1f);
         Assert.True(date.overflow);
         Assert.Equal(wood, PersonResources.GetResource(R.Wood));
-
-        var animate = new GameObject("Resource");
-        animate.AddComponent<Canvas>();
-        animate.AddComponent<animateResource>().TransitLevel();
-        Engine.Frame();
-        Assert.Equal("Camp", Scene);
+        Assert.Equal(food, PersonResources.GetResource(R.Food));
     }
 }

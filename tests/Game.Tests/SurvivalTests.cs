@@ -485,7 +485,9 @@ public class SurvivalTests : SceneTest
         Assert.False(PalisadeState.GetisBroken());
 
         Engine.Frame(0.5f);
-        Assert.True(events.smallEvent == SurvivalEvents.EnterEventSmall.None || events.hugeEvent == SurvivalEvents.EnterEventHuge.None);
+        // Each period draws one kind of event: a small one clears the huge one and the other way round.
+        if (events.currentEvent == SurvivalEvents.TypeEvent.Huge) Assert.Equal(SurvivalEvents.EnterEventSmall.None, events.smallEvent);
+        else Assert.Equal(SurvivalEvents.EnterEventHuge.None, events.hugeEvent);
         events.EventLaunch = false;
 
         PersonState.SetHealth(50);
