@@ -30,6 +30,7 @@ public abstract class SceneTest : IDisposable
         ADS.countADS = 0;
         ComaState.IsComa = false;
         ComaState.SpeedUp = false;
+        Localizator.activeLanguage = default;
     }
 
     /// <summary>The engine logs what a script throws and goes on, as Unity does: a job whose scripts threw fails.</summary>

@@ -30,7 +30,7 @@ public class TutorialTests : SceneTest
         var go = Inactive(typeof(T).Name);
         go.tag = "Tutorial";
         var t = go.AddComponent<T>();
-        Set(t, "Canvas", scene.Canvas);
+        if (typeof(T).GetField("Canvas", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null) Set(t, "Canvas", scene.Canvas);
         var panel = Engine.Prefab("TutorialPanel");
         Child("Text", panel.transform).AddComponent<Text>();
         Set(t, "TutorialPanelPrefab", panel);
@@ -170,12 +170,17 @@ public class TutorialTests : SceneTest
         Assert.True(bush.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("FirstWindow.Deactivate"));
 
-        // LaunchTutorial reloads the scene once for a tutorial whose mission and resources are ready.
+        // The bonfire tutorial stays hidden while its resources are missing; once they are there, LaunchTutorial
+        // reloads the scene once and the scene's tutorial shows its first step.
         Tasks.CurrentMissionsList = new[] { SceneLayout.Mission("Tasks.Name.13", Tasks.MissionsType.CraftItem) };
+        var hidden = Tutorial<TutorialConstructorCraftBonfire>(4, out _);
+        Engine.Frame();
+        Assert.False(hidden.gameObject.activeSelf);
         PersonResources.AddResource(PersonResources.AvailibleResources.Water, 3);
         PersonResources.AddResource(PersonResources.AvailibleResources.Branches, 2);
         PersonResources.AddResource(PersonResources.AvailibleResources.Fruits, 1);
         var launch = Inactive("Launch").AddComponent<LaunchTutorial>();
+        Set(launch, "Bonfire", hidden.gameObject);
         SceneLayout.Fill(launch);
         foreach (var f in typeof(LaunchTutorial).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
             if (f.GetValue(launch) is GameObject g) g.SetActive(false);
@@ -183,6 +188,11 @@ public class TutorialTests : SceneTest
         Engine.Frame();
         Assert.Equal(1, PlayerPrefs.GetInt("Bonfire.AlredyLaunched"));
         Assert.Equal(new[] { "Camp" }, UnityEngine.SceneManagement.SceneManager.History);
+        new GameObject("Buttons").AddComponent<InteractiveButtonsControl>();
+        var shown = Tutorial<TutorialConstructorCraftBonfire>(4, out var layout);
+        Engine.Frame();
+        Assert.True(shown.gameObject.activeSelf);
+        Assert.Equal(Localizator.GetTextValue("Common.Yes"), PanelText(layout));
 
         var locations = Inactive("NewLocations").AddComponent<TutorialNewLocations>();
         Tasks.CurrentMissionsList = new[] { SceneLayout.Mission("Tasks.Name.4", Tasks.MissionsType.FindLocation) };
@@ -315,12 +325,14 @@ public class TutorialTests : SceneTest
         Object.FindObjectOfType<NewBehaviourScript>().lauchText();
         Assert.Equal("logos", logo.GetComponent<Animator>().State);
 
-        TutorialConstructorSea.Step = 2;
+        // A button stays off until the sea tutorial reaches its step 6.
+        PlayerPrefs.SetInt("TutorialConstructorSea.Step", 5);
+        var sea = Tutorial<TutorialConstructorSea>(8, out _);
         var btn = new GameObject("Btn"); btn.AddComponent<Button>();
         new GameObject("Unavailable").AddComponent<UnavailinleInTutor>().btn = btn;
         Engine.Frame();
         Assert.False(btn.GetComponent<Button>().interactable);
-        TutorialConstructorSea.Step = 6;
+        sea.ActionComplited(5);
         Engine.Frame();
         Assert.True(btn.GetComponent<Button>().interactable);
 
