@@ -226,6 +226,23 @@ public class GoalLevelTests : SceneTest
         Assert.Equal(held, PersonResources.GetResource(R.Wood) + PersonResources.GetResource(R.Water) + PersonResources.GetResource(R.Fruits));
         Assert.Equal(15, PersonState.GetEnergy());
         Assert.Equal("Home", Scene);
+
+        // The offer bought with ten crystals: five more moves, and play goes on.
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Bush");
+        Engine.Frame();
+        l = BuildCollectLevel(99, 1);
+        LiftPause();
+        PersonResources.AddResource(R.Crystals, 10);
+        Assert.True(Play(l.System));
+        Engine.Frame();
+        Assert.True(Get<GameObject>(l.PreEnd, "CrystalsButton").GetComponent<Button>().interactable);
+        l.PreEnd.Crystals();
+        Engine.Frame();
+        Assert.Equal(5, l.Move._move);
+        Assert.Equal(3, PersonResources.GetResource(R.Crystals));
+        Assert.False(l.System._updatePause);
+        Assert.True(Play(l.System));
+        Assert.Equal(4, l.Move._move);
     }
 
     [Fact]
