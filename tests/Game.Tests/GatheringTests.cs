@@ -225,6 +225,7 @@ public class GatheringTests : SceneTest
         var board = BuildGrid<GridScriptTutorial>(false);
         board.OverridedMassive2 = new[] { 0, 4, 3, 2, 1, 0, 3, 4, 1, 2, 1, 0, 3, 2, 1, 0, 3, 4, 1, 2, 2, 4, 3, 2, 1 };
         board.gameObject.SetActive(true);
+        // Every tile answers, as the board tutorial leaves it once its steps are done (a rule harness).
         board.EnableColliders(true);
         return board;
     }
