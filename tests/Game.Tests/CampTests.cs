@@ -44,6 +44,21 @@ public class CampTests : SceneTest
         return go;
     }
 
+    // A window with a scrolled list of "ContentButton_(<id>)" buttons, each with its count text when asked.
+    static GameObject ListWindow(string name, Transform parent, System.Collections.Generic.IEnumerable<int> ids, bool counts)
+    {
+        var window = Child(name, parent);
+        var scroll = Child("Scroll", window.transform).AddComponent<ScrollRect>();
+        scroll.content = (RectTransform)Child("Content", scroll.transform).transform;
+        foreach (int id in ids)
+        {
+            var item = Child("ContentButton_(" + id + ")", scroll.content);
+            item.AddComponent<Button>();
+            if (counts) Child("Count", item.transform).AddComponent<Text>();
+        }
+        return window;
+    }
+
     class Camp { public CampManager Manager; public Building Building; public Crafting Crafting; public Modification Modification; public Storage Storage; public GameObject Root; }
 
     Camp BuildCamp(bool crafting = false, bool modification = false, bool storage = false)
@@ -60,11 +75,7 @@ public class CampTests : SceneTest
         {
             var c = Inactive("Crafting", camp.Root.transform).AddComponent<Crafting>();
             Set(c, "TypeForManager", CampManager_.TypeForCampManager.Bonfire);
-            var window = Child("WindowCrafting", c.transform);
-            var scroll = Child("Scroll", window.transform).AddComponent<ScrollRect>();
-            scroll.content = (RectTransform)Child("Content", scroll.transform).transform;
-            for (int i = 0; i < 6; i++) Child("ContentButton_(" + i + ")", scroll.content).AddComponent<Button>();
-            Set(c, "WindowCrafting", window);
+            Set(c, "WindowCrafting", ListWindow("WindowCrafting", c.transform, Enumerable.Range(0, 6), false));
             Set(c, "InformationProgressButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Point" + i, c.transform, true)).ToArray());
             SceneLayout.Fill(c);
             camp.Crafting = c;
@@ -83,16 +94,7 @@ public class CampTests : SceneTest
         {
             var st = Inactive("Storage", camp.Root.transform).AddComponent<Storage>();
             Set(st, "TypeForManager", CampManager_.TypeForCampManager.Storage);
-            var window = Child("WindowStorage", st.transform);
-            var scroll = Child("Scroll", window.transform).AddComponent<ScrollRect>();
-            scroll.content = (RectTransform)Child("Content", scroll.transform).transform;
-            foreach (int id in new[] { (int)Storage_.EquipType.Lance, (int)Storage_.EquipType.Torch, 1000 + (int)R.Water })
-            {
-                var item = Child("ContentButton_(" + id + ")", scroll.content);
-                item.AddComponent<Button>();
-                Child("Count", item.transform).AddComponent<Text>();
-            }
-            Set(st, "WindowStorage", window);
+            Set(st, "WindowStorage", ListWindow("WindowStorage", st.transform, new[] { (int)Storage_.EquipType.Lance, (int)Storage_.EquipType.Torch, 1000 + (int)R.Water }, true));
             Set(st, "EquipmentButtons", Enumerable.Range(0, 3).Select(i => ProgressButton("Slot" + i, st.transform)).ToArray());
             SceneLayout.Fill(st);
             camp.Storage = st;
