@@ -71,6 +71,8 @@ public class GameSystem : MonoBehaviour
     int score;
     bool ended, offered;
     Blocks pressed;
+    GameObject[] plainPrefabs;
+    GameObject crossPrefab;
 
     public int nowScore() { return score; }
     public int maxX() { return _width; }
@@ -79,6 +81,8 @@ public class GameSystem : MonoBehaviour
     void Start()
     {
         CalledPre = false;
+        plainPrefabs = _blockPrefabs.Where(p => p.GetComponent<Blocks>().CreateType() == CREATETYPE.NONE).ToArray();
+        crossPrefab = _blockPrefabs.FirstOrDefault(p => p.GetComponent<Blocks>().CreateType() == CREATETYPE.MATCHCROSS);
         _boards = new Blocks[_height, _width];
         Refill(true);
         foreach (GameUpdatePause pause in FindObjectsOfType<GameUpdatePause>())
@@ -161,21 +165,20 @@ public class GameSystem : MonoBehaviour
                 ClearRun(run, run.Contains(block) ? block : run.Contains(first) ? first : run[0]);
             Refill(false);
         }
-        Attack(FindObjectsOfType<GameOverCondition_Health>().Select(h => ((GameOverCondition)h, h.enemies, (System.Action<int>)(n => h.countAttack = n))));
-        Attack(FindObjectsOfType<GameOverCondition_Damage>().Select(d => ((GameOverCondition)d, d.enemies, (System.Action<int>)(n => d.countAttack = n))));
+        // The enemies on the board attack: each condition learns how many of its enemy there are.
+        foreach (GameOverCondition_Health health in FindObjectsOfType<GameOverCondition_Health>())
+            if ((health.countAttack = OnBoard(health.enemies)) > 0)
+                health.message(health.enemies.GetComponent<Blocks>().type().ToString());
+        foreach (GameOverCondition_Damage damage in FindObjectsOfType<GameOverCondition_Damage>())
+            if ((damage.countAttack = OnBoard(damage.enemies)) > 0)
+                damage.message(damage.enemies.GetComponent<Blocks>().type().ToString());
     }
 
-    // The enemies on the board attack: each condition learns how many of its enemy there are.
-    void Attack(IEnumerable<(GameOverCondition condition, GameObject enemies, System.Action<int> setCount)> conditions)
+    // How many blocks of the prefab's type stand on the board.
+    int OnBoard(GameObject prefab)
     {
-        foreach (var c in conditions)
-        {
-            int type = c.enemies.GetComponent<Blocks>().type();
-            int count = _boards.Cast<Blocks>().Count(b => b != null && !b._isDestroy && b.type() == type);
-            c.setCount(count);
-            if (count > 0)
-                c.condition.message(type.ToString());
-        }
+        int type = prefab.GetComponent<Blocks>().type();
+        return _boards.Cast<Blocks>().Count(b => b != null && !b._isDestroy && b.type() == type);
     }
 
     void ClearRun(List<Blocks> run, Blocks at)
@@ -185,9 +188,8 @@ public class GameSystem : MonoBehaviour
             DestroyBlock(b);
         foreach (GameSystemMessage message in FindObjectsOfType<GameSystemMessage>())
             message.RemoveThreeOrMore(run[0].type());
-        GameObject cross = _blockPrefabs.FirstOrDefault(p => p.GetComponent<Blocks>().CreateType() == CREATETYPE.MATCHCROSS);
-        if (run.Count >= 4 && cross != null && _boards[y, x] == null)
-            PlaceBlock(cross, x, y);
+        if (run.Count >= 4 && crossPrefab != null && _boards[y, x] == null)
+            PlaceBlock(crossPrefab, x, y);
     }
 
     void Swap(Blocks a, Blocks b)
@@ -273,8 +275,7 @@ public class GameSystem : MonoBehaviour
     // fill lines up no run, as the kit's new board does.
     void Refill(bool first)
     {
-        GameObject[] plain = _blockPrefabs.Where(p => p.GetComponent<Blocks>().CreateType() == CREATETYPE.NONE).ToArray();
-        if (plain.Length == 0)
+        if (plainPrefabs.Length == 0)
             return;
         for (int x = 0; x < _width; x++)
         {
@@ -290,8 +291,10 @@ public class GameSystem : MonoBehaviour
                     Put(column[y], new Vector2(x, y));
                 else
                 {
-                    GameObject[] choice = first ? plain.Where(p => !Lines(p.GetComponent<Blocks>().type(), x, y)).ToArray() : plain;
-                    PlaceBlock((choice.Length > 0 ? choice : plain)[Random.Range(0, (choice.Length > 0 ? choice : plain).Length)], x, y);
+                    GameObject[] choice = first ? plainPrefabs.Where(p => !Lines(p.GetComponent<Blocks>().type(), x, y)).ToArray() : plainPrefabs;
+                    if (choice.Length == 0)
+                        choice = plainPrefabs;
+                    PlaceBlock(choice[Random.Range(0, choice.Length)], x, y);
                 }
             }
         }
