@@ -78,6 +78,23 @@ public class GatheringTests : SceneTest
         return date;
     }
 
+    // A gathering level as its scene holds it (the board, the collector and the canvas texts asked), started.
+    static Date StartLevel(params string[] canvasTexts)
+    {
+        var board = BuildGrid<GridScript>();
+        var date = BuildCollector(board.gameObject);
+        foreach (var n in canvasTexts)
+        {
+            var go = new GameObject(n);
+            go.AddComponent<Text>(); go.AddComponent<Animator>();
+            go.transform.SetParent(date.canvas.transform, false);
+        }
+        board.gameObject.SetActive(true);
+        date.gameObject.SetActive(true);
+        Engine.Frame();
+        return date;
+    }
+
     static int[,] Map(GridScriptTutorial b) => b._elementsMap;
 
     // Whether the map holds a triple (of the given colour, or of any).
@@ -94,6 +111,14 @@ public class GatheringTests : SceneTest
     // A swap that makes a triple (found as a player would, by looking at the board), or one that doesn't.
     static (Vector2 cell, TileScript.Direction dir)? FindSwap(int[,] m, bool matching, int colour = -1)
     {
+        foreach (var s in Swaps(m))
+            if (HasTriple(s.after, colour) == matching) return (new Vector2(s.x, s.y), s.dir);
+        return null;
+    }
+
+    // Every swap of a tile with its right or upper neighbour, with the map it leaves.
+    static IEnumerable<(int x, int y, int dx, int dy, TileScript.Direction dir, int[,] after)> Swaps(int[,] m)
+    {
         int w = m.GetLength(0), h = m.GetLength(1);
         for (int x = 0; x < w; x++)
             for (int y = 0; y < h; y++)
@@ -102,9 +127,8 @@ public class GatheringTests : SceneTest
                     if (x + dx >= w || y + dy >= h) continue;
                     var c = (int[,])m.Clone();
                     (c[x, y], c[x + dx, y + dy]) = (c[x + dx, y + dy], c[x, y]);
-                    if (HasTriple(c, colour) == matching) return (new Vector2(x, y), dir);
+                    yield return (x, y, dx, dy, dir, c);
                 }
-        return null;
     }
 
     static void Swipe(GridScriptTutorial board, Vector2 cell, TileScript.Direction dir)
@@ -134,11 +158,8 @@ public class GatheringTests : SceneTest
         PlayerPrefs.SetString("location", Localizator.GetTextValue("loc1"));
         PlayerPrefs.SetString("difficult", "Medium");
         PlayerPrefs.SetInt("timeLimit", 10);
-        var board = BuildGrid<GridScript>();
-        var date = BuildCollector(board.gameObject);
-        board.gameObject.SetActive(true);
-        date.gameObject.SetActive(true);
-        Engine.Frame(0.05f);
+        var date = StartLevel();
+        var board = date.grid.GetComponent<GridScript>();
         Assert.Equal(8, board.width);
         Assert.Equal(7, board.height);
         Assert.False(HasTriple(Map(board)));
@@ -172,11 +193,8 @@ public class GatheringTests : SceneTest
         PlayerPrefs.SetInt("dec", 5);
         PlayerPrefs.SetInt("damage", 100);
         PlayerPrefs.SetInt("figuresCount", 7);
-        var board = BuildGrid<GridScript>();
-        var date = BuildCollector(board.gameObject);
-        board.gameObject.SetActive(true);
-        date.gameObject.SetActive(true);
-        Engine.Frame();
+        var date = StartLevel();
+        var board = date.grid.GetComponent<GridScript>();
         // A cleared white tile (a wolf) deals the level's damage, 100 here.
         for (int i = 0; i < 20 && PersonState.GetHealth() > 0; i++) Play(board, 6);
         Engine.Frame();
@@ -194,12 +212,9 @@ public class GatheringTests : SceneTest
         Engine.Reset("PlayScene");
         PersonState.SetHealth(100);
         PlayerPrefs.SetString("location", Localizator.GetTextValue("loc2"));
-        board = BuildGrid<GridScript>();
-        date = BuildCollector(board.gameObject);
-        board.gameObject.SetActive(true);
-        date.gameObject.SetActive(true);
         new GameObject("UnityAds").AddComponent<UnityAds>();
-        Engine.Frame();
+        date = StartLevel();
+        board = date.grid.GetComponent<GridScript>();
         Play(board, 0);
         // At the fruit grove the fourth prefab is the location's own tile (trashObject), and pays food.
         int food = date.colors["Trash(Clone)"], water = date.colors["Black(Clone)"];
@@ -258,11 +273,8 @@ public class GatheringTests : SceneTest
         {
             var m = Map(board);
             int w = m.GetLength(0), h = m.GetLength(1);
-            foreach (var (x, y, dx, dy, dir) in Enumerable.Range(0, w * h).SelectMany(c => new[] { (c % w, c / w, 1, 0, TileScript.Direction.Right), (c % w, c / w, 0, 1, TileScript.Direction.Up) }))
+            foreach (var (x, y, dx, dy, dir, c2) in Swaps(m))
             {
-                if (x + dx >= w || y + dy >= h) continue;
-                var c2 = (int[,])m.Clone();
-                (c2[x, y], c2[x + dx, y + dy]) = (c2[x + dx, y + dy], c2[x, y]);
                 var refs = (GameObject[,])board._elementsReferences.Clone();
                 (refs[x, y], refs[x + dx, y + dy]) = (refs[x + dx, y + dy], refs[x, y]);
                 for (int px = 0; px < w; px++)
@@ -280,15 +292,10 @@ public class GatheringTests : SceneTest
                     }
             }
             // No power tile to line up yet: a swap whose moved tile makes four in a line, else any match.
-            var four = Enumerable.Range(0, w * h).SelectMany(c => new[] { (c % w, c / w, 1, 0, TileScript.Direction.Right), (c % w, c / w, 0, 1, TileScript.Direction.Up) })
-                .Where(t => t.Item1 + t.Item3 < w && t.Item2 + t.Item4 < h).FirstOrDefault(t =>
-                {
-                    var c2 = (int[,])m.Clone();
-                    (c2[t.Item1, t.Item2], c2[t.Item1 + t.Item3, t.Item2 + t.Item4]) = (c2[t.Item1 + t.Item3, t.Item2 + t.Item4], c2[t.Item1, t.Item2]);
-                    return Enumerable.Range(0, w - 3).Any(i => Enumerable.Range(i, 4).All(k => c2[k, t.Item2] == c2[t.Item1, t.Item2]) && t.Item1 >= i && t.Item1 < i + 4)
-                        || Enumerable.Range(0, h - 3).Any(j => Enumerable.Range(j, 4).All(k => c2[t.Item1, k] == c2[t.Item1, t.Item2]) && t.Item2 >= j && t.Item2 < j + 4);
-                });
-            if (four.Item3 + four.Item4 > 0) { Swipe(board, new Vector2(four.Item1, four.Item2), four.Item5); Settle(board); }
+            var four = Swaps(m).FirstOrDefault(t =>
+                Enumerable.Range(0, w - 3).Any(i => Enumerable.Range(i, 4).All(k => t.after[k, t.y] == t.after[t.x, t.y]) && t.x >= i && t.x < i + 4)
+                || Enumerable.Range(0, h - 3).Any(j => Enumerable.Range(j, 4).All(k => t.after[t.x, k] == t.after[t.x, t.y]) && t.y >= j && t.y < j + 4));
+            if (four.after != null) { Swipe(board, new Vector2(four.x, four.y), four.dir); Settle(board); }
             else Play(board);
         }
         Assert.Fail("no swap lined up a power tile");
@@ -344,11 +351,8 @@ public class GatheringTests : SceneTest
         PlayerPrefs.SetInt("damage", 10);
         PlayerPrefs.SetInt("figuresCount", 7);
         PlayerPrefs.SetInt("timeLimit", 10);
-        var board = BuildGrid<GridScript>();
-        var collector = BuildCollector(board.gameObject);
-        board.gameObject.SetActive(true);
-        collector.gameObject.SetActive(true);
-        Engine.Frame();
+        var collector = StartLevel();
+        var board = collector.grid.GetComponent<GridScript>();
         for (int i = 0; i < 20 && collector.colors["White(Clone)"] == 0; i++) Play(board, 6);
         Assert.Equal(100 - 10 * collector.colors["White(Clone)"], PersonState.GetHealth());
         Assert.NotEqual(100, PersonState.GetHealth());
@@ -370,18 +374,7 @@ public class GatheringTests : SceneTest
     Date Quest(string scene, params string[] canvasTexts)
     {
         Engine.Reset(scene);
-        var board = BuildGrid<GridScript>();
-        var date = BuildCollector(board.gameObject);
-        foreach (var n in canvasTexts)
-        {
-            var go = new GameObject(n);
-            go.AddComponent<Text>(); go.AddComponent<Animator>();
-            go.transform.SetParent(date.canvas.transform, false);
-        }
-        board.gameObject.SetActive(true);
-        date.gameObject.SetActive(true);
-        Engine.Frame();
-        return date;
+        return StartLevel(canvasTexts);
     }
 
     [Fact]
