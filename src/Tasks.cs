@@ -657,6 +657,7 @@ public class Tasks : MonoBehaviour, PersonResources.IPersonResources
             MapData.OpenedLocations = PlayerPrefs.GetInt("MapData.OpenedLocations", 0);
             MapData.BushEnter = PlayerPrefs.GetInt("MapData.BushEnter", 0);
             LoadStructData(CurrentMissionsList);
+            InitEpisode(CurrentMissionsList);
         }
     }
 

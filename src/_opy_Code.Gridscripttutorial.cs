@@ -485,9 +485,10 @@ public class GridScriptTutorial: MonoBehaviour
 		else if(isTimeEnabled && timeOut && _areCollidersEnabled)
 		{
 			EnableColliders(false);
-			// Time is up: the collector ends the gathering level as a win with what was cleared.
+			// Time is up: while the player lives, the collector ends the gathering level as a win with
+			// what was cleared; a loss (health 0) pays nothing.
 			GameObject obj = GameObject.Find ("Collector");
-			if (obj != null)
+			if (obj != null && PersonState.GetHealth() > 0)
 				obj.GetComponent<Date>().overflow = true;
 			if (timer != null)
 			{

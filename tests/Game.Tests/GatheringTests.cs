@@ -435,4 +435,30 @@ public class GatheringTests : SceneTest
         Assert.Equal(wood, PersonResources.GetResource(R.Wood));
         Assert.Equal(food, PersonResources.GetResource(R.Food));
     }
+
+    [Fact]
+    public void LostBoardTutorialGoesBackToCampWithNothingPaid()
+    {
+        Engine.Reset("TutorialScene");
+        PlayerPrefs.SetString("location", Localizator.GetTextValue("loc1"));
+        PlayerPrefs.SetInt("damage", 40);
+        PersonState.SetHealth(60);
+        var board = BuildGrid<GridScriptTutorial>();
+        board.timeLimit = 100;
+        // The wolves: the tutorial's sequence draws six kinds, the sixth is the white tile.
+        (board.elements[5], board.elements[6]) = (board.elements[6], board.elements[5]);
+        var date = BuildCollector(board.gameObject);
+        date.InfoWindow.AddComponent<InfoWindow>();
+        board.gameObject.SetActive(true);
+        date.gameObject.SetActive(true);
+        Engine.Frame();
+        Swipe(board, new Vector2(0, 4), TileScript.Direction.Right);
+        Settle(board);
+        // One cleared white tile takes 40 of the 60 health: a triple loses the tutorial.
+        for (int i = 0; i < 20 && date.colors["White(Clone)"] == 0; i++) Play(board, 5);
+        Assert.Equal(0, PersonState.GetHealth());
+
+        FramesUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Camp", 100, 0.1f);
+        Assert.All(PersonResources.Resource, amount => Assert.Equal(0, amount));
+    }
 }

@@ -107,6 +107,22 @@ public class MapTests : SceneTest
     }
 
     [Fact]
+    public void FreshGamesFirstMissionIsInProcessSoItsBuildButtonShowsAlsoAfterARestart()
+    {
+        for (int start = 0; start < 2; start++)
+        {
+            var tasks = StartTasks(Mission("Tasks.Name.3", MT.Build), Mission("Tasks.Name.4", MT.FindLocation));
+            var fire = new GameObject("Fire");
+            fire.AddComponent<DeactiveBuilding>().task = "Tasks.Name.3";
+            Engine.Frame();
+            Assert.True(fire.activeSelf);
+            Engine.Quit();
+            Object.DestroyImmediate(tasks.gameObject);
+            Object.DestroyImmediate(fire);
+        }
+    }
+
+    [Fact]
     public void TaskWindowShowsTheMissionAndItsRewardButton()
     {
         var m = Mission("Tasks.Name.3", MT.Build);
