@@ -16,7 +16,7 @@ public class AttachToReward : MonoBehaviour
         {
             if (ratePanel != null)
             {
-                taskPanel.SetActive(false);
+                if (taskPanel != null) taskPanel.SetActive(false);
                 ratePanel.GetComponent<RatePanel>().AppearPanel();
                 Firebase.Analytics.FirebaseAnalytics.LogEvent("Окно оценки", "Появление", "Игровые экраны");
             }
@@ -26,7 +26,7 @@ public class AttachToReward : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("tutorialCamp", 0) > 17)
             {
-                taskPanel.GetComponent<tasksWindow>().CloseTask();
+                if (taskPanel != null) taskPanel.GetComponent<tasksWindow>().CloseTask();
             }
         }
         if (PlayerPrefs.GetInt("tutorialCamp", 0) > 17)
