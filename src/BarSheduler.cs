@@ -20,13 +20,13 @@ public class BarSheduler : MonoBehaviour
             if (Bar.GetComponent<Image>().fillAmount > ((float)Value / (float)MaxValue))
             {
                 float value = Bar.GetComponent<Image>().fillAmount;
-                value -= (Time.deltaTime * 2);
+                value = Mathf.Max(value - (Time.deltaTime * 2), (float)Value / (float)MaxValue);
                 Bar.GetComponent<Image>().fillAmount = value;
             }
             if (Bar.GetComponent<Image>().fillAmount < ((float)Value / (float)MaxValue))
             {
                 float value = Bar.GetComponent<Image>().fillAmount;
-                value += (Time.deltaTime * 2);
+                value = Mathf.Min(value + (Time.deltaTime * 2), (float)Value / (float)MaxValue);
                 Bar.GetComponent<Image>().fillAmount = value;
             }
         }
