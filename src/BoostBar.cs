@@ -28,6 +28,7 @@ public class BoostBar : MonoBehaviour {
             if (BoostsKeeper.BoostsStore != null)
             {
                 picture.sprite = Deactive;
+                bar.GetComponent<Image>().fillAmount = 0f;
                 foreach (BoostsKeeper.Boosts item in BoostsKeeper.BoostsStore)
                 {
                     if(item.Type == type)
