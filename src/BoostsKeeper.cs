@@ -83,18 +83,19 @@ public class BoostsKeeper : MonoBehaviour
             BoostsStore = new List<Boosts>();
         }
 
-        if (BoostsStore.Count <= MaxBoostCount)
+        int index = BoostsStore.FindIndex(b => b.Type == boost.Type);
+        if (BoostsStore.Count < MaxBoostCount || index >= 0)
         {
-            if (!BoostsStore.Contains(boost))
+            if (index < 0)
             {
                 BoostsStore.Add(boost);
                 BoostInfo(boost);
             }
             else
             {
-                Boosts cachBoost = BoostsStore[BoostsStore.IndexOf(boost)];
+                Boosts cachBoost = BoostsStore[index];
                 cachBoost.Count++;
-                BoostsStore[BoostsStore.IndexOf(boost)] = cachBoost;
+                BoostsStore[index] = cachBoost;
             }
         }
 
@@ -187,14 +188,14 @@ public class BoostsKeeper : MonoBehaviour
 
                     Storage_.Equipment.DecItem(Type, 1);
 
+                    Firebase.Analytics.FirebaseAnalytics.LogEvent("Бустеры", "Бустер использован", Type.ToString());
+
                 }
                 if (BoostsStore[i].Count <= 0)
                 {
                     RemoveBoost(Type);
                     break;
                 }
-
-                Firebase.Analytics.FirebaseAnalytics.LogEvent("Бустеры", "Бустер использован", Type.ToString());
 
             }
         }
