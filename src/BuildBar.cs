@@ -130,11 +130,11 @@ public class BuildBar : MonoBehaviour
                     {
                         if (start < 0)
                         {
-                            start -= BlockWidth;
+                            start -= BlockWidth * 2;
                         }
                         else
                         {
-                            start += BlockWidth;
+                            start += BlockWidth * 2;
                         }
                         counter = 0;
                     }
