@@ -223,9 +223,9 @@ public static class BuildingsState  {
             // The stored date is read but not cleared, so every call measures from the same saved
             // moment. ClearOutDate or a new SaveOutDate moves that starting point.
             System.DateTime oldData;
-            // If parsing fails, oldData stays DateTime.MinValue, which makes the gap very large
-            // and finishes every building still in progress.
-            System.DateTime.TryParse(outData, out oldData);
+            // If parsing fails, the whole catch-up is skipped.
+            if (!System.DateTime.TryParse(outData, out oldData))
+                return;
             // Example: a date saved at 10:00:00 and read back at 10:15:00 gives 900 seconds.
             double deltaSeconds = (NISTTime.GetNISTDate() - oldData).TotalSeconds;
             // A negative gap, where the saved date is later than the current NIST time, skips the
