@@ -46,11 +46,11 @@ public class BushBackpack : MonoBehaviour
 
 	public void DisappearAction()
 	{
-		if (SceneManager.GetActiveScene().name.Equals("Bush"))
+		if (this.scale && SceneManager.GetActiveScene().name.Equals("Bush"))
 		{
 			FirebaseAnalytics.LogEvent("Прогресс", "Сколько игроков прошли:", "Тутор на обучение игрока основам");
 		}
-		if (SceneManager.GetActiveScene().name.Equals("Airplane"))
+		if (this.scale && SceneManager.GetActiveScene().name.Equals("Airplane"))
 		{
 			FirebaseAnalytics.LogEvent("Прогресс", "Сколько игроков прошли:", "Тутор на уровень в самолете");
 		}
