@@ -149,7 +149,10 @@ public class CampManager : MonoBehaviour
         // If the helper reports that another instance already holds instance, this component is
         // destroyed immediately.
         if (!Procedures_Bribezo.SingletonChecking<CampManager>.IsFirstInstance(ref instance, this))
+        {
             DestroyImmediate(this);
+            return;
+        }
 
         // Paired with the unsubscription in OnDestroy; the event is static, so without that a
         // destroyed manager would stay subscribed.
@@ -190,7 +193,8 @@ public class CampManager : MonoBehaviour
     }
     private void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
         PersonResources.ChangeResource -= ResourcesWasChanged;
     }
     void GetAllScripts()//получение всех скриптов что реализуют этот интерфейс для выключения их работы 
