@@ -171,7 +171,7 @@ public class ComaState : MonoBehaviour
         if (!__destructionTime.Equals(string.Empty))
         {
             DateTime __destructionDateTime;
-            DateTime.TryParse(__destructionTime, out __destructionDateTime);
+            bool __parsed = DateTime.TryParse(__destructionTime, out __destructionDateTime);
             double __deltaSeconds = 0;
 
             if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -179,7 +179,7 @@ public class ComaState : MonoBehaviour
                 Debug.Log("Connection lost");
                 __deltaSeconds = 0;
             }
-            else
+            else if (__parsed)
             {
                 __deltaSeconds = (NISTTime.GetNISTDate() - __destructionDateTime).TotalSeconds;
             }
