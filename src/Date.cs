@@ -881,6 +881,7 @@ public class Date : MonoBehaviour
                             turnChecker();
                             if (PersonState.GetHealth() <= 0 && !transit)
                             {
+                                transit = true;
                                 progressBarFood.SetActive(false);
                                 progressBarWater.SetActive(false);
                                 progressBarWood.SetActive(false);
@@ -1101,9 +1102,9 @@ public class Date : MonoBehaviour
                 if (PlayerPrefs.GetString("location").Equals(Localizator.GetTextValue("loc1")))
                 {
                     PersonResources.AddResource(PersonResources.AvailibleResources.Wood,
-                        k * colors[grid.GetComponent<GridScriptTutorial>().elements[3].name + "(Clone)"]);
-                    PersonResources.AddResource(PersonResources.AvailibleResources.Food,
                         k * colors[grid.GetComponent<GridScriptTutorial>().elements[1].name + "(Clone)"]);
+                    PersonResources.AddResource(PersonResources.AvailibleResources.Food,
+                        k * colors[grid.GetComponent<GridScriptTutorial>().elements[3].name + "(Clone)"]);
                 }
 
                 if (PlayerPrefs.GetString("location").Equals(Localizator.GetTextValue("loc3")))
@@ -1154,6 +1155,7 @@ public class Date : MonoBehaviour
             if (PersonState.GetHealth() <= 0 &&
                 !transit)
             {
+                transit = true;
                 PersonState.SetHealth(0);
                 grid.GetComponent<GridScriptTutorial>().isTimeEnabled = true;
                 grid.GetComponent<GridScriptTutorial>().timeOut = true;
@@ -1391,7 +1393,6 @@ public class Date : MonoBehaviour
 
     public void ExitPanelNo()
     {
-        FirebaseAnalytics.LogEvent("Панель выхода", "Закрытие", "Экран матч 3");
         ExitPanelDissapear();
     }
 
@@ -1412,17 +1413,17 @@ public class Date : MonoBehaviour
 
         if (PlayerPrefs.GetString("location").Equals(Localizator.GetTextValue("loc1")))
         {
-            ResourceCounter(true, false, true);
+            ResourceCounter(true, false, true, true, true);
         }
 
         if (PlayerPrefs.GetString("location").Equals(Localizator.GetTextValue("loc3")))
         {
-            ResourceCounter(true, true, false);
+            ResourceCounter(true, true, false, true, true);
         }
 
         if (PlayerPrefs.GetString("location").Equals(Localizator.GetTextValue("loc2")))
         {
-            ResourceCounter(false, true, true);
+            ResourceCounter(false, true, true, true, true);
         }
         PersonResources.SaveAllResourcesValues();
         Back();
@@ -1490,13 +1491,13 @@ public class Date : MonoBehaviour
             if (leaf1)
             {
                 PersonResources.AddResource(PersonResources.AvailibleResources.LeafHeal,
-                    k * colors[grid.GetComponent<GridScript>().elements[3].name + "(Clone)"]);
+                    k * colors[grid.GetComponent<GridScript>().elements[1].name + "(Clone)"]);
             }
 
             if (leaf2)
             {
                 PersonResources.AddResource(PersonResources.AvailibleResources.LeafPoison,
-                    k * colors[grid.GetComponent<GridScript>().elements[0].name + "(Clone)"]);
+                    k * colors[grid.GetComponent<GridScript>().elements[3].name + "(Clone)"]);
             }
 
         }

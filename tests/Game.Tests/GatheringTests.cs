@@ -427,7 +427,7 @@ public class GatheringTests : SceneTest
         // The tutorial's first step: only its two tiles answer, and swiping them lines up three.
         Swipe(board, new Vector2(0, 4), TileScript.Direction.Right);
         Settle(board);
-        int wood = date.colors["Orange(Clone)"], food = date.colors["Blue(Clone)"];
+        int wood = date.colors["Blue(Clone)"], food = date.colors["Orange(Clone)"];
         Assert.NotEqual(0, wood + food);
 
         FramesUntil(() => date.transit, 300, 0.1f);
