@@ -35,7 +35,8 @@ public class EnergyWindow : MonoBehaviour
     public void windowAppear()
     {
         gameObject.SetActive(true);
-        FirebaseAnalytics.LogEvent("Окно энергии", "Открыто", "Игровые экраны");
+        if (gameObject.activeSelf)
+            FirebaseAnalytics.LogEvent("Окно энергии", "Открыто", "Игровые экраны");
     }
 
     /// <summary>
