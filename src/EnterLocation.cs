@@ -71,14 +71,16 @@ public class EnterLocation : MonoBehaviour
 	public bool SnaresEquiped = false;
 	private static Dictionary<string, int> nw;
 	/// <summary>
-	/// LocationIndex serves as the scene name and as the suffix of the localization keys. Only
-	/// Resources is cleared before the switch; Dangers and Requirment keep the arrays from an
-	/// earlier call unless the chosen case replaces them.
+	/// LocationIndex serves as the scene name and as the suffix of the localization keys.
+	/// Resources, Dangers and Requirment are cleared before the switch, so no array from an
+	/// earlier call is kept.
 	/// </summary>
 	public void Appear(string LocationIndex)
 	{
 		SceneName = LocationIndex;
 		Resources = null;
+		Dangers = null;
+		Requirment = null;
 		switch (LocationIndex)
 		{
 			case "Bush":
