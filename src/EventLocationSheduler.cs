@@ -52,7 +52,7 @@ public class EventLocationSheduler : MonoBehaviour
         if (!_time.Equals(string.Empty))
         {
             System.DateTime _date;
-            System.DateTime.TryParse(_time, out _date);
+            if (!System.DateTime.TryParse(_time, out _date)) return;
 
             double _delta = 0;
             if (Application.internetReachability == NetworkReachability.NotReachable)
