@@ -40,7 +40,7 @@ public class EventScript : MonoBehaviour
         if (RewardSprites.Count < Enum.GetNames(typeof(AvailibleRewards)).Length)
         {
             Debug.LogWarning("Don't set the array size lower, then count of availible rewards!");
-            for (int i = RewardSprites.Count - 1; i <= Enum.GetNames(typeof(PersonResources.AvailibleResources)).Length; i++)
+            for (int i = RewardSprites.Count; i < Enum.GetNames(typeof(AvailibleRewards)).Length; i++)
             {
                 RewardSprites.Add(new Sprite());
             }
@@ -139,7 +139,7 @@ public class EventScript : MonoBehaviour
                         {
                             if (RewardText != null)
                             {
-                                RewardText.GetComponent<Text>().text = Localizator.GetTextValue("Camp.Storage.Fruits.Food") + " " + item.GetComponent<TouchCase>().count.ToString();
+                                RewardText.GetComponent<Text>().text = Localizator.GetTextValue("Camp.Storage.Fruits.Name") + " " + item.GetComponent<TouchCase>().count.ToString();
                             }
                             break;
                         }
@@ -188,7 +188,7 @@ public class EventScript : MonoBehaviour
         {
             type = EventScript.AvailibleRewards.MedKit;
         }
-        if (ic >= 74 && ic <= 98)
+        if (ic >= 75 && ic <= 98)
         {
             type = EventScript.AvailibleRewards.EnergyDrink;
         }
