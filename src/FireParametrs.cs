@@ -238,6 +238,11 @@ public class FireParametrs : MonoBehaviour
     /// </summary>
     private void BuildFire(int wood, int stone, int lian)
     {
+        if (bonfireLevel >= maxLevel)
+        {
+            Debug.Log("Can't build, bonfire is at max level");
+            return;
+        }
         if (wood >= _costWood && stone >= _costStone && lian >= _costLian)
         {
             if (!isBuilding)
