@@ -2445,7 +2445,7 @@ public static partial class Localizator {
                     { "Camp.Storage.Lance",     "Je peux me défendre contre un seul ennemi"  },
                     { "Camp.Storage.Torch",     "Les animaux ont peur du feu, je peux chasser plus d'ennemis"  },
                     { "Camp.Storage.Poison",     "Guérit l'empoisonnement"  },
-                    { "Camp.Storage.Axe",     "Guérit l'empoisonnement"  },
+                    { "Camp.Storage.Axe",     "Sans elle je ne peux pas couper les arbres"  },
                     { "Camp.Storage.Bondage",     "Arrête le saignement"  },
                     { "Camp.Storage.FruitDrink",     "Étanchera ma soif et restaurera ma endurance"  },
                     { "Camp.Storage.1",         "Entrepôt"  },
