@@ -39,8 +39,9 @@ public class LocalizedText : MonoBehaviour {
     //Just for old calls
     public void setKey(string key)
     { 
-        // Writes the text for the given key once, but doesn't store it in the key field, so in the
-        // Start scene Update overwrites it with the stored key's text the next frame.
+        // Writes the text for the given key and stores it in the key field, so in the
+        // Start scene Update keeps showing this key's text.
+        this.key = key;
         GetComponent<UnityEngine.UI.Text>().text = Localizator.GetTextValue(key);
     }
 }
