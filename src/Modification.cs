@@ -58,7 +58,7 @@ public class Modification : MonoBehaviour, ICampManager
     /// </summary>
     private float boost = 1f;
     private float boostDefault = 1f;
-    private float boostCoefficient = 1f; // степень ускорения в разы (x2, x*)
+    private float boostCoefficient = 2f; // степень ускорения в разы (x2, x*)
     private const int secInMinute = 60;
     private int decimSeconds_ADS = 300;
     /// <summary>
@@ -320,7 +320,7 @@ public class Modification : MonoBehaviour, ICampManager
         }
 
         //Кнопка доступна, если все требуемые ресурсы на месте
-        if (!interactable)
+        if (!interactable || ItemInProcess != null)
         {
             ModificationProgressButtons[currentLevel].GetComponent<Button>().interactable = false;
         }
@@ -457,11 +457,11 @@ public class Modification : MonoBehaviour, ICampManager
         switch (itemType)
         {
             case Modification_.ModificateType.Bonfire:
-                if (_itemLevel is 1)
+                if (_itemLevel + 1 is 1)
                 {
                     return Modification_.ModificateTime._25min;
                 }
-                else if (_itemLevel is 2)
+                else if (_itemLevel + 1 is 2)
                 {
                     return Modification_.ModificateTime._60min;
                 }
@@ -643,5 +643,10 @@ public class Modification : MonoBehaviour, ICampManager
     private void OnDestroy()
     {
         SaveProgress();
+    }
+
+    private void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus) SaveProgress();
     }
 }

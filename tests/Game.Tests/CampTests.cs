@@ -277,6 +277,10 @@ public class CampTests : SceneTest
         camp.Modification.Modificate();
         Assert.Equal(2, PersonResources.GetResource(R.Wood));
         Assert.Equal(0, PersonResources.GetResource(R.Stone));
+        // While it runs, new resources don't open a second upgrade.
+        PersonResources.AddResource(R.Wood, 5);
+        PersonResources.AddResource(R.Stone, 3);
+        Assert.False(upgrade.interactable);
         Engine.Run(1501f, 1f);
 
         Assert.Equal(1, camp.Modification._itemLevel);
