@@ -113,6 +113,10 @@ public class PalisadeState : MonoBehaviour
             && (axe == (_RequiredAxe || axe))
             && (knife == _RequiredKnife || knife))
         {
+            if (PalisadeLevel >= MaxLevel)
+            {
+                return;
+            }
             if (!isBuilding)
             {
                 _BuildTimer = BuildTime[PalisadeLevel];
