@@ -504,8 +504,8 @@ public static class PersonState
     }
 
     /// <summary>
-    /// Writes nothing when no boost is active. The zeroed keys are written only by ClearBoosts,
-    /// SetEnergy and SetHealth.
+    /// Writes the zeroed keys when no boost is active. ClearBoosts, SetEnergy and SetHealth also
+    /// write them.
     /// </summary>
     public static void SaveBoostedEnergyState()
 	{
@@ -513,6 +513,11 @@ public static class PersonState
 		{
 			PlayerPrefs.SetInt("BoostedEnergy", 1);
 			PlayerPrefs.SetInt("BoostedEnergyValue", EnergyBoost);
+		}
+		else
+		{
+			PlayerPrefs.SetInt("BoostedEnergy", 0);
+			PlayerPrefs.SetInt("BoostedEnergyValue", 0);
 		}
 	}
 
@@ -522,6 +527,11 @@ public static class PersonState
         {
             PlayerPrefs.SetInt("BoostedHealth", 1);
             PlayerPrefs.SetInt("BoostedHealthValue", HealthBoost);
+        }
+        else
+        {
+            PlayerPrefs.SetInt("BoostedHealth", 0);
+            PlayerPrefs.SetInt("BoostedHealthValue", 0);
         }
     }
 
@@ -545,7 +555,7 @@ public static class PersonState
     }
 
 	/// <summary>
-	/// Writes every stat and flag, but the boost keys are written only while a boost is active.
+	/// Writes every stat and flag, including the boost keys.
 	/// </summary>
 	public static void SaveAllState()
 	{
