@@ -137,6 +137,7 @@ public class PrivacyPolicyApplyWindow : MonoBehaviour
         if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log(www.error);
+            www.Dispose();
 
             isPoliticsLoading = false;
             SetInterfaceToCurrentState();
@@ -168,6 +169,7 @@ public class PrivacyPolicyApplyWindow : MonoBehaviour
                 ParseNode = null;
                 Debug.Log(e.StackTrace);
             }
+            www.Dispose();
 
 
             if (ParseNode != null)
