@@ -79,6 +79,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
         string url = NorvarixKey;
         url = Urls[CurrentUrl] + NorvarixKey + "/";
         www = UnityWebRequest.Get(url);
+        UnityWebRequest request = www;
         www.timeout = 2;
 
         yield return www.SendWebRequest();
@@ -149,6 +150,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
 
             }
         }
+        request.Dispose();
     }
 
     void SetInterfaceToCurrentState()
