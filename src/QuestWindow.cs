@@ -107,7 +107,8 @@ public class QuestWindow : MonoBehaviour {
             // capped above. Each goal equals its cap, so the result would match either way.
             // Interactable is reassigned every frame from the current amounts.
             if ((PersonState.GetEnergy() >= 50) && (PersonResources.GetResource(PersonResources.AvailibleResources.Wood) >= 200) &&
-                (PersonResources.GetResource(PersonResources.AvailibleResources.Water) >= 50) && (PersonResources.GetResource(PersonResources.AvailibleResources.Food) >= 50))
+                (PersonResources.GetResource(PersonResources.AvailibleResources.Water) >= 50) && (PersonResources.GetResource(PersonResources.AvailibleResources.Food) >= 50) &&
+                PlayerPrefs.GetString("task6completed", "false").Equals("false"))
             {
                 ButtonFinish.GetComponent<Button>().interactable = true;
 

@@ -379,6 +379,14 @@ public class MapTests : SceneTest
         Assert.Equal(0, PersonResources.GetResource(R.Wood));
         Assert.Equal(50, PersonState.GetEnergy());
         Assert.Equal("true", PlayerPrefs.GetString("task6completed"));
+
+        // A finished quest can't be finished again.
+        PersonResources.AddResource(R.Wood, 200);
+        PersonResources.AddResource(R.Food, 50);
+        PersonResources.AddResource(R.Water, 50);
+        quest.windowAppear();
+        Engine.Frame();
+        Assert.False(finish.interactable);
     }
 
     [Theory]
