@@ -32,6 +32,7 @@ public class RatePanel : MonoBehaviour {
 		FirebaseAnalytics.LogEvent("Окно оценить", "Закрыто", "Игровые экраны");
 		ADS.countADS += 1;
 		PlayerPrefs.SetInt("RateWindow.AllowAppear",0);//Не заходить на панель больше никогда
+		gameObject.SetActive(false);
 	}
 	
 	//Позже
