@@ -102,6 +102,21 @@ public class ResourceAdapter : MonoBehaviour
             case PersonResources.AvailibleResources.Rope:
                 res = 17;
                 break;
+            case PersonResources.AvailibleResources.Clay:
+                res = 21;
+                break;
+            case PersonResources.AvailibleResources.Fish:
+                res = 8;
+                break;
+            case PersonResources.AvailibleResources.Meat:
+                res = 12;
+                break;
+            case PersonResources.AvailibleResources.Skin:
+                res = 20;
+                break;
+            case PersonResources.AvailibleResources.Radio:
+                res = 38;
+                break;
             default:
                 break;
         }
