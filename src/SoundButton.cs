@@ -32,9 +32,8 @@ public class SoundButton : MonoBehaviour
             SoundBtn.GetComponent<Image>().sprite = BtnSoundOn;
 
             //Включить звук
-            AudioSource[] MusicSounds = GameObject.FindGameObjectWithTag("MusicObject").GetComponents<AudioSource>();
-            MusicSounds[0].mute = false;
-            MusicSounds[1].mute = false;
+            AudioSource Source1 = Sounds.GetComponent<AudioSource>();
+            Source1.mute = false;
         }
         else
         {
