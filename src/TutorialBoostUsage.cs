@@ -97,6 +97,7 @@ public class TutorialBoostUsage : MonoBehaviour {
             ComponentsAdded = false;
         }
         scaleEnabled = false;
+        Animate(BoostButton);
 
         if(gameObject.activeSelf) {
             Step = Step + 1;
