@@ -94,7 +94,7 @@ public class TutorialBoosts : MonoBehaviour
         }
 
         int u = Step;
-        while (Step < ObjectsSteps.Count)
+        while (u < ObjectsSteps.Count)
         {
             if (ObjectsSteps[u - 1].EnableStep)
             {
@@ -195,7 +195,7 @@ public class TutorialBoosts : MonoBehaviour
 
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -242,6 +242,7 @@ public class TutorialBoosts : MonoBehaviour
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
 
 
+                if (ObjectsSteps[Step - 1].PointerObject != null)
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                 {
                     OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
