@@ -200,7 +200,7 @@ public class TutorialConstructor : MonoBehaviour
                 ObjectsSteps[Step-1].ParentForPointer.SetActive(true);
         if (ObjectsSteps[Step-1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>().enabled = false;
         }
@@ -227,6 +227,7 @@ public class TutorialConstructor : MonoBehaviour
                     _InstantiatedPanel.GetComponent<RectTransform>().pivot = ObjectsSteps[Step-1].PanelPivot;
                     _InstantiatedPanel.GetComponent<RectTransform>().localScale = ObjectsSteps[Step-1].PanelSize;
                     _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step-1].TextMark);
+                    if (ObjectsSteps[Step-1].PointerObject != null)
                     if (ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>() != null)
                     {
                         OriginalObjectSibling = ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
@@ -454,7 +455,7 @@ public class TutorialConstructor : MonoBehaviour
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>().enabled = true;
         }
-        if (ObjectsSteps[Step-1].PointerObject != null)
+        if (ObjectsSteps[Step-1].PointerObject != null && ObjectsSteps[Step-1].HavePanel)
         {
             if (ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>() != null)
             {
