@@ -114,7 +114,7 @@ public class TutorialConstructorBasics : MonoBehaviour
     {
         InitTutorialObjects();
         LoadStep();
-        if (Step >= ObjectsSteps.Count - 1)
+        if (Step >= ObjectsSteps.Count)
         {
             gameObject.SetActive(false);
         }
@@ -228,7 +228,7 @@ public class TutorialConstructorBasics : MonoBehaviour
 
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -276,7 +276,7 @@ public class TutorialConstructorBasics : MonoBehaviour
                 _InstantiatedPanel.GetComponent<RectTransform>().pivot = ObjectsSteps[Step - 1].PanelPivot;
                 _InstantiatedPanel.GetComponent<RectTransform>().localScale = ObjectsSteps[Step - 1].PanelSize;
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
-                if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                 {
                     OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -286,7 +286,7 @@ public class TutorialConstructorBasics : MonoBehaviour
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
                     }
                 }
-                else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                 {
                     OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -377,7 +377,7 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (twi != null)
+                    else if (tyi != null)
                     {
                         StartPoint = new Vector2(twi.localPosition.x, twi.localPosition.y + tyi.bounds.size.y / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 + ObjectsSteps[Step - 1].Offset);
                         EndPoint = new Vector2(StartPoint.x, StartPoint.y + ObjectsSteps[Step - 1].Amplitude);
@@ -401,7 +401,7 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (twi != null)
+                    else if (tyi != null)
                     {
                         StartPoint = new Vector2(twi.localPosition.x, twi.localPosition.y - tyi.bounds.size.y / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 - ObjectsSteps[Step - 1].Offset);
                         EndPoint = new Vector2(StartPoint.x, StartPoint.y - ObjectsSteps[Step - 1].Amplitude);
@@ -425,7 +425,7 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (twi != null)
+                    else if (tyi != null)
                     {
                         StartPoint = new Vector2(twi.localPosition.x - tyi.bounds.size.x / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 - ObjectsSteps[Step - 1].Offset, twi.localPosition.y);
                         EndPoint = new Vector2(StartPoint.x - ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
@@ -448,7 +448,7 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (twi != null)
+                    else if (tyi != null)
                     {
                         StartPoint = new Vector2(twi.localPosition.x + tyi.bounds.size.x / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 + ObjectsSteps[Step - 1].Offset, twi.localPosition.y);
                         EndPoint = new Vector2(StartPoint.x + ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
