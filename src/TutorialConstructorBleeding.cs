@@ -277,7 +277,7 @@ public class TutorialConstructorBleeding : MonoBehaviour
         //If object scale - deactivate animator
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -319,7 +319,7 @@ public class TutorialConstructorBleeding : MonoBehaviour
 
                     _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark); 
                 
-                    if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                    if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                     { 
                         OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -331,7 +331,7 @@ public class TutorialConstructorBleeding : MonoBehaviour
                             ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
                         }
                     }
-                    else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                    else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                     {
                         OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -653,7 +653,7 @@ public class TutorialConstructorBleeding : MonoBehaviour
         }
 
         //Return sibling index
-        if (ObjectsSteps[Step - 1].PointerObject != null)
+        if (ObjectsSteps[Step - 1].PointerObject != null && _InstantiatedPanel != null)
         {
             if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
             {
