@@ -186,6 +186,7 @@ public class TutorialConstructorCraftBonfire : MonoBehaviour {
             if(Step >= ObjectsSteps.Count - 1)
             {
                 this.gameObject.SetActive(false);
+                return;
             }
 
             LastStep = ObjectsSteps.Count;
@@ -344,7 +345,7 @@ public class TutorialConstructorCraftBonfire : MonoBehaviour {
 
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -404,7 +405,7 @@ public class TutorialConstructorCraftBonfire : MonoBehaviour {
 
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
 
-                if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                 {
                     OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
 
@@ -416,7 +417,7 @@ public class TutorialConstructorCraftBonfire : MonoBehaviour {
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
                     }
                 }
-                else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                 {
                     OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -754,7 +755,7 @@ public class TutorialConstructorCraftBonfire : MonoBehaviour {
 
         }
 
-        if (ObjectsSteps[Step - 1].PointerObject != null)
+        if (ObjectsSteps[Step - 1].PointerObject != null && _InstantiatedPanel != null && _InstantiatedPanel.GetComponent<RectTransform>() != null)
         {
             if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
             {
