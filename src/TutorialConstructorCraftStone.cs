@@ -127,6 +127,7 @@ public class TutorialConstructorCraftStone : MonoBehaviour
 			if (Step >= ObjectsSteps.Count - 1)
 			{
 				gameObject.SetActive(false);
+				return;
 			}
 
 			LastStep = ObjectsSteps.Count;
@@ -239,7 +240,7 @@ public class TutorialConstructorCraftStone : MonoBehaviour
 
 		if (ObjectsSteps[Step - 1].HaveScale)
         {
-			if (ObjectsSteps[Step - 1].ParentForPointer != null)
+			if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -301,7 +302,7 @@ public class TutorialConstructorCraftStone : MonoBehaviour
 					_InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
 
 					// Поднятие объекта, на который нужно обратить внимание.
-					if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+					if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
 					{
 						OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
 						ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -312,7 +313,7 @@ public class TutorialConstructorCraftStone : MonoBehaviour
 							ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
 						}
 					}
-					else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+					else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
 					{
 						OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
 						ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -667,7 +668,7 @@ public class TutorialConstructorCraftStone : MonoBehaviour
 		}
 
 
-		if (ObjectsSteps[Step - 1].PointerObject != null)
+		if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].HavePanel)
 		{
 			// Если объект "UI", тогда работаем с "RectTransform".
 			if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
