@@ -192,6 +192,7 @@ public class TutorialConstructorRequirment : MonoBehaviour
                 if (ObjectsSteps[Step - 1].LastStep)
                 {
                     FirebaseAnalytics.LogEvent("Прогресс", "Сколько игроков прошли:", "Тутор на требования для уровня");
+                    SetInteractableForAllObjects(true);
                 }
                 if (Step < ObjectsSteps.Count)
                 {
@@ -238,7 +239,7 @@ public class TutorialConstructorRequirment : MonoBehaviour
 
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -282,7 +283,7 @@ public class TutorialConstructorRequirment : MonoBehaviour
                 _InstantiatedPanel.GetComponent<RectTransform>().pivot = ObjectsSteps[Step - 1].PanelPivot;
                 _InstantiatedPanel.GetComponent<RectTransform>().localScale = ObjectsSteps[Step - 1].PanelSize;
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
-                if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                 {
                     OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -292,7 +293,7 @@ public class TutorialConstructorRequirment : MonoBehaviour
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
                     }
                 }
-                else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                 {
                     OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -557,7 +558,7 @@ public class TutorialConstructorRequirment : MonoBehaviour
                 }
             }
         }
-        if (ObjectsSteps[Step - 1].PointerObject != null)
+        if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].HavePanel)
         {
             if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
             {
