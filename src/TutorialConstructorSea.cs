@@ -261,7 +261,7 @@ public class TutorialConstructorSea : MonoBehaviour
 
 		if (ObjectsSteps[Step - 1].HaveScale)
 		{
-			if (ObjectsSteps[Step - 1].ParentForPointer != null)
+			if (ObjectsSteps[Step - 1].PointerObject != null)
 			{
 				if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
 				{
@@ -296,7 +296,7 @@ public class TutorialConstructorSea : MonoBehaviour
 					_InstantiatedPanel.GetComponent<RectTransform>().localScale = ObjectsSteps[Step - 1].PanelSize;
 					_InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
 
-					if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+					if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
 					{
 						OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
 						ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -311,7 +311,7 @@ public class TutorialConstructorSea : MonoBehaviour
 					}
 					else
 					{
-						if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+						if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
 						{
 							OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>()
 								.sortingOrder;
@@ -682,7 +682,10 @@ public class TutorialConstructorSea : MonoBehaviour
 		{
 			if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
 			{
-				ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(OriginalObjectSibling);
+				if (ObjectsSteps[Step - 1].HavePanel)
+				{
+					ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(OriginalObjectSibling);
+				}
 				if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>() != null)
 				{
 					ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder =
