@@ -137,6 +137,7 @@ public class TutorialConstructorTasks : MonoBehaviour
             if (Step >= ObjectsSteps.Count - 1)   //где-то смысл проверки на то. что шаг дошел до разрешенного числа- НЕ ПОНЯТНО!!!!!!!!!!!!!
             {
                 gameObject.SetActive(false);
+                return;
             }
             if (FreeText != null)
             {
@@ -309,7 +310,7 @@ public class TutorialConstructorTasks : MonoBehaviour
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark); //синхронизируем метку текста со словарем
 
 
-                if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)  //если element RectTransform был указан для шага StepIndex
+                if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)  //если element RectTransform был указан для шага StepIndex
                 {
                     OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();  //запоминаем относительный индекс оригинального объекта пointer для внутреннего пользования
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);// задаем TutorPanel под-индекс
@@ -319,7 +320,7 @@ public class TutorialConstructorTasks : MonoBehaviour
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1; 
                     }
                 }
-                else
+                else if (ObjectsSteps[Step - 1].PointerObject != null)
                 {
                     if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                     {
@@ -582,7 +583,7 @@ public class TutorialConstructorTasks : MonoBehaviour
                 }
             }
         }
-        if (ObjectsSteps[Step - 1].PointerObject != null)
+        if (ObjectsSteps[Step - 1].HavePanel && ObjectsSteps[Step - 1].PointerObject != null)
         {
             if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
             {
