@@ -187,7 +187,7 @@ public class TutorialConstructorPoison : MonoBehaviour
 
         if (ObjectsSteps[Step - 1].HaveScale == true)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -224,7 +224,7 @@ public class TutorialConstructorPoison : MonoBehaviour
 
                     _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
 
-                    if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                    if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                     {
                         OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -236,7 +236,7 @@ public class TutorialConstructorPoison : MonoBehaviour
                             ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = (ObjectsSteps[Step - 1].LayerSorting + 1);
                         }
                     }
-                    else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                    else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                     {
                         OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                         
@@ -526,7 +526,7 @@ public class TutorialConstructorPoison : MonoBehaviour
             }
         }
 
-        if (ObjectsSteps[Step - 1].PointerObject != null)
+        if (ObjectsSteps[Step - 1].HavePanel && ObjectsSteps[Step - 1].PointerObject != null)
         {
             if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
             {
