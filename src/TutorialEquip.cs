@@ -146,7 +146,7 @@ public class TutorialEquip : MonoBehaviour
 
             {
                 int i = Step;
-                while (Step < ObjectsSteps.Count)
+                while (i < ObjectsSteps.Count)
                 {
                     if (ObjectsSteps[i - 1].EnableStep)
                     {
@@ -165,7 +165,7 @@ public class TutorialEquip : MonoBehaviour
                 }
             }
 
-            if (Step < ObjectsSteps.Count)
+            if (gameObject.activeSelf && Step < ObjectsSteps.Count)
             {
                 InstantiateTutorialFrame(Step);
             }
@@ -258,7 +258,7 @@ public class TutorialEquip : MonoBehaviour
 
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].ParentForPointer != null && ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -308,7 +308,7 @@ public class TutorialEquip : MonoBehaviour
 
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
 
-                if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                 {
                     OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -318,7 +318,7 @@ public class TutorialEquip : MonoBehaviour
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
                     }
                 }
-                else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                 {
                     OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -613,7 +613,7 @@ public class TutorialEquip : MonoBehaviour
                 }
             }
         }
-        if (ObjectsSteps[Step - 1].PointerObject != null)
+        if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].HavePanel)
         {
             if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
             {
