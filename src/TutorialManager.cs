@@ -18,6 +18,7 @@ public class TutorialManager : MonoBehaviour {
         if (list.Length > 1)
         {
             Destroy(this.gameObject);
+            return;
         }
         DontDestroyOnLoad(this.gameObject);
         tutorialCounter = PlayerPrefs.GetInt("tutorialCounter", 0);
