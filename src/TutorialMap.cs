@@ -248,7 +248,7 @@ public class TutorialMap : MonoBehaviour
 
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -305,7 +305,7 @@ public class TutorialMap : MonoBehaviour
 
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
 
-                if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                 {
                     OriginalObjectSibling = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step - 1].SiblingIndex + 1);
@@ -316,7 +316,7 @@ public class TutorialMap : MonoBehaviour
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
                     }
                 }
-                else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                 {
                     OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -438,7 +438,7 @@ public class TutorialMap : MonoBehaviour
 
                             _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                         }
-                        else if (tr != null)
+                        else if (sr != null)
                         {
                             StartPoint = new Vector2(tr.localPosition.x, tr.localPosition.y + sr.bounds.size.y / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 + ObjectsSteps[Step - 1].Offset);
                             EndPoint = new Vector2(StartPoint.x, StartPoint.y + ObjectsSteps[Step - 1].Amplitude);
@@ -468,7 +468,7 @@ public class TutorialMap : MonoBehaviour
 
                             _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                         }
-                        else if (tr != null)
+                        else if (sr != null)
                         {
                             StartPoint = new Vector2(tr.localPosition.x, tr.localPosition.y - sr.bounds.size.y / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 - ObjectsSteps[Step - 1].Offset);
                             EndPoint = new Vector2(StartPoint.x, StartPoint.y - ObjectsSteps[Step - 1].Amplitude);
@@ -499,7 +499,7 @@ public class TutorialMap : MonoBehaviour
 
                             _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                         }
-                        else if (tr != null)
+                        else if (sr != null)
                         {
                             StartPoint = new Vector2(tr.localPosition.x - sr.bounds.size.x / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 - ObjectsSteps[Step - 1].Offset, tr.localPosition.y);
                             EndPoint = new Vector2(StartPoint.x - ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
@@ -530,7 +530,7 @@ public class TutorialMap : MonoBehaviour
 
                             _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                         }
-                        else if (tr != null)
+                        else if (sr != null)
                         {
                             StartPoint = new Vector2(tr.localPosition.x + sr.bounds.size.x / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 + ObjectsSteps[Step - 1].Offset, tr.localPosition.y);
                             EndPoint = new Vector2(StartPoint.x + ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
