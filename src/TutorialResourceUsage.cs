@@ -85,7 +85,7 @@ public class TutorialResourceUsage : MonoBehaviour
     private int PointerObjectSibling;
     public static TutorialConstructor instance;
     private static bool ComponentsAdded;
-    private int TaskWindowSilingIndex;
+    private int TaskWindowSilingIndex = -1;
     private void Awake()
     {
         InitTutorialObjects();
@@ -111,6 +111,7 @@ public class TutorialResourceUsage : MonoBehaviour
             if (Step >= ObjectsSteps.Count - 1)
             {
                 gameObject.SetActive(false);
+                return;
             }
             LastStep = ObjectsSteps.Count;
             if (Step >= ObjectsSteps.Count)
@@ -118,7 +119,7 @@ public class TutorialResourceUsage : MonoBehaviour
                 gameObject.SetActive(false);
             }
             int EnableStepIndex = Step;
-            while (Step < ObjectsSteps.Count)
+            while (EnableStepIndex < ObjectsSteps.Count)
             {
                 if (ObjectsSteps[EnableStepIndex - 1].EnableStep)
                 {
@@ -227,7 +228,7 @@ public class TutorialResourceUsage : MonoBehaviour
         }
         if (ObjectsSteps[Step - 1].HaveScale)
         {
-            if (ObjectsSteps[Step - 1].ParentForPointer != null)
+            if (ObjectsSteps[Step - 1].PointerObject != null)
             {
                 if (ObjectsSteps[Step - 1].PointerObject.GetComponent<Animator>() != null)
                 {
@@ -271,7 +272,7 @@ public class TutorialResourceUsage : MonoBehaviour
                 _InstantiatedPanel.GetComponent<RectTransform>().pivot = ObjectsSteps[Step - 1].PanelPivot;
                 _InstantiatedPanel.GetComponent<RectTransform>().localScale = ObjectsSteps[Step - 1].PanelSize;
                 _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step - 1].TextMark);
-                if (ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
+                if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>() != null)
                 {
                     /// <summary>
                     /// Ищем объекта, на который указывет, для того, чтобы показывать поверх всех на экране
@@ -284,7 +285,7 @@ public class TutorialResourceUsage : MonoBehaviour
                         ObjectsSteps[Step - 1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
                     }
                 }
-                else if (ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                else if (ObjectsSteps[Step - 1].PointerObject != null && ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>() != null)
                 {
                     OriginalObjectSortLayer = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                     ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step - 1].LayerSorting + 1;
@@ -637,7 +638,7 @@ public class TutorialResourceUsage : MonoBehaviour
     }
     private void OnDestroy()
     {
-        if(TaskWindow != null)
+        if(TaskWindow != null && TaskWindowSilingIndex >= 0)
         {
             TaskWindow.GetComponent<RectTransform>().SetSiblingIndex(TaskWindowSilingIndex);
         }
