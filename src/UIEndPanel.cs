@@ -136,11 +136,11 @@ public class UIEndPanel : MonoBehaviour
                         {
                             if (BlockY < 0)
                             {
-                                BlockY -= xOffset;
+                                BlockY -= 2 * xOffset;
                             }
                             else
                             {
-                                BlockY += xOffset;
+                                BlockY += 2 * xOffset;
                             }
 
                             Offset = 0;
@@ -219,11 +219,11 @@ public class UIEndPanel : MonoBehaviour
                         {
                             if (BlockY < 0)
                             {
-                                BlockY -= xOffset;
+                                BlockY -= 2 * xOffset;
                             }
                             else
                             {
-                                BlockY += xOffset;
+                                BlockY += 2 * xOffset;
                             }
                             Offset = 0;
                         }
@@ -272,9 +272,12 @@ public class UIEndPanel : MonoBehaviour
 
     void InstantiateSimpleBlock(float x, int i)
     {
-        Debug.Log(ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks[i].type());
-        Debug.Log(UiBackPack.GetComponent<UIBackPack>().GetResource(ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks[i].type()).sprite);
-        Debug.Log(UiBackPack.GetComponent<UIBackPack>().GetResource(ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks[i].type()).count);
+        if (i < ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks.Length)
+        {
+            Debug.Log(ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks[i].type());
+            Debug.Log(UiBackPack.GetComponent<UIBackPack>().GetResource(ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks[i].type()).sprite);
+            Debug.Log(UiBackPack.GetComponent<UIBackPack>().GetResource(ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks[i].type()).count);
+        }
 
         Dictionary<string, UIBackPack.BacpackCell> dict = UiBackPack.GetComponent<UIBackPack>().GetBackPackResources();
         List<string> keys = new List<string>();
@@ -303,7 +306,7 @@ public class UIEndPanel : MonoBehaviour
 
             var caller = go.AddComponent<ContextWindowCaller>();
             caller.SetParent(caller.gameObject.transform.parent.transform);
-            caller.SetResourceItem(ResourceAdapter.FieldTypeToPersonResource(ClearCondition.GetComponent<GameClearCondition_Collect>()._blocks[i].type()));
+            caller.SetResourceItem(ResourceAdapter.FieldTypeToPersonResource(int.Parse(keys[i])));
             
             go.AddComponent<Button>().onClick.AddListener(delegate () {
                 caller.CallWindow();
