@@ -62,6 +62,7 @@ public class UITasks : MonoBehaviour
             if (!FinalSet.activeSelf && EndEpisode != null)
                 EndEpisode.SetActive(true);
             Attention.ClearActivatedFlag();
+            return;
         }
         TaskName.GetComponent<Text>().text = Localizator.GetTextValue(Tasks.CurrentMissionsList[Tasks.CurrentMission].Name);
         if (Tasks.CurrentEpisode == 1 && Tasks.CurrentMission < TasksImages.Length)
@@ -263,7 +264,7 @@ public class UITasks : MonoBehaviour
                         GameObject _Bar5 = Instantiate(BarPrefab, BarPanel.transform);
                         _Bar5.GetComponent<RectTransform>().anchoredPosition = BarPoint;
                         BarPoint = new Vector2(BarPoint.x, BarPoint.y - _Bar5.GetComponent<RectTransform>().sizeDelta.y - BarOffset);
-                        _Bar5.GetComponent<UIBar>().SetPicture(RewardResources[(int)Tasks.CurrentMissionsList[Tasks.CurrentMission].Items[i].ItemType]);
+                        _Bar5.GetComponent<UIBar>().SetPicture(RewardItems[(int)Tasks.CurrentMissionsList[Tasks.CurrentMission].Items[i].ItemType]);
                         _Bar5.GetComponent<UIBar>().SetBar((float)(1.0f - (float)Tasks.CurrentMissionsList[Tasks.CurrentMission].Items[i].AmountOfItems / (float)Tasks.CurrentMissionsList[Tasks.CurrentMission].Items[i].MaxOfItems));
                         _Bar5.GetComponent<UIBar>().SetTextCurrent((Tasks.CurrentMissionsList[Tasks.CurrentMission].Items[i].MaxOfItems - Tasks.CurrentMissionsList[Tasks.CurrentMission].Items[i].AmountOfItems).ToString() + "/" + Tasks.CurrentMissionsList[Tasks.CurrentMission].Items[i].MaxOfItems.ToString());
                     }
@@ -275,7 +276,7 @@ public class UITasks : MonoBehaviour
                         GameObject _Bar4 = Instantiate(BarPrefab, BarPanel.transform);
                         _Bar4.GetComponent<RectTransform>().anchoredPosition = BarPoint;
                         BarPoint = new Vector2(BarPoint.x, BarPoint.y - _Bar4.GetComponent<RectTransform>().sizeDelta.y - BarOffset);
-                        _Bar4.GetComponent<UIBar>().SetPicture(RewardResources[(int)Tasks.CurrentMissionsList[Tasks.CurrentMission].StartItems[i].ItemType]);
+                        _Bar4.GetComponent<UIBar>().SetPicture(RewardItems[(int)Tasks.CurrentMissionsList[Tasks.CurrentMission].StartItems[i].ItemType]);
                         _Bar4.GetComponent<UIBar>().SetBar((float)(1.0f - (float)Tasks.CurrentMissionsList[Tasks.CurrentMission].StartItems[i].AmountOfItems / (float)Tasks.CurrentMissionsList[Tasks.CurrentMission].StartItems[i].MaxOfItems));
                         _Bar4.GetComponent<UIBar>().SetTextCurrent((Tasks.CurrentMissionsList[Tasks.CurrentMission].StartItems[i].MaxOfItems - Tasks.CurrentMissionsList[Tasks.CurrentMission].StartItems[i].AmountOfItems).ToString() + "/" + Tasks.CurrentMissionsList[Tasks.CurrentMission].StartItems[i].MaxOfItems.ToString());
                     }
@@ -366,6 +367,8 @@ public class UITasks : MonoBehaviour
                     SceneManager.LoadScene("Home");
                 }
             }
+            MainPanel.GetComponent<RectTransform>().anchoredPosition = OriginalPosition;
+            MainPanel.GetComponent<RectTransform>().sizeDelta = OriginalSize;
             ClearUI();
             gameObject.SetActive(false);
         }
