@@ -38,7 +38,7 @@ public class UITurnsEnd : MonoBehaviour {
             {
                 Time.timeScale = 1f;
                 image.color = Color32.Lerp(image.color, alphed, Time.time / speed);
-                text1.color = Color32.Lerp(image.color, alphed, Time.time / speed);
+                text1.color = Color32.Lerp(text1.color, new Color(text1.color.r, text1.color.g, text1.color.b, 0), Time.time / speed);
             }
             else
             {
