@@ -59,6 +59,7 @@ public class dailyTasks : MonoBehaviour
             PlayerPrefs.SetString("DailyTasks.LaunchDate", string.Empty);
             PlayerPrefs.SetFloat("dailyTime", 0);
             GenerateNewTask();
+            time = 0;
         }
 
     }
@@ -67,7 +68,7 @@ public class dailyTasks : MonoBehaviour
         PlayerPrefs.SetInt("foodTaskCollected", 0);
         PlayerPrefs.SetInt("waterTaskCollected", 0);
         PlayerPrefs.SetInt("woodTaskCollected", 0);
-        currentTask = Random.Range(1, countOfTasks);
+        currentTask = Random.Range(1, countOfTasks + 1);
         PlayerPrefs.SetInt("dailyTaskNumber",currentTask);
     }
 
@@ -223,6 +224,8 @@ public class dailyTasks : MonoBehaviour
                 savedDate = System.DateTime.Now.ToString();
                 PlayerPrefs.SetString("DailyTasks.LaunchDate", savedDate);
             }
+            savedDate = System.DateTime.Now.ToString();
+            PlayerPrefs.SetString("DailyTasks.LaunchDate", savedDate);
             PlayerPrefs.SetFloat("dailyTime", time);
         }
     }
