@@ -247,8 +247,11 @@ public class newBuildWindow : MonoBehaviour
             else
             {
                 resource2text.GetComponent<Text>().color = new Color32(255, 255, 255, 255);
-                buildButton.GetComponent<Button>().interactable = true;
-                buildButtonText.GetComponent<Text>().color = new Color(255, 255, 255, 255);
+                if (buildButton.GetComponent<Button>().interactable)
+                {
+                    buildButton.GetComponent<Button>().interactable = true;
+                    buildButtonText.GetComponent<Text>().color = new Color(255, 255, 255, 255);
+                }
             }
         }
         else
@@ -269,8 +272,11 @@ public class newBuildWindow : MonoBehaviour
             else
             {
                 resource3text.GetComponent<Text>().color = new Color32(255, 255, 255, 255);
-                buildButton.GetComponent<Button>().interactable = true;
-                buildButtonText.GetComponent<Text>().color = new Color(255, 255, 255, 255);
+                if (buildButton.GetComponent<Button>().interactable)
+                {
+                    buildButton.GetComponent<Button>().interactable = true;
+                    buildButtonText.GetComponent<Text>().color = new Color(255, 255, 255, 255);
+                }
             }
         }
         else
