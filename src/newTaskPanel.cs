@@ -45,7 +45,11 @@ public class newTaskPanel : MonoBehaviour
     }
     void Update()
     {
-        infoRes = GameObject.FindGameObjectsWithTag("infoResTasks");
+        GameObject[] foundInfoRes = GameObject.FindGameObjectsWithTag("infoResTasks");
+        if (foundInfoRes.Length > 0 || infoRes == null)
+        {
+            infoRes = foundInfoRes;
+        }
         if(gameObject.activeSelf)
         switch (currentTask)
         {
