@@ -20,6 +20,9 @@ public class starsLevel : MonoBehaviour
             star1.SetActive(false);
             star2.SetActive(false);
             star3.SetActive(false);
+            appear1 = false;
+            appear2 = false;
+            appear3 = false;
 
         }
         if (PlayerPrefs.GetInt("campLevel", 0) == 1 && !appear1)
