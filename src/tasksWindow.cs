@@ -172,10 +172,10 @@ public class tasksWindow : MonoBehaviour
                     case 6:
                         if (foodForTasks > 20) { foodForTasks = 20; }
                         if (woodForTasks > 20) { woodForTasks = 20; }
-                        this.progressText2.GetComponent<Text>().text = woodForTasks + "/20";
-                        this.progressText.GetComponent<Text>().text = foodForTasks + "/20";
-                        this.DailyBarUpdate(progressBar2, woodForTasks, 20);
-                        this.DailyBarUpdate(progressBar, foodForTasks, 20);
+                        this.progressText2.GetComponent<Text>().text = foodForTasks + "/20";
+                        this.progressText.GetComponent<Text>().text = woodForTasks + "/20";
+                        this.DailyBarUpdate(progressBar2, foodForTasks, 20);
+                        this.DailyBarUpdate(progressBar, woodForTasks, 20);
                         break;
                     default:
                         break;
