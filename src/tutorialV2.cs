@@ -25,17 +25,17 @@ public class tutorialV2 : MonoBehaviour
         if (tutorialText == null)
         {
             tutorialText = GameObject.Find("Canvas/panelWithText/tutorialText");
-            tutorialText.SetActive(false);
+            if (tutorialText != null) tutorialText.SetActive(false);
         }
         if (panelWithText == null)
         {
             panelWithText = GameObject.Find("Canvas/panelWithText");
-            panelWithText.SetActive(false);
+            if (panelWithText != null) panelWithText.SetActive(false);
         }
         if (tutorialFinger == null)
         {
             tutorialFinger = GameObject.Find("Canvas/tutorialFinger");
-            tutorialFinger.SetActive(false);
+            if (tutorialFinger != null) tutorialFinger.SetActive(false);
         }
     }
     public void TutorialStep()
