@@ -113,6 +113,15 @@ public class tutorialWindow : MonoBehaviour
 		PlayerPrefs.SetString("buildIcon", "not seen");
 		PlayerPrefs.SetInt("taskV2", 1);
 
+		if (adsObject == null)
+		{
+			ADS findAds = FindObjectOfType<ADS>();
+			if (findAds != null)
+			{
+				adsObject = findAds.gameObject;
+			}
+		}
+
 		if (adsObject != null)
 		{
 			adsObject.GetComponent<ADS>().Show("Comics");
