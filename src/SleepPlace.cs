@@ -136,6 +136,10 @@ public class SleepPlace : MonoBehaviour
     {
         if (wood >= _WoodCost && stone >= _StoneCost && lian >= _LianCost && leaf >= _LeafCost)
         {
+            if (SleepPlaceLevel >= MaxLevel)
+            {
+                return;
+            }
             if (!isBuilding)
             {
                 _BuildTimer = BuildTime[SleepPlaceLevel];

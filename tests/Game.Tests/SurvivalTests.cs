@@ -513,6 +513,12 @@ public class SurvivalTests : SceneTest
         Assert.Equal(0, PersonResources.GetResource(R.Wood));
         Engine.Run(6f, 1f);
         Assert.Equal(2, sleep.SleepPlaceLevel);
+
+        // At the top level both buttons build nothing more.
+        PersonResources.AddResource(R.Wood, 4);
+        palisade.BuildSleepPlaceButton();
+        sleep.BuildSleepPlaceButton();
+        Assert.Equal(4, PersonResources.GetResource(R.Wood));
     }
 
     [Fact]
