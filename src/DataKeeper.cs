@@ -60,9 +60,10 @@ public class DataKeeper : MonoBehaviour {
         {
             //Simple parsing for date
             System.DateTime oldData;
-            // A failed parse leaves oldData at DateTime.MinValue, which gives a very large
-            // positive gap. The saved date is removed, so the time away counts once.
-            System.DateTime.TryParse(outData, out oldData);
+            // If parsing fails, the time away is not counted.
+            if (!System.DateTime.TryParse(outData, out oldData))
+                return;
+            // The saved date is removed, so the time away counts once.
             PlayerPrefs.DeleteKey("ParametrsForSave." + parametr.ToString());
             //Calculated delta
             double deltaSeconds = (NISTTime.GetNISTDate() - oldData).TotalSeconds;
