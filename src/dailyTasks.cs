@@ -49,7 +49,8 @@ public class dailyTasks : MonoBehaviour
             PlayerPrefs.SetFloat("dailyTime", 0);
             GenerateNewTask();
         }
-        System.DateTime.TryParse(savedDate, out launchDate);
+        if (!System.DateTime.TryParse(savedDate, out launchDate))
+            launchDate = System.DateTime.Now;
         sec = (System.DateTime.Now - launchDate).Seconds + (System.DateTime.Now - launchDate).Minutes * 60 + (System.DateTime.Now - launchDate).Hours * 3600 + (System.DateTime.Now - launchDate).Days * 86400;
         time += sec;
         savedDate = System.DateTime.Now.ToString();
