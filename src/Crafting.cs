@@ -154,21 +154,21 @@ public class Crafting : MonoBehaviour, ICampManager
             Firebase.Analytics.FirebaseAnalytics.LogEvent("Крафт", "Что крафтит игрок:", personResource.ToString());
             if (personResource == PersonResources.AvailibleResources.Axe)
             {
-                bool peres = false;
+                bool axeInStore = false;
                 if (BoostsKeeper.BoostsStore != null)
                 {
                     for (int i = 0; i < BoostsKeeper.BoostsStore.Count; i++)
                     {
                         if (BoostsKeeper.BoostsStore[i].Type == PersonResources.AvailibleResources.Axe)
                         {
-                            peres = true;
+                            axeInStore = true;
                             BoostsKeeper.Boosts newBoost = BoostsKeeper.BoostsStore[i];
                             newBoost.Count++;
                             BoostsKeeper.BoostsStore[i] = newBoost;
                         }
                     }
                 }
-                if (!peres)
+                if (!axeInStore)
                 {
                     BoostsKeeper.AddBoost(new BoostsKeeper.Boosts()
                     {

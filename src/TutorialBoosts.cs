@@ -93,16 +93,16 @@ public class TutorialBoosts : MonoBehaviour
             gameObject.SetActive(false);
         }
 
-        int u = Step;
-        while (u < ObjectsSteps.Count)
+        int EnableStepIndex = Step;
+        while (EnableStepIndex < ObjectsSteps.Count)
         {
-            if (ObjectsSteps[u - 1].EnableStep)
+            if (ObjectsSteps[EnableStepIndex - 1].EnableStep)
             {
-                Step = u;
-                LastEnabled = u;
+                Step = EnableStepIndex;
+                LastEnabled = EnableStepIndex;
                 break;
             }
-            u++;
+            EnableStepIndex++;
         }
 
         for (int ui = 1; ui < ObjectsSteps.Count; ui++)

@@ -360,16 +360,16 @@ public class TutorialConstructorBasics : MonoBehaviour
                     break;
             }
 
-            RectTransform tui = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>();
-            Transform twi = ObjectsSteps[Step - 1].PointerObject.transform;
-            SpriteRenderer tyi = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>();
+            RectTransform rt = ObjectsSteps[Step - 1].PointerObject.GetComponent<RectTransform>();
+            Transform tr = ObjectsSteps[Step - 1].PointerObject.transform;
+            SpriteRenderer sr = ObjectsSteps[Step - 1].PointerObject.GetComponent<SpriteRenderer>();
 
             switch (ObjectsSteps[Step - 1].Side)
             {
                 case Sides.Up:
-                    if (tui != null)
+                    if (rt != null)
                     {
-                        StartPoint = new Vector2(tui.anchoredPosition.x, tui.anchoredPosition.y + tui.sizeDelta.y / 2 + _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.y / 2 + ObjectsSteps[Step - 1].Offset);
+                        StartPoint = new Vector2(rt.anchoredPosition.x, rt.anchoredPosition.y + rt.sizeDelta.y / 2 + _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.y / 2 + ObjectsSteps[Step - 1].Offset);
                         EndPoint = new Vector2(StartPoint.x, StartPoint.y + ObjectsSteps[Step - 1].Amplitude);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {
@@ -377,9 +377,9 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (tyi != null)
+                    else if (sr != null)
                     {
-                        StartPoint = new Vector2(twi.localPosition.x, twi.localPosition.y + tyi.bounds.size.y / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 + ObjectsSteps[Step - 1].Offset);
+                        StartPoint = new Vector2(tr.localPosition.x, tr.localPosition.y + sr.bounds.size.y / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 + ObjectsSteps[Step - 1].Offset);
                         EndPoint = new Vector2(StartPoint.x, StartPoint.y + ObjectsSteps[Step - 1].Amplitude);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {
@@ -390,10 +390,10 @@ public class TutorialConstructorBasics : MonoBehaviour
                     lerp = 0f;
                     break;
                 case Sides.Down:
-                    if (tui != null)
+                    if (rt != null)
                     {
 
-                        StartPoint = new Vector2(tui.anchoredPosition.x, tui.anchoredPosition.y - tui.sizeDelta.y / 2 - _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.y / 2 - ObjectsSteps[Step - 1].Offset);
+                        StartPoint = new Vector2(rt.anchoredPosition.x, rt.anchoredPosition.y - rt.sizeDelta.y / 2 - _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.y / 2 - ObjectsSteps[Step - 1].Offset);
                         EndPoint = new Vector2(StartPoint.x, StartPoint.y - ObjectsSteps[Step - 1].Amplitude);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {
@@ -401,9 +401,9 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (tyi != null)
+                    else if (sr != null)
                     {
-                        StartPoint = new Vector2(twi.localPosition.x, twi.localPosition.y - tyi.bounds.size.y / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 - ObjectsSteps[Step - 1].Offset);
+                        StartPoint = new Vector2(tr.localPosition.x, tr.localPosition.y - sr.bounds.size.y / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.y / 2 - ObjectsSteps[Step - 1].Offset);
                         EndPoint = new Vector2(StartPoint.x, StartPoint.y - ObjectsSteps[Step - 1].Amplitude);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {
@@ -415,9 +415,9 @@ public class TutorialConstructorBasics : MonoBehaviour
                     lerp = 0f;
                     break;
                 case Sides.Left:
-                    if (tui != null)
+                    if (rt != null)
                     {
-                        StartPoint = new Vector2(tui.anchoredPosition.x - tui.sizeDelta.x / 2 - _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.x / 2 - ObjectsSteps[Step - 1].Offset, tui.anchoredPosition.y);
+                        StartPoint = new Vector2(rt.anchoredPosition.x - rt.sizeDelta.x / 2 - _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.x / 2 - ObjectsSteps[Step - 1].Offset, rt.anchoredPosition.y);
                         EndPoint = new Vector2(StartPoint.x - ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {
@@ -425,9 +425,9 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (tyi != null)
+                    else if (sr != null)
                     {
-                        StartPoint = new Vector2(twi.localPosition.x - tyi.bounds.size.x / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 - ObjectsSteps[Step - 1].Offset, twi.localPosition.y);
+                        StartPoint = new Vector2(tr.localPosition.x - sr.bounds.size.x / 2 - _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 - ObjectsSteps[Step - 1].Offset, tr.localPosition.y);
                         EndPoint = new Vector2(StartPoint.x - ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {
@@ -438,9 +438,9 @@ public class TutorialConstructorBasics : MonoBehaviour
                     lerp = 0f;
                     break;
                 case Sides.Right:
-                    if (tui != null)
+                    if (rt != null)
                     {
-                        StartPoint = new Vector2(tui.anchoredPosition.x + tui.sizeDelta.x / 2 + _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.x / 2 + ObjectsSteps[Step - 1].Offset, tui.anchoredPosition.y);
+                        StartPoint = new Vector2(rt.anchoredPosition.x + rt.sizeDelta.x / 2 + _InstantiatedPointer.GetComponent<RectTransform>().sizeDelta.x / 2 + ObjectsSteps[Step - 1].Offset, rt.anchoredPosition.y);
                         EndPoint = new Vector2(StartPoint.x + ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {
@@ -448,9 +448,9 @@ public class TutorialConstructorBasics : MonoBehaviour
                         }
                         _InstantiatedPointer.GetComponent<RectTransform>().anchoredPosition = StartPoint;
                     }
-                    else if (tyi != null)
+                    else if (sr != null)
                     {
-                        StartPoint = new Vector2(twi.localPosition.x + tyi.bounds.size.x / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 + ObjectsSteps[Step - 1].Offset, twi.localPosition.y);
+                        StartPoint = new Vector2(tr.localPosition.x + sr.bounds.size.x / 2 + _InstantiatedPointer.GetComponent<SpriteRenderer>().bounds.size.x / 2 + ObjectsSteps[Step - 1].Offset, tr.localPosition.y);
                         EndPoint = new Vector2(StartPoint.x + ObjectsSteps[Step - 1].Amplitude, StartPoint.y);
                         if (ObjectsSteps[Step - 1].Pointer == PointerType.Arrow)
                         {

@@ -198,17 +198,17 @@ public class TutorialConstructorCraftBonfire : MonoBehaviour {
 
             Debug.Log("StepOnStart " + Step);
 
-            int dd = Step;
+            int EnableStepIndex = Step;
 
-            for (int i = dd; i < ObjectsSteps.Count; i++)
+            for (int i = EnableStepIndex; i < ObjectsSteps.Count; i++)
             {
-                if (ObjectsSteps[dd - 1].EnableStep)
+                if (ObjectsSteps[EnableStepIndex - 1].EnableStep)
                 {
-                    Step = dd;
-                    LastEnabled = dd;
+                    Step = EnableStepIndex;
+                    LastEnabled = EnableStepIndex;
                     break;
                 }
-                dd++;
+                EnableStepIndex++;
             }
 
             for(int i = 1; i < ObjectsSteps.Count; i++)
