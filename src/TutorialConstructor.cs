@@ -227,8 +227,7 @@ public class TutorialConstructor : MonoBehaviour
                     _InstantiatedPanel.GetComponent<RectTransform>().pivot = ObjectsSteps[Step-1].PanelPivot;
                     _InstantiatedPanel.GetComponent<RectTransform>().localScale = ObjectsSteps[Step-1].PanelSize;
                     _InstantiatedPanel.transform.Find("Text").GetComponent<Text>().text = Localizator.GetTextValue(ObjectsSteps[Step-1].TextMark);
-                    if (ObjectsSteps[Step-1].PointerObject != null)
-                    if (ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>() != null)
+                    if (ObjectsSteps[Step-1].PointerObject != null && ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>() != null)
                     {
                         OriginalObjectSibling = ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>().GetSiblingIndex();
                         ObjectsSteps[Step-1].PointerObject.GetComponent<RectTransform>().SetSiblingIndex(ObjectsSteps[Step-1].SiblingIndex + 1);
@@ -238,7 +237,7 @@ public class TutorialConstructor : MonoBehaviour
                             ObjectsSteps[Step-1].PointerObject.GetComponent<Canvas>().sortingOrder = ObjectsSteps[Step-1].LayerSorting + 1;
                         }
                     }
-                    else if (ObjectsSteps[Step-1].PointerObject.GetComponent<SpriteRenderer>() != null)
+                    else if (ObjectsSteps[Step-1].PointerObject != null && ObjectsSteps[Step-1].PointerObject.GetComponent<SpriteRenderer>() != null)
                     {
                         OriginalObjectSortLayer = ObjectsSteps[Step-1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder;
                         ObjectsSteps[Step-1].PointerObject.GetComponent<SpriteRenderer>().sortingOrder = ObjectsSteps[Step-1].LayerSorting + 1;
