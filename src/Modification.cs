@@ -5,7 +5,7 @@
  * seconds since the last session. Modificate starts a new upgrade and spends its resources, and a
  * coroutine counts it down once per real second until ModificationIsDone raises the level and
  * notifies CampManager and quests. ItemInProcess is the shared state: null means idle, and
- * OnDestroy saves it when it is set.
+ * OnDestroy and a pause save it when it is set.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -590,8 +590,8 @@ public class Modification : MonoBehaviour, ICampManager
     }
 
     /// <summary>
-    /// "clear" marks a missing entry. A found entry is removed once loaded, so it exists only
-    /// between sessions, and OnDestroy writes it again if the upgrade is still running.
+    /// "clear" marks a missing entry. A found entry is removed once loaded; OnDestroy or a pause
+    /// writes it again if the upgrade is still running.
     /// </summary>
     private void LoadProgress()
     {
