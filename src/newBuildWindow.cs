@@ -248,10 +248,7 @@ public class newBuildWindow : MonoBehaviour
             {
                 resource2text.GetComponent<Text>().color = new Color32(255, 255, 255, 255);
                 if (buildButton.GetComponent<Button>().interactable)
-                {
-                    buildButton.GetComponent<Button>().interactable = true;
                     buildButtonText.GetComponent<Text>().color = new Color(255, 255, 255, 255);
-                }
             }
         }
         else
@@ -273,10 +270,7 @@ public class newBuildWindow : MonoBehaviour
             {
                 resource3text.GetComponent<Text>().color = new Color32(255, 255, 255, 255);
                 if (buildButton.GetComponent<Button>().interactable)
-                {
-                    buildButton.GetComponent<Button>().interactable = true;
                     buildButtonText.GetComponent<Text>().color = new Color(255, 255, 255, 255);
-                }
             }
         }
         else
