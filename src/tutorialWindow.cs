@@ -114,13 +114,7 @@ public class tutorialWindow : MonoBehaviour
 		PlayerPrefs.SetInt("taskV2", 1);
 
 		if (adsObject == null)
-		{
-			ADS findAds = FindObjectOfType<ADS>();
-			if (findAds != null)
-			{
-				adsObject = findAds.gameObject;
-			}
-		}
+			adsObject = GameObject.Find("AdsControl");
 
 		if (adsObject != null)
 		{
