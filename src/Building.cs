@@ -687,7 +687,7 @@ public class Building : MonoBehaviour, ICampManager
     {
         
         Debug.Log("Call Push");
-        Debug.Log(ItemInProcess._craftTime);
+        Debug.Log(ItemInProcess?._craftTime);
 
         if (ItemInProcess == null)
         {

@@ -512,7 +512,7 @@ public class Crafting : MonoBehaviour, ICampManager
 
     public void ButtonBoostCraftProgress_ADS()
     {
-        ItemsInProcess[currentInfo].DecimationTime(decimSeconds_ADS);
+        ItemsInProcess.Find(x => x.windowIndex == currentInfo).DecimationTime(decimSeconds_ADS);
 
         WindowBoostPreview.SetActive(false);
 
@@ -521,17 +521,18 @@ public class Crafting : MonoBehaviour, ICampManager
 
     public void ButtonBoostCraftProgress_Crystals()
     {
-        int min = (int)(ItemsInProcess[currentInfo].craftTime / 60);
+        Crafting_.Item item = ItemsInProcess.Find(x => x.windowIndex == currentInfo);
+        int min = (int)(item.craftTime / 60);
 
         int required_Cr = min * crystalsOnMinute;
 
         PersonResources.DecResource(PersonResources.AvailibleResources.Crystals, required_Cr);
 
-        ItemsInProcess[currentInfo].DecimationTime(min * secInMinute);
+        item.DecimationTime(min * secInMinute);
 
-        if (ItemsInProcess[currentInfo].craftTime < secInMinute)
+        if (item.craftTime < secInMinute)
         {
-            ItemsInProcess[currentInfo].craftTime -= ItemsInProcess[currentInfo].craftTime;
+            item.craftTime -= item.craftTime;
         }
 
         WindowBoostPreview.SetActive(false);
@@ -563,9 +564,11 @@ public class Crafting : MonoBehaviour, ICampManager
     // Функция нужна, без неё иначе 1 раз пройдет проверка и в корутине кристалов станет меньше чем надо
     private void CheckCrystalCountForBoost()
     {
-        int min = (int)(ItemsInProcess[currentInfo].craftTime / 60);
+        Crafting_.Item item = ItemsInProcess.Find(x => x.windowIndex == currentInfo);
+        if (item == null) return;
+        int min = (int)(item.craftTime / 60);
 
-        if (PersonResources.GetResource(PersonResources.AvailibleResources.Crystals) < crystalsOnMinute * min || ItemsInProcess[currentInfo].craftTime < 60)
+        if (PersonResources.GetResource(PersonResources.AvailibleResources.Crystals) < crystalsOnMinute * min || item.craftTime < 60)
             BoostCrystalButton.GetComponent<Button>().interactable = false;
 
         CRYSTALS_text.text = Mathf.Clamp(crystalsOnMinute * min, 0, 1000).ToString() + " " + CRYSTALS_text.inspectorIconList[0].name;
@@ -614,6 +617,8 @@ public class Crafting : MonoBehaviour, ICampManager
         GrabResoucesForCraft(craftType);
 
         ChangeEquipmentButtonsImage(key, CraftTypeAdapter_ForItem(craftType, 1000), false);
+
+        if (!CheckPossibilityToCraft(itemSelected) || !ContainsFreeCraftPoint()) CraftButton.interactable = false;
     }
 
     // Вызывается ТОЛЬКО В LOAD. СТРОКА ИЗ СОХРАНЕНИЙ (ИТЕМЫ НАХОДЯЩИЕСЯ В ПРОЦЕССЕ В МОМЕНТ ЗАКРЫТИЯ ИГРЫ)

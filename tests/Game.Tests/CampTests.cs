@@ -166,6 +166,10 @@ public class CampTests : SceneTest
         Assert.True(buttons[0].GetComponent<Button>().interactable);
         Assert.False(buttons[1].GetComponent<Button>().interactable);
 
+        // With nothing in progress there is nothing to notify.
+        camp.Building.PushNotify();
+        Assert.Empty(AndroidNotificationCenter.Sent);
+
         camp.Building.ButtonOpenBuildPreview(0);
         Assert.Equal(Localizator.GetTextValue("Camp.Build.Bonfire"), Get<Text>(camp.Building, "BuildPreviewNameText").text);
         camp.Building.Build();
@@ -243,6 +247,7 @@ public class CampTests : SceneTest
         Assert.Equal(Localizator.GetTextValue("Camp.Storage.Axe.Name"), Get<Text[]>(camp.Crafting, "ItemNames")[0].text);
         camp.Crafting.CraftItem();
         Assert.Equal(0, PersonResources.GetResource(R.Wood));
+        Assert.False(craftButton.interactable);
         var points = Get<GameObject[]>(camp.Crafting, "InformationProgressButtons");
         Assert.True(points[0].activeSelf);
         camp.Crafting.CraftItem();
@@ -254,6 +259,33 @@ public class CampTests : SceneTest
         Assert.Equal(0, Tasks.CurrentMissionsList[0].Items[0].AmountOfItems);
         Assert.False(points[0].activeSelf);
         Assert.Equal(3, BoostsKeeper.BoostsStore.Single(b => b.Type == R.Axe).Defence);
+    }
+
+    [Fact]
+    public void CrystalsBoostTheCraftOfTheChosenSlotAfterAnEarlierSlotIsDone()
+    {
+        PersonResources.AddResource(R.Wood, 2);
+        PersonResources.AddResource(R.Stone, 1);
+        PersonResources.AddResource(R.LeafHeal, 3);
+        PersonResources.AddResource(R.Crystals, 20);
+        var camp = BuildCamp(crafting: true);
+        Engine.Frame();
+        camp.Crafting.OpenCraftPoint(1);
+        camp.Crafting.ButtonOpenCraftPreview((int)CT.Axe);
+        camp.Crafting.CraftItem();
+        camp.Crafting.ButtonOpenCraftPreview((int)CT.Antidot);
+        camp.Crafting.CraftItem();
+        camp.Crafting.ButtonOpenBoostPreview(1);
+        camp.Crafting.ButtonCloseBoostPreview();
+
+        // The axe (5 minutes) is done in slot 0; the antidote (10 minutes) goes on in slot 1.
+        Engine.Run(301f, 1f);
+        Assert.Equal(1, PersonResources.GetResource(R.Axe));
+        camp.Crafting.ButtonOpenBoostPreview(1);
+        camp.Crafting.ButtonBoostCraftProgress_Crystals();
+        Assert.Equal(12, PersonResources.GetResource(R.Crystals));
+        Engine.Run(2f, 1f);
+        Assert.Equal(1, PersonResources.GetResource(R.Antidot));
     }
 
     [Fact]
