@@ -35,10 +35,10 @@ public class DescriptionPanel : MonoBehaviour
         {
             viewPort.GetComponent<Animator>().Play("ViewPortTransitionReverse" + locationsList.GetComponent<LocationsList>().animationIndex);
             locationsList.GetComponent<LocationsList>().animationIndex = 0;
+            locationsList.GetComponent<LocationsList>().zoom = false;
+            locationsList.GetComponent<LocationsList>().stopper = false;
         }
 
-        locationsList.GetComponent<LocationsList>().zoom = false;
-        locationsList.GetComponent<LocationsList>().stopper = false;
         FirebaseAnalytics.LogEvent("Окно описания", "Закрытие", "Игровые экраны");   
     }
 

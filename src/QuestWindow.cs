@@ -2,7 +2,8 @@
  * Drives a quest panel whose quest number is kept in PlayerPrefs under QuestDescription. Start
  * loads that number. windowAppear fills the title and description, picks which task panel shows
  * and copies the number into QuestTag. While the panel is active, Update redraws the progress bars
- * and counters every frame and enables the finish button only when the raw amounts meet the goals.
+ * and counters every frame and enables the finish button only when the raw amounts meet the goals
+ * and the quest is not yet recorded as completed.
  * Finish branches on QuestTag, spends the required energy and resources, records completion flags
  * and then hides the panel, so windowAppear must run before Finish for the matching case to fire.
  */
@@ -143,7 +144,7 @@ public class QuestWindow : MonoBehaviour {
             StoryBarUpdate(panelTask2Bar1, energy, 50);
 
 
-            if (PersonState.GetEnergy() >= 50)
+            if (PersonState.GetEnergy() >= 50 && PlayerPrefs.GetString("task5completed", "false").Equals("false"))
             {
                 ButtonFinish.GetComponent<Button>().interactable = true;
 

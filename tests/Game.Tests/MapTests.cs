@@ -263,6 +263,11 @@ public class MapTests : SceneTest
         Assert.Equal("Easy", PlayerPrefs.GetString("difficult"));
         Assert.Equal(Localizator.GetTextValue("loc2"), PlayerPrefs.GetString("location"));
 
+        // A panel whose scene gives it no locations list still closes.
+        description.AddComponent<Animator>();
+        description.GetComponent<DescriptionPanel>().ClosePanel();
+        Assert.Equal("Окно описания Закрытие=Игровые экраны", Firebase.Analytics.FirebaseAnalytics.Events.Last());
+
         // In a coma the level is refused and the player is sent back to the camp.
         PersonState.SetHealth(0);
         Engine.Frame();
@@ -347,11 +352,9 @@ public class MapTests : SceneTest
         Assert.Equal("true", PlayerPrefs.GetString("FoodEasyOpen"));
     }
 
-    [Fact]
-    public void OlderQuestFinishesOnlyWithEverythingItAsks()
+    static QuestWindow QuestPanel(int saved)
     {
-        // The saved quest is the third: 200 wood, 50 water, 50 food and 50 energy.
-        PlayerPrefs.SetInt("QuestDescription", 3);
+        PlayerPrefs.SetInt("QuestDescription", saved);
         var quest = Inactive("Quest").AddComponent<QuestWindow>();
         SceneLayout.Fill(quest);
         foreach (var f in typeof(QuestWindow).GetFields())
@@ -359,6 +362,34 @@ public class MapTests : SceneTest
             {
                 if (f.Name.Contains("Bar")) go.AddComponent<Image>(); else if (f.Name != "ButtonFinish") go.AddComponent<Text>();
             }
+        return quest;
+    }
+
+    [Fact]
+    public void OlderFirstQuestSpendsItsEnergyOnce()
+    {
+        var quest = QuestPanel(1);
+        PersonState.SetEnergy(100);
+        quest.gameObject.SetActive(true);
+        Engine.Frame();
+        quest.windowAppear();
+        Engine.Frame();
+        var finish = quest.ButtonFinish.GetComponent<Button>();
+        Assert.True(finish.interactable);
+        quest.Finish();
+        Assert.Equal(50, PersonState.GetEnergy());
+        Assert.Equal("true", PlayerPrefs.GetString("task5completed"));
+
+        quest.windowAppear();
+        Engine.Frame();
+        Assert.False(finish.interactable);
+    }
+
+    [Fact]
+    public void OlderQuestFinishesOnlyWithEverythingItAsks()
+    {
+        // The saved quest is the third: 200 wood, 50 water, 50 food and 50 energy.
+        var quest = QuestPanel(3);
         PersonResources.AddResource(R.Wood, 200);
         PersonResources.AddResource(R.Food, 50);
         PersonResources.AddResource(R.Water, 49);
