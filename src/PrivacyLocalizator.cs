@@ -507,7 +507,7 @@ public static class PrivacyLocalizator
 			}
 			else if (Application.systemLanguage == SystemLanguage.Hungarian)
 			{
-				activeLanguage = Language.English;
+				activeLanguage = Language.Vengerski;
 			}
 			else if (Application.systemLanguage == SystemLanguage.Icelandic)
 			{
@@ -519,7 +519,7 @@ public static class PrivacyLocalizator
 			}
 			else if (Application.systemLanguage == SystemLanguage.Italian)
 			{
-				activeLanguage = Language.English;
+				activeLanguage = Language.Italian;
 			}
 			else if (Application.systemLanguage == SystemLanguage.Japanese)
 			{
@@ -559,11 +559,11 @@ public static class PrivacyLocalizator
 			}
 			else if (Application.systemLanguage == SystemLanguage.Slovak)
 			{
-				activeLanguage = Language.English;
+				activeLanguage = Language.Slovenia;
 			}
 			else if (Application.systemLanguage == SystemLanguage.Slovenian)
 			{
-				activeLanguage = Language.Slovenia;
+				activeLanguage = Language.English;
 			}
 			else if (Application.systemLanguage == SystemLanguage.Spanish)
 			{
@@ -604,6 +604,7 @@ public static class PrivacyLocalizator
 		catch (Exception ex)
 		{
 			Debug.Log(ex.StackTrace.ToString());
+			result = GetTextValueForLanguage(key, Language.English);
 		}
 		
 		return result;

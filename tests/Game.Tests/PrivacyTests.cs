@@ -181,6 +181,22 @@ public class PrivacyTests : SceneTest
     }
 
     [Fact]
+    public void GateSpeaksTheDevicesLanguageAndFallsBackToEnglish()
+    {
+        foreach (var (device, apply) in new[] { (SystemLanguage.Italian, "Accettare"), (SystemLanguage.Slovenian, "Accept"), (SystemLanguage.Slovak, "Akceptovať"), (SystemLanguage.Hungarian, "Elfogad") })
+        {
+            NewDeviceStart(device);
+            Assert.Equal(apply, PrivacyLocalizator.GetTextValue("PrivacyPolicy.Apply"));
+        }
+        // The Hungarian table has no decline text.
+        var label = Inactive("Decline");
+        label.AddComponent<Text>();
+        label.AddComponent<PrivacyLocalizedText>().key = "PrivacyPolicy.Decline";
+        label.SetActive(true);
+        Assert.Equal("Decline", label.GetComponent<Text>().text);
+    }
+
+    [Fact]
     public void GateTextsAreLocalizedResizedAndAdsConsentToggles()
     {
         var label = Inactive("Label");

@@ -31,6 +31,14 @@ public abstract class SceneTest : IDisposable
         ComaState.IsComa = false;
         ComaState.SpeedUp = false;
         Localizator.activeLanguage = default;
+        NewDeviceStart(SystemLanguage.English);
+    }
+
+    /// <summary>A new start on a device in the given language: the privacy texts pick their language again.</summary>
+    protected static void NewDeviceStart(SystemLanguage language)
+    {
+        Application.systemLanguage = language;
+        typeof(PrivacyLocalizator).GetField("LanguageDefined", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
     /// <summary>The engine logs what a script throws and goes on, as Unity does: a job whose scripts threw fails.</summary>
