@@ -176,7 +176,7 @@ public class UIBackPack : MonoBehaviour
                             BacpackCell cch = BackpackStack[key];
                             cch.cellIndex--;
                             BackpackStack[key] = cch;
-                            BackpackStack[key].Cell.GetComponent<RectTransform>().anchoredPosition = BackpackCells[BackpackStack[key].cellIndex].GetComponent<RectTransform>().anchoredPosition;
+                            BackpackStack[key].Cell.transform.SetParent(BackpackCells[BackpackStack[key].cellIndex].transform, false);
 
                         }
                     }
