@@ -1670,7 +1670,7 @@ public class GridScriptTutorial: MonoBehaviour
 					int randDouble = Random.Range(-1, 1);
 					while(rand1 == i)
 					{
-						rand1 = Random.Range(0, width) + randDouble;
+						rand1 = Random.Range(1, width) + randDouble;
 					}
 					while(rand2 == j)
 					{
@@ -1698,7 +1698,7 @@ public class GridScriptTutorial: MonoBehaviour
 					}
 					while(rand2 == j)
 					{
-						rand2 = Random.Range(0, height) + randDouble;
+						rand2 = Random.Range(1, height) + randDouble;
 					}
 					GameObject temp = _elementsReferences[i, j];
 					int tempMapValue = _elementsMap[i, j];
@@ -1767,8 +1767,9 @@ public class GridScriptTutorial: MonoBehaviour
 
 	/// <summary>
 	/// Removes starting triples deterministically: the right or upper tile of each triple is
-	/// replaced immediately with prefab 1 at the same spot, without animation. Scans repeat until
-	/// one replaces nothing, and only then is the field marked initialized.
+	/// replaced immediately with the StartReplacementType prefab (the next figure when the triple
+	/// is of that type) at the same spot, without animation. Scans repeat until one replaces
+	/// nothing, and only then is the field marked initialized.
 	/// </summary>
 	private void CheckMatchesAtStart()
 	{
@@ -1782,6 +1783,7 @@ public class GridScriptTutorial: MonoBehaviour
 				{
 					int rand = 1;
 					int type = StartReplacementType();
+					if (type == _elementsMap[i, j]) type = (type + 1) % figuresCount;
 					// DestroyImmediate removes the old object before the scan continues, so no
 					// object is left behind during the same frame.
 					DestroyImmediate(_elementsReferences[i + rand, j]);
@@ -1800,6 +1802,7 @@ public class GridScriptTutorial: MonoBehaviour
 				{
 					int rand = 1;
 					int type = StartReplacementType();
+					if (type == _elementsMap[i, j]) type = (type + 1) % figuresCount;
 					DestroyImmediate(_elementsReferences[i, j + rand]);
 					GameObject temp = Instantiate(elements[type], _coordinates[i, j + rand] + TransformV2(), Quaternion.Euler(Vector3.zero)) as GameObject;
 					temp.transform.SetParent(transform);
@@ -2374,9 +2377,8 @@ public class GridScriptTutorial: MonoBehaviour
 				else if(_isShuffleRearrangingInPlace && !_areTilesIntheMiddle)
 				{
 					_areTilesIntheMiddle = true;
-					// Arrival is judged from _elementsMovingReferences, the same list the cascade
-					// code fills.
-					foreach(GameObject o in _elementsMovingReferences)
+					// Arrival is judged from every tile on the board, as in ShuffleAllAtOnce.
+					foreach(GameObject o in _elementsReferences)
 					{
 						if(o.GetComponent<TileScript>().IsMoving)
 						{
@@ -2404,7 +2406,7 @@ public class GridScriptTutorial: MonoBehaviour
 				else if(_isShuffleRearrangingInPlace && _areTilesIntheMiddle)
 				{
 					bool over = true;
-					foreach(GameObject o in _elementsMovingReferences)
+					foreach(GameObject o in _elementsReferences)
 					{
 						if(o.GetComponent<TileScript>().IsMoving)
 						{

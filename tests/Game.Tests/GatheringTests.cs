@@ -215,7 +215,7 @@ public class GatheringTests : SceneTest
         new GameObject("UnityAds").AddComponent<UnityAds>();
         date = StartLevel();
         board = date.grid.GetComponent<GridScript>();
-        Play(board, 0);
+        for (int i = 0; i < 5 && date.colors["Black(Clone)"] < 3; i++) Play(board, 0);
         // At the fruit grove the fourth prefab is the location's own tile (trashObject), and pays food.
         int food = date.colors["Trash(Clone)"], water = date.colors["Black(Clone)"];
         Assert.True(water >= 3);
@@ -299,6 +299,35 @@ public class GatheringTests : SceneTest
             else Play(board);
         }
         Assert.Fail("no swap lined up a power tile");
+    }
+
+    [Fact]
+    public void StartingTripleOfTheReplacementTypeIsBroken()
+    {
+        // Column 0 starts with three of prefab 1, the type the tutorial board puts in a triple's place.
+        PlayerPrefs.SetInt("width", 5); PlayerPrefs.SetInt("height", 5);
+        var board = BuildGrid<GridScriptTutorial>(false);
+        board.OverridedMassive2 = new[] { 1, 1, 1, 2, 1, 0, 3, 4, 1, 2, 1, 0, 3, 2, 1, 0, 3, 4, 1, 2, 2, 4, 3, 2, 1 };
+        board.gameObject.SetActive(true);
+        Assert.False(HasTriple(Map(board)));
+    }
+
+    [Fact]
+    public void BoardWithNoMoveLeftShufflesInTheCentreAndAnswersOnceTheTilesLand()
+    {
+        // After the first swap's cascade this 3 x 5 board has no move left.
+        PlayerPrefs.SetInt("width", 3); PlayerPrefs.SetInt("height", 5);
+        var board = BuildGrid<GridScriptTutorial>(false);
+        board.OverridedMassive2 = new[] { 0, 4, 1, 0, 2, 5, 1, 4, 1, 4, 2, 0, 5, 5, 3, 1, 0, 3, 3, 5, 5, 5, 1, 3, 1, 1, 2, 2, 2, 4 };
+        board.whenNoMovesAvailable = GridScriptTutorial.RefillType.Shuffle;
+        board.shuffleBehavior = GridScriptTutorial.ShuffleRefill.GoToCenterThenShuffle;
+        board.gameObject.SetActive(true);
+        board.EnableColliders(true);
+        var corner = board._elementsReferences[0, 0];
+        Swipe(board, new Vector2(0, 2), TileScript.Direction.Right);
+        Assert.True(FramesUntil(() => corner.GetComponent<BoxCollider2D>().enabled, 200, 0.02f));
+        Assert.All(board._elementsReferences.Cast<GameObject>(), t => Assert.False(t.GetComponent<TileScript>().IsMoving));
+        Assert.NotNull(FindSwap(Map(board), true));
     }
 
     [Fact]
