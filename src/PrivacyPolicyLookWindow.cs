@@ -79,7 +79,6 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
         string url = NorvarixKey;
         url = Urls[CurrentUrl] + NorvarixKey + "/";
         www = UnityWebRequest.Get(url);
-        UnityWebRequest request = www;
         www.timeout = 2;
 
         yield return www.SendWebRequest();
@@ -87,6 +86,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
         if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log(www.error);
+            www.Dispose();
 
             isPoliticsLoading = false;
             SetInterfaceToCurrentState();
@@ -117,6 +117,7 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
                 ParseNode = null;
                 Debug.Log(e.StackTrace);
             }
+            www.Dispose();
 
 
             if (ParseNode != null)
@@ -150,7 +151,6 @@ public class PrivacyPolicyLookWindow : MonoBehaviour
 
             }
         }
-        request.Dispose();
     }
 
     void SetInterfaceToCurrentState()
